@@ -1,0 +1,46 @@
+using System;
+using System.Text;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
+using gxcommon_wpf;
+
+
+namespace UnitTests
+{
+	/// <summary>
+	/// Test class that verifies C# converter code that is used in XAML
+	/// </summary>
+	[TestClass]
+	public class ConverterTest
+	{
+		/// <summary>
+		/// Tests that the path-parsing converter is working correctly for several types of inputs
+		/// </summary>
+		[TestMethod]
+		public void PathParsingConverterTest()
+		{
+			// A drive-rooted Windows path with two folders and one extension, so every part has a
+			// distinct expected value.
+			string testPath = @"C:\folder1\folder2\the_file.txt";
+			PathParsingConverter cvrt = new PathParsingConverter();
+
+			cvrt.WhichPathPart = PathParsingConverter.PathParts.FullPath;
+			Assert.AreEqual(testPath, cvrt.Convert(testPath, typeof(string), null, null) as string);
+
+			cvrt.WhichPathPart = PathParsingConverter.PathParts.FolderPath;
+			Assert.AreEqual(@"C:\folder1\folder2", cvrt.Convert(testPath, typeof(string), null, null) as string);
+
+			cvrt.WhichPathPart = PathParsingConverter.PathParts.FileNameAndExt;
+			Assert.AreEqual(@"the_file.txt", cvrt.Convert(testPath, typeof(string), null, null) as string);
+
+			// Only the final extension is removed, which leaves the underscore in the name
+			// untouched.
+			cvrt.WhichPathPart = PathParsingConverter.PathParts.FileNameNoExt;
+			Assert.AreEqual(@"the_file", cvrt.Convert(testPath, typeof(string), null, null) as string);
+
+			// The extension is expected with its leading dot.
+			cvrt.WhichPathPart = PathParsingConverter.PathParts.Extension;
+			Assert.AreEqual(@".txt", cvrt.Convert(testPath, typeof(string), null, null) as string);
+
+		}
+	}
+}
