@@ -107,7 +107,7 @@ namespace gxcommon_wpf
       if (!this.tabTextImport.IsEnabled || advancedTextParsing.OnOkUpdateTXTProperties())
       {
         ILidarTextMultiState TextParsingOptions = tabTextImport.DataContext as ILidarTextMultiState;
-        if (this.tabTextImport.IsEnabled && TextParsingOptions != null && TextParsingOptions.MultiForceFullInitialization == MultiState.Disabled && TextParsingOptions.ForceFullInitialization)
+        if (this.tabTextImport.IsEnabled && TextParsingOptions != null && TextParsingOptions.MultiForceFullInitialization == MultiState.Identical && TextParsingOptions.ForceFullInitialization)
         {
           var jobCollection = TextParsingOptions as JobCollection;
           if (jobCollection != null)
@@ -193,8 +193,8 @@ namespace gxcommon_wpf
     public static bool ShowLidarEncodeOptionsDialog(JobCollection jobCollection, IGxMainForm mainForm)
     {
       var isLidarEncode = jobCollection.OutputFormat == OutputFormatENUM.oLAS
-        && jobCollection.MultiOutputFormat == MultiState.Disabled;
-      var textLidarEncode = (jobCollection.MultiLidarText == MultiState.Disabled && jobCollection.MultiFieldCount == MultiState.Disabled);
+        && jobCollection.MultiOutputFormat == MultiState.Identical;
+      var textLidarEncode = (jobCollection.MultiLidarText == MultiState.Identical && jobCollection.MultiFieldCount == MultiState.Identical);
       return mainForm.ShowLidarEncodeOptionsDialog(isLidarEncode ? jobCollection : null, textLidarEncode ? jobCollection : null) == StatusENUM.statusOK;
     }
   }

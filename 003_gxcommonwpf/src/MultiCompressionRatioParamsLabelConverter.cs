@@ -19,7 +19,7 @@ namespace gxcommon_wpf
             MultiCompressionRatioParams mcrps = valueX as MultiCompressionRatioParams;
             if (mcrps != null)
             {
-                if (mcrps.MultiMethod.State != MultiState.sValue)
+                if (mcrps.MultiMethod.State != MultiState.Identical)
                     result = "Multiple";
                 else
                 {
@@ -29,7 +29,7 @@ namespace gxcommon_wpf
                             result = "Target file size: ";
                             // Shows "Multiple" in place of a size when jobs share the target-size
                             // method but differ in the target size.
-                            if (mcrps.MultiTargetFilesize.State == MultiState.sValue)
+                            if (mcrps.MultiTargetFilesize.State == MultiState.Identical)
                                 result += Kepler.Strings.FileSizeToString((long)mcrps.TargetFilesize, 1);
                             else
                                 result += "Multiple";

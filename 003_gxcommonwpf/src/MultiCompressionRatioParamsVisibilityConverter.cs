@@ -22,7 +22,7 @@ namespace gxcommon_wpf
             if (mcrps != null)
             {
                 // Collapsed whenever the selected jobs disagree on method, or have no method set.
-                if (mcrps.MultiMethod.State != MultiState.sValue)
+                if (mcrps.MultiMethod.State != MultiState.Identical)
                     result = Visibility.Collapsed;
                 else
                 {

@@ -30,12 +30,12 @@ namespace gxcommon_wpf
 
             // The order matters: the multiple-values state is checked before the ranges are
             // formatted, so differing documents show "Multiple".
-            if (multiState == MultiState.MultipleValues)
+            if (multiState == MultiState.Mixed)
                 return "Multiple";
 
             // A missing or non-MultiState third value is treated as ValuesNotSet and shows empty
             // text.
-            if (multiState.GetValueOrDefault(MultiState.ValuesNotSet) == MultiState.ValuesNotSet)
+            if (multiState.GetValueOrDefault(MultiState.Consistent) == MultiState.Consistent)
                 return "";
 
             // Infinite bounds mark a range that has not been computed yet.

@@ -16,8 +16,8 @@ namespace gxcommon_wpf
             MultiState? rowState = values[1] as MultiState?;
             MultiState? colState = values[3] as MultiState?;
 
-            if (rowState == MultiState.sValue
-             && colState == MultiState.sValue)
+            if (rowState == MultiState.Identical
+             && colState == MultiState.Identical)
                 return (uint)values[0] * (uint)values[2];
 
             // DoNothing leaves the target unchanged while either dimension has several values or

@@ -91,7 +91,7 @@ namespace TelveLix.LidarAppSupport
             }
             try
             {
-                TXTField nf = new TXTField("Unnamed Field", DataType.DATATYPE_UINT8, 8, false);
+                TXTField nf = new TXTField("Unnamed Field", DataType.UINT8, 8, false);
                 Fields.Add(nf);
                 // Selecting the new last item points the name box at it so it can be renamed right
                 // away.

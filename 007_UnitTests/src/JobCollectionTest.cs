@@ -60,22 +60,22 @@ namespace UnitTests
 			JobCollection entries = new JobCollection(jobs, false, null);
 
 			// All of these should be implicitly set to the default
-			Assert.IsTrue(((ILidarEncodeMultiState)entries).MultiBlockSize == MultiState.Default);
-			Assert.IsTrue(((ILidarEncodeMultiState)entries).MultiRemoveCustomVLRs == MultiState.Default);
+			Assert.IsTrue(((ILidarEncodeMultiState)entries).MultiBlockSize == MultiState.Identical);
+			Assert.IsTrue(((ILidarEncodeMultiState)entries).MultiRemoveCustomVLRs == MultiState.Identical);
 
-			Assert.IsTrue(((ILidarTextMultiState)entries).MultiLidarText == MultiState.Default);              // The "parse as txt" flag
+			Assert.IsTrue(((ILidarTextMultiState)entries).MultiLidarText == MultiState.Identical);              // The "parse as txt" flag
 
 			// These ones across the board are manually configured to default values already
 			Assert.IsTrue(((ILidarTextMultiState)entries).MultiFieldMapping == MultiState.Mixed);
 			Assert.IsTrue(((ILidarTextMultiState)entries).MultiFieldCount == MultiState.Consistent);
-			Assert.IsTrue(((ILidarTextMultiState)entries).MultiForceFullInitialization == MultiState.Default);
-			Assert.IsTrue(((ILidarTextMultiState)entries).MultiNumHeaderLines == MultiState.Default);
-			Assert.IsTrue(((ILidarTextMultiState)entries).MultiPreviewFile == MultiState.Default);
+			Assert.IsTrue(((ILidarTextMultiState)entries).MultiForceFullInitialization == MultiState.Identical);
+			Assert.IsTrue(((ILidarTextMultiState)entries).MultiNumHeaderLines == MultiState.Identical);
+			Assert.IsTrue(((ILidarTextMultiState)entries).MultiPreviewFile == MultiState.Identical);
 
 			// these are not specified in either job so they are ALL default too
-			Assert.IsTrue(((ILidarTextMultiState)entries).MultiScaleX == MultiState.Default);               // Not using the source file after all
-			Assert.IsTrue(((ILidarTextMultiState)entries).MultiScaleY == MultiState.Default);
-			Assert.IsTrue(((ILidarTextMultiState)entries).MultiScaleZ == MultiState.Default);
+			Assert.IsTrue(((ILidarTextMultiState)entries).MultiScaleX == MultiState.Identical);               // Not using the source file after all
+			Assert.IsTrue(((ILidarTextMultiState)entries).MultiScaleY == MultiState.Identical);
+			Assert.IsTrue(((ILidarTextMultiState)entries).MultiScaleZ == MultiState.Identical);
 
 			// Set up all the alt options on jobs and check for multi-state aggregation
 			MMG4LidarSink altOptionsSink = MMG4LidarSink.create();

@@ -27,17 +27,17 @@ namespace GeoEngineCLR {
             /// Multiple otherwise. With 3 jobs, {A:3} gives None, {A:2, B:1} gives Multiple and
             /// {A:2} gives Indeterminate.
             /// </summary>
-            public MultiState UniqueCommonValue { get { return Count == 0 || (int)Values.Sum(i => i) != m_parent.Items.Count ? MultiState.Indeterminate : Count == 1 ? MultiState.None : MultiState.Multiple; } }
+            public MultiState UniqueCommonValue { get { return Count == 0 || (int)Values.Sum(i => i) != m_parent.Items.Count ? MultiState.Consistent : Count == 1 ? MultiState.Identical : MultiState.Mixed; } }
             /// <summary>
             /// Same as UniqueCommonValue, except that disagreement is reported as Indeterminate
             /// rather than Multiple, for settings where the jobs must share one value.
             /// </summary>
-            public MultiState RequiredCommonValue { get { var value = this.UniqueCommonValue; return (value == MultiState.Multiple) ? MultiState.Indeterminate : value; } }
+            public MultiState RequiredCommonValue { get { var value = this.UniqueCommonValue; return (value == MultiState.Mixed) ? MultiState.Consistent : value; } }
             /// <summary>
             /// None only when the collection holds one job and exactly one value was recorded for
             /// it.
             /// </summary>
-            public MultiState UniqueSingleValue { get { return (m_parent.Items.Count == 1 && (int)Values.Sum(i => i) == 1) ? MultiState.None : MultiState.Indeterminate; } }
+            public MultiState UniqueSingleValue { get { return (m_parent.Items.Count == 1 && (int)Values.Sum(i => i) == 1) ? MultiState.Identical : MultiState.Consistent; } }
             /// <summary>
             /// Returns default(PropType) when empty: null for strings and references, 0 for
             /// numbers, false for Boolean, the zero member for enums. Callers cannot tell an empty
@@ -473,7 +473,7 @@ namespace GeoEngineCLR {
                 var prevMultiState = this.MultiOutputFormat;
                 // Changing to the same value still counts as a change when jobs disagree, so a
                 // mixed batch gets unified.
-                var blChange = (value != this.OutputFormat || prevMultiState == MultiState.Multiple);
+                var blChange = (value != this.OutputFormat || prevMultiState == MultiState.Mixed);
                 var isJ2KOutput = value == OutputFormatENUM.OutputFormat_MG4R;
                 var wasJ2KOutput = this.OutputFormat == OutputFormatENUM.OutputFormat_MG4R;
                 // If now writing J2K or switching from writing J2K, set previewer to stale
@@ -481,7 +481,7 @@ namespace GeoEngineCLR {
                     this.IsPreviewerStale = true;
                 }
                 // Handle Multi batch output format annoyance
-                if (blChange || prevMultiState != MultiState.None) {
+                if (blChange || prevMultiState != MultiState.Identical) {
                     m_DictMultiOutputFormat.Clear();
                     // Output file names are cleared but not recounted here, so OutputFileName
                     // reads null and Indeterminate until names are pushed again.
@@ -616,7 +616,7 @@ namespace GeoEngineCLR {
                 if (FieldMapping == null) throw new InvalidOperationException("FieldMapping can not be set since there are no TXT jobs in the collection.");
 
                 // Modify all jobs in collection to have new mapping
-                if (this.MultiFieldCount == MultiState.None && value.getNumChannels() == this.FieldMapping.getNumChannels()) {
+                if (this.MultiFieldCount == MultiState.Identical && value.getNumChannels() == this.FieldMapping.getNumChannels()) {
                     // All previous states are captured before the dictionaries are cleared, so the
                     // notices below fire only for values that really changed.
                     var prevState = MultiFieldMapping;
@@ -637,7 +637,7 @@ namespace GeoEngineCLR {
 
                     // Skips all work when jobs already agree and the new layout serializes
                     // identically.
-                    if (prevState != MultiState.None || dirty) {
+                    if (prevState != MultiState.Identical || dirty) {
                         m_DictMultiFieldMapping.Clear();
                         m_DictMultiFieldCount.Clear();
                         m_DictMultiHasPointFields.Clear();
@@ -1093,25 +1093,25 @@ namespace GeoEngineCLR {
         public Boolean HasUnsigned16Jobs {
             [return: MarshalAs(UnmanagedType.U1)]
             get {
-                return m_DictMultiPixelDataType.ContainsKey(PixelDataTypeENUM.UINT16);
+                return m_DictMultiPixelDataType.ContainsKey(PixelDataTypeENUM.PIXEL_DATA_TYPE_U16);
             }
         }
         public Boolean HasSignedJobs {
             [return: MarshalAs(UnmanagedType.U1)]
             get {
-                return m_DictMultiPixelDataType.ContainsKey(PixelDataTypeENUM.SINT16) || m_DictMultiPixelDataType.ContainsKey(PixelDataTypeENUM.SINT32) || m_DictMultiPixelDataType.ContainsKey(PixelDataTypeENUM.SINT8);
+                return m_DictMultiPixelDataType.ContainsKey(PixelDataTypeENUM.PIXEL_DATA_TYPE_S16) || m_DictMultiPixelDataType.ContainsKey(PixelDataTypeENUM.PIXEL_DATA_TYPE_S32) || m_DictMultiPixelDataType.ContainsKey(PixelDataTypeENUM.PIXEL_DATA_TYPE_S8);
             }
         }
         public Boolean HasFloatingPointJobs {
             [return: MarshalAs(UnmanagedType.U1)]
             get {
-                return m_DictMultiPixelDataType.ContainsKey(PixelDataTypeENUM.FLOAT32) || m_DictMultiPixelDataType.ContainsKey(PixelDataTypeENUM.FLOAT64);
+                return m_DictMultiPixelDataType.ContainsKey(PixelDataTypeENUM.PIXEL_DATA_TYPE_F32) || m_DictMultiPixelDataType.ContainsKey(PixelDataTypeENUM.PIXEL_DATA_TYPE_F64);
             }
         }
         public Boolean HasCompositeMosaicJobs {
             [return: MarshalAs(UnmanagedType.U1)]
             get {
-                return m_DictMultiEncodeOperation.ContainsKey(EncodeOperationENUM.Encode_MrSIDMosaic) || m_DictMultiEncodeOperation.ContainsKey(EncodeOperationENUM.Encode_UpdateBaseTile);
+                return m_DictMultiEncodeOperation.ContainsKey(EncodeOperationENUM.ENCODE_OP_COMPOSITE) || m_DictMultiEncodeOperation.ContainsKey(EncodeOperationENUM.Encode_UpdateBaseTile);
             }
         }
         public Boolean HasFlatMosaicJobs {
@@ -1426,7 +1426,7 @@ namespace GeoEngineCLR {
 
             String ret = null;
             switch(TilingParams.Method) {
-                case MTilingParams.MethodType.NoTiling:
+                case MTilingParams.MethodType.None:
                     break;
                 case MTilingParams.MethodType.Grid:
                     if (index.Equals("NumCols")) {
@@ -1482,7 +1482,7 @@ namespace GeoEngineCLR {
                     return (CompressionRatioParams.CompressionRatio < 1f) ? "Compression ratio must be greater than 1" : null;
                 }
             }
-            else if (method == MCompressionRatioParams.MethodType.TargetFilesize) {
+            else if (method == MCompressionRatioParams.MethodType.MTargetFilesize) {
                 if (index.Equals("TargetFileSize")) {
                     return CompressionRatioParams.TargetFilesize <= 0 ? "Target file size must be positive" : null;
                 }
