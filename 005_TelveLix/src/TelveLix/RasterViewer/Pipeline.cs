@@ -231,7 +231,7 @@ namespace TelveLix.RasterViewer
             sbyte* pFontName;
             System.IntPtr parmPtr4 = Marshal.StringToHGlobalAnsi(fontName);
             pFontName = (SByte*)parmPtr4.ToPointer();
-            LTITextSpec* textMem = (LTITextSpec*)(new LTITextSpec());
+            LTITextSpec* textMem = (LTITextSpec*)NativeEngine.NativeHeap.Allocate(64);
             // Both branches set flag, so the finally block deletes textMem only when Text throws.
             bool flag = false;
             try
@@ -269,7 +269,7 @@ namespace TelveLix.RasterViewer
             }
 
             LTILineSpec* lineSpec = null;
-            LTILineSpec* lineMem = (LTILineSpec*)(new LTILineSpec());
+            LTILineSpec* lineMem = (LTILineSpec*)NativeEngine.NativeHeap.Allocate(56);
             bool flag = false;
             try
             {
@@ -307,7 +307,7 @@ namespace TelveLix.RasterViewer
             }
 
             LTIRectangleSpec* rectangleSpec = null;
-            LTIRectangleSpec* rectangleMem = (LTIRectangleSpec*)(new LTIRectangleSpec());
+            LTIRectangleSpec* rectangleMem = (LTIRectangleSpec*)NativeEngine.NativeHeap.Allocate(56);
             bool flag = false;
             try
             {
@@ -355,7 +355,7 @@ namespace TelveLix.RasterViewer
                 PushDrawFilter();
             }
             LTIRectangleSpec* scaleBackground = null;
-            LTIRectangleSpec* backgroundMem = (LTIRectangleSpec*)(new LTIRectangleSpec());
+            LTIRectangleSpec* backgroundMem = (LTIRectangleSpec*)NativeEngine.NativeHeap.Allocate(56);
             bool flag = false;
             try
             {
@@ -397,7 +397,7 @@ namespace TelveLix.RasterViewer
                 PushDrawFilter();
             }
             LTIRectangleSpec* rectangleSpec = null;
-            LTIRectangleSpec* rectangleMem = (LTIRectangleSpec*)(new LTIRectangleSpec());
+            LTIRectangleSpec* rectangleMem = (LTIRectangleSpec*)NativeEngine.NativeHeap.Allocate(56);
             flag = false;
             try
             {
@@ -430,7 +430,7 @@ namespace TelveLix.RasterViewer
                 PushDrawFilter();
             }
             LTILineSpec* scaleLine = null;
-            LTILineSpec* lineMem = (LTILineSpec*)(new LTILineSpec());
+            LTILineSpec* lineMem = (LTILineSpec*)NativeEngine.NativeHeap.Allocate(56);
             flag = false;
             try
             {
@@ -464,7 +464,7 @@ namespace TelveLix.RasterViewer
                 PushDrawFilter();
             }
             LTILineSpec* boundingLine = null;
-            LTILineSpec* boundMem = (LTILineSpec*)(new LTILineSpec());
+            LTILineSpec* boundMem = (LTILineSpec*)NativeEngine.NativeHeap.Allocate(56);
             flag = false;
             try
             {
@@ -497,7 +497,7 @@ namespace TelveLix.RasterViewer
                 PushDrawFilter();
             }
             LTILineSpec* boundingLine2 = null;
-            LTILineSpec* bound2Mem = (LTILineSpec*)(new LTILineSpec());
+            LTILineSpec* bound2Mem = (LTILineSpec*)NativeEngine.NativeHeap.Allocate(56);
             flag = false;
             try
             {
