@@ -25,7 +25,7 @@ namespace TelveLix
     {
         public System.IntPtr handle;
         public enum OutputFormatENUM { OUTPUT_NOTSET, OutputFormat_MG2, OutputFormat_MG3, OutputFormat_MG4R, OutputFormat_MG4L, JPEG2000, OutputFormat_GMLJP2, OutputFormat_GeoTIFF, OutputFormat_NITF, OutputFormat_NITFJP2, OutputFormat_LAS, OutputFormat_LAZ, OutputFormat_BPF }
-        public enum EncodeOperationENUM { ENCODE_OP_ENCODE, Encode_ImageMosaic, ENCODE_OP_COMPOSITE, Encode_FlattenMosaic, Encode_UpdateBaseTile, ENCODE_OPERATION_APPEND }
+        public enum EncodeOperationENUM { ENCODE_OP_ENCODE, Encode_ImageMosaic, ENCODE_OP_COMPOSITE, Encode_FlattenMosaic, Encode_UpdateBaseTile, ENCODE_OPERATION_APPEND, OPTIMIZE = 6, METADATA = 7, DESPECKLE = 8, SIMPLEIMAGEMOSAIC = 9 }
         public enum ZoomLevelENUM { }
     }
     public struct LASLidarSink
@@ -73,7 +73,7 @@ namespace TelveLix
     public struct ColorBalancingParams { public System.IntPtr handle; }
     public struct ColorBalancingParamsRef { public System.IntPtr handle; }
     public struct ColorCompositeRasterSource { public System.IntPtr handle; }
-    public struct CroppingParams { public System.IntPtr handle; }
+    public partial struct CroppingParams { public System.IntPtr handle; }
     public struct CroppingParamsReference { public System.IntPtr handle; }
     public struct CrsRef { public System.IntPtr handle; }
     public struct CrsReference { public System.IntPtr handle; }
@@ -88,7 +88,7 @@ namespace TelveLix
     public struct ECWRasterSource { public System.IntPtr handle; }
     public struct EmptyRasterSource { public System.IntPtr handle; }
     public struct EncodeJob { public System.IntPtr handle; }
-    public struct ExpressServerParams { public System.IntPtr handle; }
+    public partial struct ExpressServerParams { public System.IntPtr handle; }
     public struct ExpressServerParamsReference { public System.IntPtr handle; }
     public struct IMGRasterSource { public System.IntPtr handle; }
     public struct ImageReaderRef { public System.IntPtr handle; }
@@ -97,7 +97,7 @@ namespace TelveLix
     public struct JPEGRasterSource { public System.IntPtr handle; }
     public struct LANRasterSource { public System.IntPtr handle; }
     public struct LAZLidarSource { public System.IntPtr handle; }
-    public struct LTFileSpec { public System.IntPtr handle; }
+    public partial struct LTFileSpec { public System.IntPtr handle; }
     public struct LTIApplyPixelLookupTableFilter { public System.IntPtr handle; }
     public struct LTIDynamicRangeFilter { public System.IntPtr handle; }
     public struct LTIImage { public System.IntPtr handle; }
