@@ -573,7 +573,7 @@ internal partial class Module1
 	{
 		if (src != null)
 		{
-			dst = new GeoEngineCLR.MPoint(src, false);
+			dst = new GeoEngineCLR.MPoint((TelveLix.DblPoint*)src, false);
 		}
 		else
 		{

@@ -689,7 +689,7 @@ partial class Module1
     {
         if (src != ((void *)0))
         {
-            dst = new MPoint(src,false);
+            dst = new MPoint((TelveLix.DblPoint*)src,false);
         }
         else
         {

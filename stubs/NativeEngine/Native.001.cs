@@ -19,7 +19,7 @@ namespace TelveLix
     public struct DespecklingParams
     {
         public System.IntPtr handle;
-        public enum Format { NONE, DOQ, CCM }
+        public enum Format { Standard = 1 }
     }
     public struct EncodeProps
     {
@@ -97,6 +97,8 @@ namespace TelveLix
     public struct JPEGRasterSource { public System.IntPtr handle; }
     public struct LANRasterSource { public System.IntPtr handle; }
     public struct LAZLidarSource { public System.IntPtr handle; }
+    public struct LASLidarSource { public System.IntPtr handle; }
+    public struct LidarSink { public System.IntPtr handle; }
     public partial struct LTFileSpec { public System.IntPtr handle; }
     public struct LTIApplyPixelLookupTableFilter { public System.IntPtr handle; }
     public struct LTIDynamicRangeFilter { public System.IntPtr handle; }
@@ -129,7 +131,6 @@ namespace TelveLix
     public struct NativeEntry { public System.IntPtr handle; }
     public struct NativeMosaicRasterSource { public System.IntPtr handle; }
     public struct NativePoint { public System.IntPtr handle; }
-    public struct NativeRasterSource { public System.IntPtr handle; }
     public struct NitfMetadataParamsRef { public System.IntPtr handle; }
     public struct NonUniformColorBalancingParams { public System.IntPtr handle; }
     public struct Object { public System.IntPtr handle; }
@@ -144,7 +145,6 @@ namespace TelveLix
     public struct PointInfoStorage { public System.IntPtr handle; }
     public struct PointSource { public System.IntPtr handle; }
     public struct PointSourceRef { public System.IntPtr handle; }
-    public struct PreviewerImageStageManager { public System.IntPtr handle; }
     public struct RASTRasterSource { public System.IntPtr handle; }
     public struct RAWRasterSource { public System.IntPtr handle; }
     public struct RasterSink { public System.IntPtr handle; }
@@ -307,6 +307,8 @@ namespace std
 }
 
 public struct SIDEngDataCartridge { public System.IntPtr handle; }
+public struct NativeRasterSource { public System.IntPtr handle; }
+public struct PreviewerImageStageManager { public System.IntPtr handle; }
 public struct CollectionHandle { }
 public struct RunningJobHandle { }
 public struct g { public struct TransactionId { } }
@@ -346,6 +348,43 @@ namespace TelveLix.GeoExpress.Utility
         public static void* GetSharedRuntimeIntelligence()
         {
             return null;
+        }
+    }
+}
+
+namespace TelveLix.JobStatusMessages
+{
+    public enum MessageType : uint
+    {
+        PauseState = 1,
+        CancelState = 2
+    }
+
+    /// <summary>
+    /// The messages a job sends to its encoder process over a pipe. The stand-in's pipe is a
+    /// NativeHeap block whose state is the stream the messages are written to.
+    /// </summary>
+    public static unsafe class NativeMethods
+    {
+        /// <summary>
+        /// A message: its type, then its value, four bytes each, little-endian.
+        /// </summary>
+        public static byte[] WrapMessage(MessageType type, uint value)
+        {
+            byte[] message = new byte[8];
+            System.BitConverter.GetBytes((uint)type).CopyTo(message, 0);
+            System.BitConverter.GetBytes(value).CopyTo(message, 4);
+            return message;
+        }
+
+        public static bool WritePipe(void* pipe, byte[] message)
+        {
+            System.IO.Stream stream = NativeEngine.NativeHeap.State(pipe) as System.IO.Stream;
+            if (stream == null)
+                return false;
+            stream.Write(message, 0, message.Length);
+            stream.Flush();
+            return true;
         }
     }
 }

@@ -37,7 +37,7 @@ public unsafe class MLASLidarSink : LasSinkBase
     /// Allocates 16 bytes for the native LAS sink; the wrapper owns it.
     /// </summary>
     public static MLASLidarSink  create() {
-    TelveLix.LASLidarSink* tmp1 = (TelveLix.LASLidarSink*)GeoEngineCLR.Module1.AllocateMemory(16);
+    TelveLix.LASLidarSink* tmp1 = (TelveLix.LASLidarSink*)global::Module1.AllocateMemory(16);
     bool disposeSuccess2 = false;
     try {
     // A null allocation skips construction and yields a wrapper around null.
@@ -49,7 +49,7 @@ public unsafe class MLASLidarSink : LasSinkBase
     }
     finally  {
     // Frees the raw block only when construction threw.
-    if (!disposeSuccess2) GeoEngineCLR.Module1.delete(tmp1, 16);
+    if (!disposeSuccess2) global::Module1.delete(tmp1, 16);
     }
 
     }

@@ -37,7 +37,7 @@ public unsafe class MLAZLidarSink : LazSinkBase
     /// Allocates 16 bytes for the native LAZ sink; the wrapper owns it.
     /// </summary>
     public static MLAZLidarSink  create() {
-    TelveLix.LAZLidarSink* tmp1 = (TelveLix.LAZLidarSink*)GeoEngineCLR.Module1.AllocateMemory(16);
+    TelveLix.LAZLidarSink* tmp1 = (TelveLix.LAZLidarSink*)global::Module1.AllocateMemory(16);
     bool disposeSuccess2 = false;
     try {
     // Null allocation skips construction, so the returned wrapper holds null.
@@ -49,7 +49,7 @@ public unsafe class MLAZLidarSink : LazSinkBase
     }
     finally  {
     // Releases the block only if the native constructor threw.
-    if (!disposeSuccess2) GeoEngineCLR.Module1.delete(tmp1, 16);
+    if (!disposeSuccess2) global::Module1.delete(tmp1, 16);
     }
 
     }

@@ -27,7 +27,7 @@ public unsafe class MLAZLidarSource : LazSourceBase
     /// the result.
     /// </summary>
     public static MLAZLidarSource  create() {
-    TelveLix.LAZLidarSource* tmp1 = (TelveLix.LAZLidarSource*)GeoEngineCLR.Module1.AllocateMemory(120);
+    TelveLix.LAZLidarSource* tmp1 = (TelveLix.LAZLidarSource*)global::Module1.AllocateMemory(120);
     bool disposeSuccess2 = false;
     try {
     // Null allocation skips construction and yields a wrapper around null.
@@ -39,7 +39,7 @@ public unsafe class MLAZLidarSource : LazSourceBase
     }
     finally  {
     // Returns the block only if the native constructor threw.
-    if (!disposeSuccess2) GeoEngineCLR.Module1.delete(tmp1, 120);
+    if (!disposeSuccess2) global::Module1.delete(tmp1, 120);
     }
 
     }

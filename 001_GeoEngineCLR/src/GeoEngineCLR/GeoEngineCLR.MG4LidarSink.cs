@@ -14,7 +14,7 @@ public abstract unsafe partial class Mg4SinkBase : MLidarSink
 }
 
 [DefaultMember("Item")]
-public unsafe class MMG4LidarSink : Mg4SinkBase
+public unsafe partial class MMG4LidarSink : Mg4SinkBase
 {
     public MMG4LidarSink (TelveLix.MG4LidarSink* imp, [MarshalAs(UnmanagedType.U1)] bool ownimp) : base(imp, ownimp)
     {
@@ -33,7 +33,7 @@ public unsafe class MMG4LidarSink : Mg4SinkBase
     /// Allocates 184 bytes for the native MG4 sink and constructs it in place; the wrapper owns it.
     /// </summary>
     public static MMG4LidarSink  create() {
-    TelveLix.MG4LidarSink* tmp1 = (TelveLix.MG4LidarSink*)GeoEngineCLR.Module1.AllocateMemory(184);
+    TelveLix.MG4LidarSink* tmp1 = (TelveLix.MG4LidarSink*)global::Module1.AllocateMemory(184);
     bool disposeSuccess2 = false;
     try {
     // Null allocation skips construction, so the returned wrapper wraps null.
@@ -45,7 +45,7 @@ public unsafe class MMG4LidarSink : Mg4SinkBase
     }
     finally  {
     // Releases the raw block only if construction threw.
-    if (!disposeSuccess2) GeoEngineCLR.Module1.delete(tmp1, 184);
+    if (!disposeSuccess2) global::Module1.delete(tmp1, 184);
     }
 
     }

@@ -33,7 +33,7 @@ public unsafe class MMG4LidarSource : Mg4SourceBase
     /// Allocates 120 bytes and constructs the MG4 source in place; the wrapper owns the result.
     /// </summary>
     public static MMG4LidarSource  create() {
-    TelveLix.MG4LidarSource* tmp1 = (TelveLix.MG4LidarSource*)GeoEngineCLR.Module1.AllocateMemory(120);
+    TelveLix.MG4LidarSource* tmp1 = (TelveLix.MG4LidarSource*)global::Module1.AllocateMemory(120);
     bool disposeSuccess2 = false;
     try {
     // A null allocation returns a wrapper around null rather than throwing.
@@ -45,7 +45,7 @@ public unsafe class MMG4LidarSource : Mg4SourceBase
     }
     finally  {
     // Frees the 120 bytes only when construction threw.
-    if (!disposeSuccess2) GeoEngineCLR.Module1.delete(tmp1, 120);
+    if (!disposeSuccess2) global::Module1.delete(tmp1, 120);
     }
 
     }

@@ -14,7 +14,7 @@ public abstract unsafe partial class MosaicSourceBase : MLidarSource
 }
 
 [DefaultMember("Item")]
-public unsafe class MMosaicLidarSource : MosaicSourceBase
+public unsafe partial class MMosaicLidarSource : MosaicSourceBase
 {
     public MMosaicLidarSource (MosaicLidarSourceEx* imp, [MarshalAs(UnmanagedType.U1)] bool ownimp) : base(imp, ownimp)
     {
@@ -67,7 +67,7 @@ public unsafe class MMosaicLidarSource : MosaicSourceBase
     public bool TilesHaveOneCRS() { return Module1.GeoEngineCLR_MMosaicLidarSource_TilesHaveOneCrs((TelveLix.MosaicLidarSource*)getImp()); }
     public static unsafe MMosaicLidarSource  create() {
     // Allocates 120 bytes for the extended mosaic; the wrapper owns it.
-    var tmp1 = (MosaicLidarSourceEx*)GeoEngineCLR.Module1.AllocateMemory(120);
+    var tmp1 = (MosaicLidarSourceEx*)global::Module1.AllocateMemory(120);
     bool disposeSuccess2 = false;
     try {
     MosaicLidarSourceEx* retVal = tmp1 == ((MosaicLidarSourceEx*)0)
@@ -78,7 +78,7 @@ public unsafe class MMosaicLidarSource : MosaicSourceBase
     }
     finally  {
     // Frees the block only when construction threw.
-    if (!disposeSuccess2) GeoEngineCLR.Module1.delete(tmp1, 120);
+    if (!disposeSuccess2) global::Module1.delete(tmp1, 120);
     }
 
     }
@@ -93,7 +93,7 @@ public unsafe class MMosaicLidarSource : MosaicSourceBase
     /// </summary>
     public static unsafe MMosaicLidarSource  clone(System.IntPtr mosaicLidarSource) {
     var tmp1 = (TelveLix.MosaicLidarSource*)mosaicLidarSource.ToPointer();
-    var tmp2 = (MosaicLidarSourceEx*)GeoEngineCLR.Module1.AllocateMemory(120);
+    var tmp2 = (MosaicLidarSourceEx*)global::Module1.AllocateMemory(120);
     bool disposeSuccess3 = false;
     MosaicLidarSourceEx* retVal;
     try {
@@ -106,7 +106,7 @@ public unsafe class MMosaicLidarSource : MosaicSourceBase
     finally  {
     // Releases the block if the constructor threw; the exception then propagates before assign
     // runs.
-    if (!disposeSuccess3) GeoEngineCLR.Module1.delete(tmp2, 120);
+    if (!disposeSuccess3) global::Module1.delete(tmp2, 120);
     }
     // Copies the base mosaic state, then finishClone completes setup for the extended type; this
     // order is required.

@@ -38,7 +38,7 @@ public unsafe class MPDALLidarSink : PdalSinkBase
     /// result.
     /// </summary>
     public static MPDALLidarSink  create() {
-    TelveLix.PDALLidarSink* tmp1 = (TelveLix.PDALLidarSink*)GeoEngineCLR.Module1.AllocateMemory(8);
+    TelveLix.PDALLidarSink* tmp1 = (TelveLix.PDALLidarSink*)global::Module1.AllocateMemory(8);
     bool disposeSuccess2 = false;
     try {
     // A failed allocation yields a null pointer, so the native constructor is skipped and a
@@ -52,7 +52,7 @@ public unsafe class MPDALLidarSink : PdalSinkBase
     finally  {
     // Frees the raw block only if construction threw, so memory is never leaked and never freed
     // twice.
-    if (!disposeSuccess2) GeoEngineCLR.Module1.delete(tmp1, 8);
+    if (!disposeSuccess2) global::Module1.delete(tmp1, 8);
     }
 
     }

@@ -33,7 +33,7 @@ public unsafe class MPDALLidarSource : PdalSourceBase
     /// Allocates 120 bytes and constructs the source in place; the returned wrapper owns it.
     /// </summary>
     public static MPDALLidarSource  create() {
-    TelveLix.PDALLidarSource* tmp1 = (TelveLix.PDALLidarSource*)GeoEngineCLR.Module1.AllocateMemory(120);
+    TelveLix.PDALLidarSource* tmp1 = (TelveLix.PDALLidarSource*)global::Module1.AllocateMemory(120);
     bool disposeSuccess2 = false;
     try {
     // A null allocation skips construction and the wrapper holds null, so callers must check
@@ -46,7 +46,7 @@ public unsafe class MPDALLidarSource : PdalSourceBase
     }
     finally  {
     // Runs only when construction threw, returning the 120-byte block.
-    if (!disposeSuccess2) GeoEngineCLR.Module1.delete(tmp1, 120);
+    if (!disposeSuccess2) global::Module1.delete(tmp1, 120);
     }
 
     }

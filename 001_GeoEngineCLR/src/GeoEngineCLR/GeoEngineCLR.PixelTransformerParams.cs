@@ -68,7 +68,7 @@ public unsafe class MPixel : PixelBase
     /// </summary>
     public static MPixel  create(ColorSpaceType colorSpace, System.UInt16 numBands, PixelDataTypeENUM dataType, System.IntPtr samples) {
     // Native pixel is 24 bytes, matching the size later passed to delete.
-    var tmp1 = (TelveLix.LTIPixel*)GeoEngineCLR.Module1.AllocateMemory(24);
+    var tmp1 = (TelveLix.LTIPixel*)global::Module1.AllocateMemory(24);
     bool disposeSuccess2 = false;
     try {
     TelveLix.LTIPixel* retVal = tmp1 == ((TelveLix.LTIPixel*)0)
@@ -79,7 +79,7 @@ public unsafe class MPixel : PixelBase
     }
     finally  {
     // Frees the block only when construction threw.
-    if (!disposeSuccess2) GeoEngineCLR.Module1.delete(tmp1, 24);
+    if (!disposeSuccess2) global::Module1.delete(tmp1, 24);
     }
 
     }

@@ -50,7 +50,7 @@ public unsafe partial class ScalingParamsBase : MNotifyPropertyChanged, IDisposa
 }
 
 [DefaultMember("Item")]
-public unsafe class MScalingParams : ScalingParamsBase
+public unsafe partial class MScalingParams : ScalingParamsBase
 {
     public IntPtr getIntPtrImp()
     {
@@ -65,7 +65,7 @@ public unsafe class MScalingParams : ScalingParamsBase
     /// Allocates 40 bytes and constructs the parameters in place; the wrapper owns the result.
     /// </summary>
     public static MScalingParams  create() {
-    TelveLix.ScalingParams* tmp1 = (TelveLix.ScalingParams*)GeoEngineCLR.Module1.AllocateMemory(40);
+    TelveLix.ScalingParams* tmp1 = (TelveLix.ScalingParams*)global::Module1.AllocateMemory(40);
     bool disposeSuccess2 = false;
     try {
     TelveLix.ScalingParams* retVal = tmp1 == ((TelveLix.ScalingParams*)0)
@@ -76,7 +76,7 @@ public unsafe class MScalingParams : ScalingParamsBase
     }
     finally  {
     // Frees the block only when construction threw.
-    if (!disposeSuccess2) GeoEngineCLR.Module1.delete(tmp1, 40);
+    if (!disposeSuccess2) global::Module1.delete(tmp1, 40);
     }
 
     }

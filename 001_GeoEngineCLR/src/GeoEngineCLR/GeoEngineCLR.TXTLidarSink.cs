@@ -14,7 +14,7 @@ public abstract unsafe partial class TxtSourceBase : MSingleLidarSource
 }
 
 [DefaultMember("Item")]
-public unsafe class MTXTLidarSource : TxtSourceBase
+public unsafe partial class MTXTLidarSource : TxtSourceBase
 {
     public MTXTLidarSource (TelveLix.TXTLidarSource* imp, [MarshalAs(UnmanagedType.U1)] bool ownimp) : base(imp, ownimp)
     {
@@ -31,7 +31,7 @@ public unsafe class MTXTLidarSource : TxtSourceBase
     public override bool Equals(object obj) => Module1.TxtLidarSourceEquals(this, obj as MTXTLidarSource);
     public static MTXTLidarSource  create() {
     // Allocates 144 bytes for the native text source; the wrapper owns it.
-    TelveLix.TXTLidarSource* tmp1 = (TelveLix.TXTLidarSource*)GeoEngineCLR.Module1.AllocateMemory(144);
+    TelveLix.TXTLidarSource* tmp1 = (TelveLix.TXTLidarSource*)global::Module1.AllocateMemory(144);
     bool disposeSuccess2 = false;
     try {
     // The constructor is called with a fixed true flag; a null allocation skips it and leaves the
@@ -44,7 +44,7 @@ public unsafe class MTXTLidarSource : TxtSourceBase
     }
     finally  {
     // Frees the block only if construction threw.
-    if (!disposeSuccess2) GeoEngineCLR.Module1.delete(tmp1, 144);
+    if (!disposeSuccess2) global::Module1.delete(tmp1, 144);
     }
 
     }
@@ -56,7 +56,7 @@ public unsafe class MTXTLidarSource : TxtSourceBase
     /// <summary>
     /// Write-only; forwards straight to the native object, so the wrapper must hold a live pointer.
     /// </summary>
-    public bool ForceFullInit { [param: MarshalAs(UnmanagedType.U1)] set { Module1.GeoEngineCLR_MTXTLidarSource_setForceFullInit(getImp(), value); } }
+    public bool ForceFullInit { get { return Module1.GeoEngineCLR_MTXTLidarSource_getForceFullInit(getImp()); } [param: MarshalAs(UnmanagedType.U1)] set { Module1.GeoEngineCLR_MTXTLidarSource_setForceFullInit(getImp(), value); } }
 }
 
 }

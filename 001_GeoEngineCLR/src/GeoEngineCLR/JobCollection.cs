@@ -285,18 +285,18 @@ namespace GeoEngineCLR {
             m_DictMultiHasPointFields = new MultiStateDictionary<Boolean>(this, "HasPointFields", 2, null);
             m_DictMultiHasDuplicateFields = new MultiStateDictionary<Boolean>(this, "HasDuplicateFields", 2, null);
 
-            m_DictMultiNumHeaderLines = new MultiStateDictionary<UInt32>(this, "NumHeaderLines", size, DelegateFactory.SetNumHeaderLines);
+            m_DictMultiNumHeaderLines = new MultiStateDictionary<UInt32>(this, "NumHeaderLines", size, Module1.SetNumHeaderLines);
            
-            m_DictMultiScaleX = new MultiStateDictionary<Double>(this, "ScaleX", size, DelegateFactory.SetScaleX);
-            m_DictMultiScaleY = new MultiStateDictionary<Double>(this, "ScaleY", size, DelegateFactory.SetScaleY);
-            m_DictMultiScaleZ = new MultiStateDictionary<Double>(this, "ScaleZ", size, DelegateFactory.SetScaleZ);
+            m_DictMultiScaleX = new MultiStateDictionary<Double>(this, "ScaleX", size, Module1.SetScaleX);
+            m_DictMultiScaleY = new MultiStateDictionary<Double>(this, "ScaleY", size, Module1.SetScaleY);
+            m_DictMultiScaleZ = new MultiStateDictionary<Double>(this, "ScaleZ", size, Module1.SetScaleZ);
 
             m_DictMultiPreviewFile = new MultiStateDictionary<String>(this, "PreviewFile", size, null);
-            m_DictMultiForceFullInitialization = new MultiStateDictionary<Boolean>(this, "ForceFullInitialization", 2, DelegateFactory.SetForceFullInit);
+            m_DictMultiForceFullInitialization = new MultiStateDictionary<Boolean>(this, "ForceFullInitialization", 2, Module1.SetForceFullInit);
 
-            m_DictMultiBlockSize = new MultiStateDictionary<UInt32>(this, "BlockSize", size, DelegateFactory.SetBlockSize);
-            m_DictMultiRemoveCustomVLRs = new MultiStateDictionary<Boolean>(this, "RemoveCustomVLRs", 2, DelegateFactory.SetRemoveCustomVLRs);
-            m_DictMultiSplitGPSTime = new MultiStateDictionary<Boolean>(this, "SplitGPSTime", 2, DelegateFactory.SetSplitGPSTime);
+            m_DictMultiBlockSize = new MultiStateDictionary<UInt32>(this, "BlockSize", size, Module1.SetBlockSize);
+            m_DictMultiRemoveCustomVLRs = new MultiStateDictionary<Boolean>(this, "RemoveCustomVLRs", 2, Module1.SetRemoveCustomVLRs);
+            m_DictMultiSplitGPSTime = new MultiStateDictionary<Boolean>(this, "SplitGPSTime", 2, Module1.SetSplitGPSTime);
 
             m_DictMultiInputFilePath = new MultiStateDictionary<String>(this, "InputFilePath", size, null);
             // 25 and 13 are capacity hints sized to the number of enum members, as the comment on
@@ -304,11 +304,11 @@ namespace GeoEngineCLR {
             m_DictMultiInputFileType = new MultiStateDictionary<MDataSource.FileFormat>(this, "InputFileType", 25, null);
             m_DictMultiInputFileSize = new MultiStateDictionary<Int64>(this, "InputFileSize", size, null);
             m_DictMultiNominalFileSize = new MultiStateDictionary<Int64>(this, "NominalFileSize", size, null);
-            m_DictMultiOutputFileName = new MultiStateDictionary<String>(this, "OutputFileName", size, DelegateFactory.SetOutputFileName);
-            m_DictMultiOutputFileDir = new MultiStateDictionary<String>(this, "OutputFileDir", size, DelegateFactory.SetOutputFileDir);
+            m_DictMultiOutputFileName = new MultiStateDictionary<String>(this, "OutputFileName", size, Module1.SetOutputFileName);
+            m_DictMultiOutputFileDir = new MultiStateDictionary<String>(this, "OutputFileDir", size, Module1.SetOutputFileDir);
             m_DictMultiOutputFormat = new MultiStateDictionary<OutputFormatENUM>(this, "OutputFormat", 13,null); // set these init divisions to the total output formats supported
-            m_DictMultiEachPolygonSeparate = new MultiStateDictionary<Boolean>(this, "EachPolygonSeparate", 2, DelegateFactory.SetEachPolygonSeparate);
-            m_DictMultiGeoUnits = new MultiStateDictionary<String>(this, "GeoUnits", size, DelegateFactory.SetGeoUnits);
+            m_DictMultiEachPolygonSeparate = new MultiStateDictionary<Boolean>(this, "EachPolygonSeparate", 2, Module1.SetEachPolygonSeparate);
+            m_DictMultiGeoUnits = new MultiStateDictionary<String>(this, "GeoUnits", size, Module1.SetGeoUnits);
             m_DictMultiXmin = new MultiStateDictionary<Double>(this, "Xmin", size, null);
             m_DictMultiXmax = new MultiStateDictionary<Double>(this, "Xmax", size, null);
             m_DictMultiYmin = new MultiStateDictionary<Double>(this, "Ymin", size, null);
@@ -426,7 +426,7 @@ namespace GeoEngineCLR {
                 m_DictMultiScaleZ.PushValue(info.getChannel("Z").getQuantization());
             }
 
-            m_DictMultiHasDuplicateFields.PushValue(DelegateFactory.HasDuplicateChannelNames(info));
+            m_DictMultiHasDuplicateFields.PushValue(Module1.HasDuplicateChannelNames(info));
         }
 
         /// <summary>
@@ -489,7 +489,7 @@ namespace GeoEngineCLR {
                     UInt32 undefinedCount = 0;
                     // The count is the number of jobs that accepted the format. Jobs that refuse
                     // it leave the state Indeterminate.
-                    foreach (var job in Items) if (DelegateFactory.SetOutputFormat(job, value)) ++undefinedCount;
+                    foreach (var job in Items) if (Module1.SetOutputFormat(job, value)) ++undefinedCount;
                     m_DictMultiOutputFormat[value] = undefinedCount;
                     // Compression settings are rebuilt only after every job has its new format, so
                     // they reflect it.
@@ -648,7 +648,7 @@ namespace GeoEngineCLR {
                         m_DictMultiScaleZ.Clear();
 
                         foreach (var job in Items) {
-                            var sources = DelegateFactory.GetTxtLidarSources(job);
+                            var sources = Module1.GetTxtLidarSources(job);
                             var bl1st = false;
                             foreach (var source in sources) {
                                 // Each source is checked again, because the uniform count above
@@ -726,7 +726,7 @@ namespace GeoEngineCLR {
         public virtual Boolean HasDuplicateFields {
             [return: MarshalAs(UnmanagedType.U1)]
             get {
-                return DelegateFactory.HasDuplicateChannelNames(Utils.XmlDeSerialize<PointInfo>(m_DictMultiFieldMapping.FirstValue));
+                return Module1.HasDuplicateChannelNames(Utils.XmlDeSerialize<PointInfo>(m_DictMultiFieldMapping.FirstValue));
             }
         }
         public virtual MultiState MultiHasDuplicateFields {

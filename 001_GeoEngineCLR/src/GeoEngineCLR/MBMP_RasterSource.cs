@@ -11,7 +11,7 @@ namespace GeoEngineCLR
 		private unsafe BMPRasterSource* m_imp;
 
 		protected unsafe BmpRasterSourceBase(BMPRasterSource* imp, bool ownimp)
-			: base(imp, ownimp)
+			: base((SingleRasterSource*)imp, ownimp)
 		{
 			m_imp = imp;
 		}

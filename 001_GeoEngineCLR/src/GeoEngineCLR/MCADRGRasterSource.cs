@@ -12,7 +12,7 @@ namespace GeoEngineCLR
 		private unsafe CADRGRasterSource* m_imp;
 
 		protected unsafe CadrgRasterSourceBase(CADRGRasterSource* imp, bool ownimp)
-			: base(imp, ownimp)
+			: base((SingleRasterSource*)imp, ownimp)
 		{
 			m_imp = imp;
 		}

@@ -12,7 +12,7 @@ namespace GeoEngineCLR
 		private unsafe DTEDRasterSource* m_imp;
 
 		protected unsafe DtedRasterSourceBase(DTEDRasterSource* imp, bool ownimp)
-			: base(imp, ownimp)
+			: base((SingleRasterSource*)imp, ownimp)
 		{
 			m_imp = imp;
 		}

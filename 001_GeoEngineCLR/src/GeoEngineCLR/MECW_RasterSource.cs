@@ -12,7 +12,7 @@ namespace GeoEngineCLR
 		private unsafe ECWRasterSource* m_imp;
 
 		protected unsafe EcwRasterSourceBase(ECWRasterSource* imp, bool ownimp)
-			: base(imp, ownimp)
+			: base((SingleRasterSource*)imp, ownimp)
 		{
 			m_imp = imp;
 		}

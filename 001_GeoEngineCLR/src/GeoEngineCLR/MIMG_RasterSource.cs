@@ -12,7 +12,7 @@ namespace GeoEngineCLR
 		private unsafe IMGRasterSource* m_imp;
 
 		protected unsafe ImgRasterSourceBase(IMGRasterSource* imp, bool ownimp)
-			: base(imp, ownimp)
+			: base((SingleRasterSource*)imp, ownimp)
 		{
 			m_imp = imp;
 		}

@@ -12,7 +12,7 @@ namespace GeoEngineCLR
 		private unsafe JPEG2000RasterSource* m_imp;
 
 		protected unsafe Jpeg2000RasterSourceBase(JPEG2000RasterSource* imp, bool ownimp)
-			: base(imp, ownimp)
+			: base((SingleRasterSource*)imp, ownimp)
 		{
 			m_imp = imp;
 		}

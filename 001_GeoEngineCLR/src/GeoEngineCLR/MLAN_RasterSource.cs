@@ -11,7 +11,7 @@ namespace GeoEngineCLR
 		private unsafe LANRasterSource* m_imp;
 
 		protected unsafe LanRasterSourceBase(LANRasterSource* imp, bool ownimp)
-			: base(imp, ownimp)
+			: base((SingleRasterSource*)imp, ownimp)
 		{
 			m_imp = imp;
 		}

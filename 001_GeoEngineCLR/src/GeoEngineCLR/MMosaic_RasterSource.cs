@@ -12,7 +12,7 @@ namespace GeoEngineCLR
 		private unsafe NativeMosaicRasterSource* m_imp;
 
 		protected unsafe MosaicRasterSourceBase(NativeMosaicRasterSource* imp, bool ownimp)
-			: base(imp, ownimp)
+			: base((RasterSource*)imp, ownimp)
 		{
 			m_imp = imp;
 		}

@@ -12,7 +12,7 @@ namespace GeoEngineCLR
 		private unsafe MrSIDRasterSource* m_imp;
 
 		protected unsafe MrSidRasterSourceBase(MrSIDRasterSource* imp, bool ownimp)
-			: base(imp, ownimp)
+			: base((SingleRasterSource*)imp, ownimp)
 		{
 			m_imp = imp;
 		}

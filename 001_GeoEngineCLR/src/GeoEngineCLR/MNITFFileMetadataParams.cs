@@ -20,7 +20,7 @@ namespace GeoEngineCLR
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
-        public override bool Equals(Object obj)
+        public override bool Equals(object obj)
         {
             // Native content comparison; an argument of another type arrives as null.
             return Module1.NitfFileMetadataParamsEquals(this, obj as MNITFFileMetadataParams);

@@ -12,7 +12,7 @@ namespace GeoEngineCLR
 		private unsafe NITFRasterSource* m_imp;
 
 		protected unsafe NitfRasterSourceBase(NITFRasterSource* imp, bool ownimp)
-			: base(imp, ownimp)
+			: base((SingleRasterSource*)imp, ownimp)
 		{
 			m_imp = imp;
 		}
@@ -23,7 +23,7 @@ namespace GeoEngineCLR
 		}
 	}
 
-	public class MNITFRasterSource : NitfRasterSourceBase
+	public partial class MNITFRasterSource : NitfRasterSourceBase
 	{
 		/// <summary>
 		/// Values are cast directly from the native integer, so the numbering must match

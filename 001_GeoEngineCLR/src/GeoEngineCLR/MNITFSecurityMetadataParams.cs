@@ -7,7 +7,7 @@ using TelveLix;
 namespace GeoEngineCLR
 {
     [DefaultMember("Item")]
-    public class MNITFSecurityMetadataParams : NitfSecurityMetadataHandle
+    public partial class MNITFSecurityMetadataParams : NitfSecurityMetadataHandle
     {
         public unsafe MNITFSecurityMetadataParams(NITFSecurityMetadataParams* imp, [MarshalAs(UnmanagedType.U1)] bool ownimp)
             : base(imp, ownimp)
@@ -23,7 +23,7 @@ namespace GeoEngineCLR
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
-        public override bool Equals(Object obj)
+        public override bool Equals(object obj)
         {
             // Compares native contents through a helper; a non-matching type arrives as null.
             // GetHashCode is not overridden to match.

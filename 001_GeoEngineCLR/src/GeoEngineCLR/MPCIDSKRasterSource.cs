@@ -12,7 +12,7 @@ namespace GeoEngineCLR
 		private unsafe PCIDSKRasterSource* m_imp;
 
 		protected unsafe PcidskRasterSourceBase(PCIDSKRasterSource* imp, bool ownimp)
-			: base(imp, ownimp)
+			: base((SingleRasterSource*)imp, ownimp)
 		{
 			m_imp = imp;
 		}

@@ -11,7 +11,7 @@ namespace GeoEngineCLR
 		private unsafe PNGRasterSource* m_imp;
 
 		protected unsafe PngRasterSourceBase(PNGRasterSource* imp, bool ownimp)
-			: base(imp, ownimp)
+			: base((SingleRasterSource*)imp, ownimp)
 		{
 			m_imp = imp;
 		}

@@ -1,7 +1,6 @@
 namespace GeoEngineCLR
 {
     using TelveLix.LidarAppSupport;
-    using TelveLix.LidarDSDK;
     using TelveLix.RasterViewer;
     using TelveLix.WpfUtils;
     using System;

@@ -52,15 +52,15 @@ namespace GeoEngineCLR
 
         protected int m_segmentIndex;
 
-        public string SCLAS => m_multiSCLAS.FirstValue;
+        public string SCLAS { get => m_multiSCLAS.FirstValue; set => ApplyNitfStringSetting((p, v) => p.SCLAS = v, m_multiSCLAS, "SCLAS", value); }
 
         public MultiStateSet<string> MultiSCLAS => m_multiSCLAS;
 
-        public string SCLSY => m_multiSCLSY.FirstValue;
+        public string SCLSY { get => m_multiSCLSY.FirstValue; set => ApplyNitfStringSetting((p, v) => p.SCLSY = v, m_multiSCLSY, "SCLSY", value); }
 
         public MultiStateSet<string> MultiSCLSY => m_multiSCLSY;
 
-        public string SCODE => m_multiSCODE.FirstValue;
+        public string SCODE { get => m_multiSCODE.FirstValue; set => ApplyNitfStringSetting((p, v) => p.SCODE = v, m_multiSCODE, "SCODE", value); }
 
         public MultiStateSet<string> MultiSCODE => m_multiSCODE;
 
@@ -69,55 +69,55 @@ namespace GeoEngineCLR
         /// the ones that follow read SDCTP, SDCDT, SDCXM, SDG, SDGDT, SCLTX, SCRSN, SSRDT and
         /// SCTLN.
         /// </summary>
-        public string SecurityControlHandling => m_multiSCTLH.FirstValue;
+        public string SCTLH { get => m_multiSCTLH.FirstValue; set => ApplyNitfStringSetting((p, v) => p.SCTLH = v, m_multiSCTLH, "SCTLH", value); }
 
         public MultiStateSet<string> MultiSCTLH => m_multiSCTLH;
 
-        public string SREL => m_multiSREL.FirstValue;
+        public string SREL { get => m_multiSREL.FirstValue; set => ApplyNitfStringSetting((p, v) => p.SREL = v, m_multiSREL, "SREL", value); }
 
         public MultiStateSet<string> MultiSREL => m_multiSREL;
 
-        public string DeclassificationType => m_multiSDCTP.FirstValue;
+        public string SDCTP { get => m_multiSDCTP.FirstValue; set => ApplyNitfStringSetting((p, v) => p.SDCTP = v, m_multiSDCTP, "SDCTP", value); }
 
         public MultiStateSet<string> MultiSDCTP => m_multiSDCTP;
 
-        public string DeclassificationDate => m_multiSDCDT.FirstValue;
+        public string SDCDT { get => m_multiSDCDT.FirstValue; set => ApplyNitfStringSetting((p, v) => p.SDCDT = v, m_multiSDCDT, "SDCDT", value); }
 
         public MultiStateSet<string> MultiSDCDT => m_multiSDCDT;
 
-        public string DeclassificationExemption => m_multiSDCXM.FirstValue;
+        public string SDCXM { get => m_multiSDCXM.FirstValue; set => ApplyNitfStringSetting((p, v) => p.SDCXM = v, m_multiSDCXM, "SDCXM", value); }
 
         public MultiStateSet<string> MultiSDCXM => m_multiSDCXM;
 
-        public string DowngradeLevel => m_multiSDG.FirstValue;
+        public string SDG { get => m_multiSDG.FirstValue; set => ApplyNitfStringSetting((p, v) => p.SDG = v, m_multiSDG, "SDG", value); }
 
         public MultiStateSet<string> MultiSDG => m_multiSDG;
 
-        public string DowngradeDate => m_multiSDGDT.FirstValue;
+        public string SDGDT { get => m_multiSDGDT.FirstValue; set => ApplyNitfStringSetting((p, v) => p.SDGDT = v, m_multiSDGDT, "SDGDT", value); }
 
         public MultiStateSet<string> MultiSDGDT => m_multiSDGDT;
 
-        public string ClassificationText => m_multiSCLTX.FirstValue;
+        public string SCLTX { get => m_multiSCLTX.FirstValue; set => ApplyNitfStringSetting((p, v) => p.SCLTX = v, m_multiSCLTX, "SCLTX", value); }
 
         public MultiStateSet<string> MultiSCLTX => m_multiSCLTX;
 
-        public string SCATP => m_multiSCATP.FirstValue;
+        public string SCATP { get => m_multiSCATP.FirstValue; set => ApplyNitfStringSetting((p, v) => p.SCATP = v, m_multiSCATP, "SCATP", value); }
 
         public MultiStateSet<string> MultiSCATP => m_multiSCATP;
 
-        public string SCAUT => m_multiSCAUT.FirstValue;
+        public string SCAUT { get => m_multiSCAUT.FirstValue; set => ApplyNitfStringSetting((p, v) => p.SCAUT = v, m_multiSCAUT, "SCAUT", value); }
 
         public MultiStateSet<string> MultiSCAUT => m_multiSCAUT;
 
-        public string ClassificationReason => m_multiSCRSN.FirstValue;
+        public string SCRSN { get => m_multiSCRSN.FirstValue; set => ApplyNitfStringSetting((p, v) => p.SCRSN = v, m_multiSCRSN, "SCRSN", value); }
 
         public MultiStateSet<string> MultiSCRSN => m_multiSCRSN;
 
-        public string SecuritySourceDate => m_multiSSRDT.FirstValue;
+        public string SSRDT { get => m_multiSSRDT.FirstValue; set => ApplyNitfStringSetting((p, v) => p.SSRDT = v, m_multiSSRDT, "SSRDT", value); }
 
         public MultiStateSet<string> MultiSSRDT => m_multiSSRDT;
 
-        public string SecurityControlNumber => m_multiSCTLN.FirstValue;
+        public string SCTLN { get => m_multiSCTLN.FirstValue; set => ApplyNitfStringSetting((p, v) => p.SCTLN = v, m_multiSCTLN, "SCTLN", value); }
 
         public MultiStateSet<string> MultiSCTLN => m_multiSCTLN;
 

@@ -9,7 +9,7 @@ namespace GeoEngineCLR
 		private unsafe NativeRasterSource* m_imp;
 
 		protected unsafe NativeRasterSourceBase(NativeRasterSource* imp, bool ownimp)
-			: base(imp, ownimp)
+			: base((TelveLix.RasterSource*)imp, ownimp)
 		{
 			m_imp = imp;
 		}

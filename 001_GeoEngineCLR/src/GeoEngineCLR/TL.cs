@@ -22,7 +22,7 @@ namespace GeoEngineCLR
     }
 
     [System.Reflection.DefaultMember("Item")]
-    public class MEncodeProps : EncodePropsHandle
+    public partial class MEncodeProps : EncodePropsHandle
     {
         public unsafe MEncodeProps(
           TelveLix.EncodeProps* imp,

@@ -200,7 +200,7 @@ namespace GeoEngineCLR
     /// plus the set that shows whether jobs disagree.
     /// </summary>
     [DefaultMember("Item")]
-    public class MultiTilingParams : MultiTilingBase
+    public partial class MultiTilingParams : MultiTilingBase
     {
         protected MultiStateSet<MTilingParams.MethodType> m_multiMethod = new MultiStateSet<MTilingParams.MethodType>();
         protected MultiStateSet<uint> m_multiPixelWidth = new MultiStateSet<uint>();

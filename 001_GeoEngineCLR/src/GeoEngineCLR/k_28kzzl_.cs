@@ -55,7 +55,7 @@ namespace GeoEngineCLR
     }
 
     [DefaultMember("Item")]
-    public class MTilingParams : NativeTilingParamsBase
+    public partial class MTilingParams : NativeTilingParamsBase
     {
         public enum MethodType
         {

@@ -62,7 +62,7 @@ namespace GeoEngineCLR
     }
 
     [DefaultMember("Item")]
-    public class MAOIParams : NativeAoiParamsBase
+    public partial class MAOIParams : NativeAoiParamsBase
     {
         public enum MaskColorType
         {

@@ -208,7 +208,7 @@ namespace GeoEngineCLR
     /// checking whether jobs disagree.
     /// </summary>
     [DefaultMember("Item")]
-    public class MultiScalingParams : MultiScalingBase
+    public partial class MultiScalingParams : MultiScalingBase
     {
         protected MultiStateSet<MScalingParams.MethodType> m_multiMethod = new MultiStateSet<MScalingParams.MethodType>();
         protected MultiStateSet<double> m_multiMag = new MultiStateSet<double>();

@@ -54,7 +54,7 @@ namespace GeoEngineCLR
     }
 
     [DefaultMember("Item")]
-    public class MDespecklingParams : NativeDespecklingParamsBase
+    public partial class MDespecklingParams : NativeDespecklingParamsBase
     {
         public enum DespecklingFormat
         {

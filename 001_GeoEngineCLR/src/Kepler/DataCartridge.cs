@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 
 namespace Kepler
 {
-    public class DataCartridge : IDisposable
+    public partial class DataCartridge : IDisposable
     {
         public unsafe SIDEngDataCartridge* m_pDataCart;
 

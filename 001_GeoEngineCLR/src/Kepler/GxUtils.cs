@@ -1,5 +1,4 @@
 using GeoEngineCLR;
-using TelveLix.GeoExpress.Application.Gui;
 using TelveLix.GeoExpress.Utility;
 using MDataSource = GeoEngineCLR.MDataSource;
 using System;
@@ -55,7 +54,7 @@ namespace Kepler
             if (iFormats == 0 || (iFormats & 4) != 0)
             {
                 AddOutputFormatToList(combo, Strings.GetString("JP2DISPLAY"),
-                                      OutputFormatENUM.OutputFormat_JP2);
+                                      OutputFormatENUM.JPEG2000);
             }
             if (iFormats == 0 || (iFormats & 16) != 0)
             {
@@ -99,7 +98,7 @@ namespace Kepler
         {
             if (combo == null)
             {
-                return OutputFormatENUM.OutputFormat_None;
+                return OutputFormatENUM.OUTPUT_NOTSET;
             }
             int eiFormat = 0;
             OutputFileFormatObject obj1 = (OutputFileFormatObject)combo.SelectedItem;
@@ -121,7 +120,7 @@ namespace Kepler
             {
                 return;
             }
-            if (eiFormat == OutputFormatENUM.OutputFormat_None)
+            if (eiFormat == OutputFormatENUM.OUTPUT_NOTSET)
             {
                 combo.SelectedIndex = -1;
                 return;
@@ -182,7 +181,7 @@ namespace Kepler
                     str1 = Strings.GetString("MRSID_EXTENSION");
                     break;
                 case OutputFormatENUM.OutputFormat_GMLJP2:
-                case OutputFormatENUM.OutputFormat_JP2:
+                case OutputFormatENUM.JPEG2000:
                     str1 = Strings.GetString("JPEG2000_EXTENSION");
                     break;
                 case OutputFormatENUM.OutputFormat_NITFJP2:
@@ -221,7 +220,7 @@ namespace Kepler
                     str1 = Strings.GetString("MRSID_FILTER");
                     break;
                 case OutputFormatENUM.OutputFormat_GMLJP2:
-                case OutputFormatENUM.OutputFormat_JP2:
+                case OutputFormatENUM.JPEG2000:
                     str1 = Strings.GetString("J2K_FILTER");
                     break;
                 case OutputFormatENUM.OutputFormat_NITFJP2:
@@ -253,22 +252,22 @@ namespace Kepler
         {
             if (stFileName == null)
             {
-                return StatusENUM.Failure;
+                return StatusENUM.GX_ERROR;
             }
             MDataSource.FileFormat str1 = MDataSource.GuessFormat(stFileName);
             format = str1;
-            if (str1 != MDataSource.FileFormat.None && (str1 != MDataSource.FileFormat.MOS || bAcceptAuxFiles))
+            if (str1 != MDataSource.FileFormat.Unknown && (str1 != MDataSource.FileFormat.MOS || bAcceptAuxFiles))
             {
-                return StatusENUM.Success;
+                return StatusENUM.GX_OK;
             }
             // Copied to a local first so that a handler removed on another thread cannot turn into
             // a null call between the check and the call.
             GetFileTypeDelegate unknownFileType = GxUtils.OnUnknownFileType;
             if (unknownFileType != null && unknownFileType(stFileName, bMultiple, ref format) == DialogResult.Cancel)
             {
-                return StatusENUM.Cancel;
+                return StatusENUM.GX_CANCELED;
             }
-            return StatusENUM.Success;
+            return StatusENUM.GX_OK;
         }
 
         /// <summary>
@@ -317,7 +316,7 @@ namespace Kepler
                     case LTIColorSpace.Grayscale:
                         {
                             // Grayscale with more than one band is treated as multiband.
-                            return (int)numBands <= 1 ? ColorSpaceENUM.Grayscale : ColorSpaceENUM.Multiband;
+                            return (int)numBands <= 1 ? ColorSpaceENUM.GRAYSCALE : ColorSpaceENUM.Multiband;
                         }
                     case LTIColorSpace.RGB:
                         {

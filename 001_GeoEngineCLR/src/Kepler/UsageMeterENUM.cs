@@ -1,0 +1,9 @@
+namespace Kepler
+{
+    public enum UsageMeterENUM
+    {
+        local,
+        network,
+        ECW_Cartridge
+    }
+}
