@@ -16,7 +16,7 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Media;
-using MCRS = GeoEngineCLR.MCRS;
+using MCRS = GeoEngineCLR.CoordinateReferenceSystem;
 using Microsoft.Win32;
 using Kepler;
 
@@ -47,7 +47,7 @@ namespace gxcommon_wpf
 
         public AddMosaicDialogViewModel()
         {
-            _outFormat = OutputFormatENUM.OUTPUT_FORMAT_MG4;
+            _outFormat = OutputFormatENUM.OutputFormat_MG4R;
             _doComposite = false;
             _cancelToken = new CancellationTokenSource();
             _projections = new ObservableCollection<MCRS>();
@@ -522,8 +522,8 @@ namespace gxcommon_wpf
                 // DoComposite. Compositing needs the output projection to equal the single input
                 // CRS and an MG3 or MG4 output that the builder can composite.
                 _canComposite = Equals(OutputProjection, _builder.SingleInputCRS) &&   // need to be the same projection
-                                ((_outFormat == OutputFormatENUM.OUTPUT_FORMAT_MG3 && _builder.CanCompositeMG3) ||
-                                 (_outFormat == OutputFormatENUM.OUTPUT_FORMAT_MG4 && _builder.CanCompositeMG4));
+                                ((_outFormat == OutputFormatENUM.OutputFormat_MG3 && _builder.CanCompositeMG3) ||
+                                 (_outFormat == OutputFormatENUM.OutputFormat_MG4R && _builder.CanCompositeMG4));
 
                 if (!_canComposite)
                 {
@@ -859,14 +859,14 @@ namespace gxcommon_wpf
 
                     if (DoComposite)
                     {
-                        if (SelectedOutputFormat == OutputFormatENUM.OUTPUT_FORMAT_MG3 &&
+                        if (SelectedOutputFormat == OutputFormatENUM.OutputFormat_MG3 &&
                             !_builder.CanCompositeMG3)
                         {
                             return
                                 "Composite MG3 output only supports MG2 and/or MG3 sources with identical resolution and projections.";
                         }
 
-                        if (SelectedOutputFormat == OutputFormatENUM.OUTPUT_FORMAT_MG4 &&
+                        if (SelectedOutputFormat == OutputFormatENUM.OutputFormat_MG4R &&
                             !_builder.CanCompositeMG4)
                         {
                             return "Composite MG4 output only supports MG4 sources with identical projections.";
@@ -1104,7 +1104,7 @@ namespace gxcommon_wpf
             else
             {
                 var errorMessage = string.Empty;
-                if (_mainViewModel.MainForm.AddMosaicToJobList(job, ref errorMessage, _outFormat) != StatusENUM.STATUS_SUCCESS)
+                if (_mainViewModel.MainForm.AddMosaicToJobList(job, ref errorMessage, _outFormat) != StatusENUM.GX_OK)
                 {
                     MessageBox.Show(errorMessage, "Error", MessageBoxButton.OK, MessageBoxImage.Error);
                 }

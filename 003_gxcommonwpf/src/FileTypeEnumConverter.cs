@@ -24,16 +24,16 @@ namespace gxcommon_wpf
                 switch (format.Value)
                 {
 
-                    case (GeoEngineCLR.MDataSource.FileFormat.FORMAT_XYZ):
+                    case (GeoEngineCLR.MDataSource.FileFormat.Text):
                         // Display names come from localized resources keyed by format.
                         return Kepler.Strings.GetString("TXT_LIDAR_DISPLAY");
-                    case (GeoEngineCLR.MDataSource.FileFormat.FORMAT_LAS):
+                    case (GeoEngineCLR.MDataSource.FileFormat.LAS):
                         return Kepler.Strings.GetString("LAS_LIDAR_DISPLAY");
-                    case (GeoEngineCLR.MDataSource.FileFormat.FORMAT_LAZ):
+                    case (GeoEngineCLR.MDataSource.FileFormat.LAZ):
                         return Kepler.Strings.GetString("LAZ_LIDAR_DISPLAY");
                     case (GeoEngineCLR.MDataSource.FileFormat.FORMAT_BPF):
                         return Kepler.Strings.GetString("BPF_LIDAR_DISPLAY"); 
-                    case (GeoEngineCLR.MDataSource.FileFormat.FORMAT_MRSID_G4):
+                    case (GeoEngineCLR.MDataSource.FileFormat.MG4_LIDAR):
                         return Kepler.Strings.GetString("MRSID_G4_LIDAR_DISPLAY");
                 }
             }

@@ -128,14 +128,14 @@ namespace gxcommon_wpf
           string errString = string.Empty;
 
           // First add what came in.
-          if (Kepler.DataCartridge.InstallLocalDataCartridge(Cartridge, ref errString) != StatusENUM.ok)
+          if (Kepler.DataCartridge.InstallLocalDataCartridge(Cartridge, ref errString) != StatusENUM.GX_OK)
           {
             CartridgeDescription = "Failed to add cartridge.";
             err = errString;
           }
           // Then query
           else if (UpdateDataCartridgeDescription(UsageMeterENUM.local, ref errString) !=
-                      StatusENUM.ok)
+                      StatusENUM.GX_OK)
           {
             err = errString;
           }
@@ -157,7 +157,7 @@ namespace gxcommon_wpf
           if (!string.IsNullOrEmpty(CartridgeServer))
           {
             if (UpdateDataCartridgeDescription(UsageMeterENUM.network, ref errString) !=
-                StatusENUM.ok)
+                StatusENUM.GX_OK)
             {
               err = errString;
             }
@@ -249,11 +249,11 @@ namespace gxcommon_wpf
         // The network server is tried only when the local query fails or reports no bytes
         // remaining. CartridgeServer is filled only if that network query succeeds.
         if (DataCartridge.QueryLocalECM(ref bytesRemaining, ref totalBytes, ref errString) !=
-            StatusENUM.ok ||
+            StatusENUM.GX_OK ||
             bytesRemaining <= 0)
         {
           if (DataCartridge.QueryNetworkECM(LicenseServer, ref bytesRemaining, ref totalBytes, ref errString) ==
-              StatusENUM.ok)
+              StatusENUM.GX_OK)
           {
             CartridgeServer = LicenseServer; // Auto fill for convenience.
           }
@@ -286,14 +286,14 @@ namespace gxcommon_wpf
 
     public StatusENUM UpdateDataCartridgeDescription(UsageMeterENUM usageMeter, ref string errString)
     {
-      StatusENUM status = StatusENUM.ok;
+      StatusENUM status = StatusENUM.GX_OK;
       long bytesRemaining = 0, totalBytes = 0;
 
       if (usageMeter == UsageMeterENUM.local)
       {
-        if (DataCartridge.QueryLocalECM(ref bytesRemaining, ref totalBytes, ref errString) != StatusENUM.ok)
+        if (DataCartridge.QueryLocalECM(ref bytesRemaining, ref totalBytes, ref errString) != StatusENUM.GX_OK)
         {
-          status = StatusENUM.error;
+          status = StatusENUM.GX_ERROR;
           CartridgeDescription = "Failed to query local cartridge.";
         }
         else
@@ -304,9 +304,9 @@ namespace gxcommon_wpf
         }
       }
       else if (DataCartridge.QueryNetworkECM(CartridgeServer, ref bytesRemaining, ref totalBytes, ref errString) !=
-               StatusENUM.ok)
+               StatusENUM.GX_OK)
       {
-        status = StatusENUM.error;
+        status = StatusENUM.GX_ERROR;
         CartridgeDescription = string.Format("Error connecting to ECM server '{0}'.", CartridgeServer);
       }
       else
@@ -315,7 +315,7 @@ namespace gxcommon_wpf
       }
 
       // Every call sets CartridgeValid, which drives the cartridge Ok button.
-      CartridgeValid = status == StatusENUM.ok;
+      CartridgeValid = status == StatusENUM.GX_OK;
 
       return status;
     }

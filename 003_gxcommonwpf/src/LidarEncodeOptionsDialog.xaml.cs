@@ -4,6 +4,7 @@ using System.IO;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using System.Windows;
+using System.Windows.Controls;
 using System.Windows.Input;
 using GeoEngineCLR;
 using Kepler;
@@ -192,10 +193,10 @@ namespace gxcommon_wpf
     /// </summary>
     public static bool ShowLidarEncodeOptionsDialog(JobCollection jobCollection, IGxMainForm mainForm)
     {
-      var isLidarEncode = jobCollection.OutputFormat == OutputFormatENUM.oLAS
+      var isLidarEncode = jobCollection.OutputFormat == OutputFormatENUM.OutputFormat_LAS
         && jobCollection.MultiOutputFormat == MultiState.Identical;
       var textLidarEncode = (jobCollection.MultiLidarText == MultiState.Identical && jobCollection.MultiFieldCount == MultiState.Identical);
-      return mainForm.ShowLidarEncodeOptionsDialog(isLidarEncode ? jobCollection : null, textLidarEncode ? jobCollection : null) == StatusENUM.statusOK;
+      return mainForm.ShowLidarEncodeOptionsDialog(isLidarEncode ? jobCollection : null, textLidarEncode ? jobCollection : null) == StatusENUM.GX_OK;
     }
   }
 }

@@ -16,7 +16,7 @@ namespace gxcommon_wpf
     /// 
     /// For example, if you want to bind to the file name base (without
     /// the extension), declare the converter with
-    /// WhichPathPart="FileNameBase" and the xaml looks like this:
+    /// WhichPathPart="FileNameNoExt" and the xaml looks like this:
     /// 
     /// Text="{Binding Path=SomePathString,
     ///               Converter={StaticResource pathParsingConverter}}"
@@ -30,7 +30,7 @@ namespace gxcommon_wpf
         /// </summary>
         public enum PathParts
         {
-            FullPath, Directory, FileName, FileNameBase, Extension
+            FullPath, FolderPath, FileNameAndExt, FileNameNoExt, Extension
         }
 
         public PathParts WhichPathPart { get; set; }
@@ -49,11 +49,11 @@ namespace gxcommon_wpf
                     // GetFullPath resolves relative paths against the process's current directory,
                     // and it can throw on paths with invalid characters.
                     return System.IO.Path.GetFullPath( filename );
-                case PathParts.Directory:
+                case PathParts.FolderPath:
                     return System.IO.Path.GetDirectoryName( filename );
-                case PathParts.FileName:
+                case PathParts.FileNameAndExt:
                     return System.IO.Path.GetFileName( filename );
-                case PathParts.FileNameBase:
+                case PathParts.FileNameNoExt:
                     return System.IO.Path.GetFileNameWithoutExtension( filename );
                 case PathParts.Extension:
                     return System.IO.Path.GetExtension( filename );

@@ -21,7 +21,7 @@ public class PauseOrPlayColorConverter : IValueConverter
             case RunningJobState.StatusType.Running:
                 color = "DarkOrange";
                 break;
-            case RunningJobState.StatusType.Success:
+            case RunningJobState.StatusType.Completed:
                 color = "LimeGreen";
                 break;
             default:

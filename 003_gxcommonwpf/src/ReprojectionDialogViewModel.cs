@@ -8,6 +8,7 @@ using System.Runtime.CompilerServices;
 using System.Windows.Input;
 using GeoEngineCLR;
 using TelveLix.Types;
+using MCRS = GeoEngineCLR.CoordinateReferenceSystem;
 
 namespace gxcommon_wpf
 {
@@ -121,7 +122,7 @@ namespace gxcommon_wpf
                     MEncodeProps encodeProps = job.DataSink as MEncodeProps;
                     // Scaling also counts as tiling here because validation resets the scaling
                     // method to None. The warning lists both under "output tiling".
-                    _hasTiling = _hasTiling || encodeProps.TilingParams.Method != MTilingParams.MethodType.NotTiled || encodeProps.ScalingParams.Method != MScalingParams.MethodType.None;
+                    _hasTiling = _hasTiling || encodeProps.TilingParams.Method != MTilingParams.MethodType.None || encodeProps.ScalingParams.Method != MScalingParams.MethodType.None;
                     _hasAOI = _hasAOI || encodeProps.AOI != null;
 
                     MMosaicRasterSource mosaic = rasterSource as MMosaicRasterSource;
@@ -193,9 +194,9 @@ namespace gxcommon_wpf
 
             ResampleMethods = new Dictionary<ResampleMethodType, string>()
             {
-                { ResampleMethodType.BIL, EnumDescriptions.GetAttributeDescription(ResampleMethodType.BIL) },
-                { ResampleMethodType.NearestNeighbor, EnumDescriptions.GetAttributeDescription(ResampleMethodType.NearestNeighbor) },
-                { ResampleMethodType.Cubic, EnumDescriptions.GetAttributeDescription(ResampleMethodType.Cubic) }
+                { ResampleMethodType.RESAMPLE_BILINEAR, EnumDescriptions.GetAttributeDescription(ResampleMethodType.RESAMPLE_BILINEAR) },
+                { ResampleMethodType.RESAMPLE_NEAREST, EnumDescriptions.GetAttributeDescription(ResampleMethodType.RESAMPLE_NEAREST) },
+                { ResampleMethodType.RESAMPLE_BICUBIC, EnumDescriptions.GetAttributeDescription(ResampleMethodType.RESAMPLE_BICUBIC) }
             };
 
 

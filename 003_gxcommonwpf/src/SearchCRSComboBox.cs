@@ -6,6 +6,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using System.Xml.Serialization;
+using MCRS = GeoEngineCLR.CoordinateReferenceSystem;
 
 /// <summary>
 /// Follow steps 1a or 1b and then 2 to use this custom control in a XAML file.

@@ -3,6 +3,7 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
+using MCRS = GeoEngineCLR.CoordinateReferenceSystem;
 
 namespace gxcommon_wpf
 {

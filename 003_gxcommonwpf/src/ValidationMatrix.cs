@@ -54,7 +54,7 @@ namespace gxcommon_wpf
     /// </summary>
     public static List<OutputFormatConstraints> OutputFormatMatrix = new List<OutputFormatConstraints>()
     {
-      new OutputFormatConstraints() { OutputFormat = Kepler.OutputFormatENUM.NITF,
+      new OutputFormatConstraints() { OutputFormat = Kepler.OutputFormatENUM.OutputFormat_NITF,
         SupportsLidarInputs = true, SupportsRasterInputs = false, SupportsSignedData = true, SupportsFloatingPointData = true, SupportsCompositeMosaic = false,
         SupportsCMYK = false, Supports16BitCMYK = false },
       new OutputFormatConstraints() { OutputFormat = Kepler.OutputFormatENUM.GeoPDF,
@@ -63,7 +63,7 @@ namespace gxcommon_wpf
       new OutputFormatConstraints() { OutputFormat = Kepler.OutputFormatENUM.MrSID11,
         SupportsLidarInputs = false, SupportsRasterInputs = true, SupportsSignedData = false, SupportsFloatingPointData = false, SupportsCompositeMosaic = true,
         SupportsCMYK = true, Supports16BitCMYK = true },
-      new OutputFormatConstraints() { OutputFormat = Kepler.OutputFormatENUM.GeoTIFF,
+      new OutputFormatConstraints() { OutputFormat = Kepler.OutputFormatENUM.OutputFormat_GeoTIFF,
         SupportsLidarInputs = false, SupportsRasterInputs = true, SupportsSignedData = false, SupportsFloatingPointData = true, SupportsCompositeMosaic = false,
         SupportsCMYK = true, Supports16BitCMYK = false },
       new OutputFormatConstraints() { OutputFormat = Kepler.OutputFormatENUM.MrSID2,
@@ -75,10 +75,10 @@ namespace gxcommon_wpf
       new OutputFormatConstraints() { OutputFormat = Kepler.OutputFormatENUM.ecww,
         SupportsLidarInputs = false, SupportsRasterInputs = true, SupportsSignedData = true, SupportsFloatingPointData = false, SupportsCompositeMosaic = false,
         SupportsCMYK = false, Supports16BitCMYK = false },
-      new OutputFormatConstraints() { OutputFormat = Kepler.OutputFormatENUM.LAS,
+      new OutputFormatConstraints() { OutputFormat = Kepler.OutputFormatENUM.OutputFormat_LAS,
         SupportsLidarInputs = true, SupportsRasterInputs = false, SupportsSignedData = true, SupportsFloatingPointData = true, SupportsCompositeMosaic = false,
         SupportsCMYK = false, Supports16BitCMYK = false },
-      new OutputFormatConstraints() { OutputFormat = Kepler.OutputFormatENUM.LAZ,
+      new OutputFormatConstraints() { OutputFormat = Kepler.OutputFormatENUM.OutputFormat_LAZ,
         SupportsLidarInputs = true, SupportsRasterInputs = false, SupportsSignedData = true, SupportsFloatingPointData = true, SupportsCompositeMosaic = false,
         SupportsCMYK = false, Supports16BitCMYK = false },
       new OutputFormatConstraints() { OutputFormat = Kepler.OutputFormatENUM.TXT,

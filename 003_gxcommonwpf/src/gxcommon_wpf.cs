@@ -29,7 +29,7 @@ namespace gxcommon_wpf
 
             //Node properties
             Name = settings.stDisplayName;
-            CurrentRunState = RunningJobState.StatusType.STATUS_READY;
+            CurrentRunState = RunningJobState.StatusType.Ready;
 
             //LegalMove delegate- this delegate returns true if the drop target is valid
             IsLegalMove = isLegalMove;
@@ -67,31 +67,31 @@ namespace gxcommon_wpf
                 string statusMsg = string.Format("{0} ", Name);
                 switch (_currentRunState)
                 {
-                    case RunningJobState.StatusType.STATUS_READY:
+                    case RunningJobState.StatusType.Ready:
                         resourceName = "jobready.png";
                         statusMsg += "is ready to run but has not been queued.";
                         break;
-                    case RunningJobState.StatusType.STATUS_WAITING:
+                    case RunningJobState.StatusType.Queued:
                         resourceName = "jobwaiting.png";
                         statusMsg += "has been queued to run but has not started yet.";
                         break;
-                    case RunningJobState.StatusType.STATUS_RUNNING:
+                    case RunningJobState.StatusType.Running:
                         resourceName = "jobprocessing.png";
                         statusMsg += "is running.";
                         break;
-                    case RunningJobState.StatusType.STATUS_PAUSED:
+                    case RunningJobState.StatusType.Paused:
                         resourceName = "jobwaiting.png";
                         statusMsg += "is paused.";
                         break;
-                    case RunningJobState.StatusType.STATUS_COMPLETE:
+                    case RunningJobState.StatusType.Completed:
                         resourceName = "jobcomplete.png";
                         statusMsg += "has completed successfully.";
                         break;
-                    case RunningJobState.StatusType.STATUS_FAILED:
+                    case RunningJobState.StatusType.Failed:
                         resourceName = "joberror.png";
                         statusMsg += "has failed. You can try to fix the cause and re-run it.";
                         break;
-                    case RunningJobState.StatusType.STATUS_CANCELLED:
+                    case RunningJobState.StatusType.Canceled:
                         resourceName = "jobnotready.png";
                         statusMsg += "was cancelled. You can re-run it.";
                         break;

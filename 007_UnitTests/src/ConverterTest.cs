@@ -16,6 +16,7 @@ namespace UnitTests
 		/// Tests that the path-parsing converter is working correctly for several types of inputs
 		/// </summary>
 		[TestMethod]
+		[TestCategory("WPF")]
 		public void PathParsingConverterTest()
 		{
 			// A drive-rooted Windows path with two folders and one extension, so every part has a

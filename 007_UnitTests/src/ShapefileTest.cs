@@ -33,7 +33,7 @@ namespace UnitTests
 			} 
 
 			MEncodeJob job = MEncodeJob.create();
-			job.DataSource = MSingleRasterSource.create(_testImages + @"bluemarble\bm2002\bm_world.sid", MDataSource.FileFormat.SID);
+			job.DataSource = MSingleRasterSource.create(_testImages + @"bluemarble\bm2002\bm_world.sid", MDataSource.FileFormat.MRSID);
 			// Image properties are set up before the cropping view model is built from the job.
 			job.RasterSource.SetupInputImageProps(null);
 			_cropViewModel = new CroppingDialogViewModel(job);
@@ -42,6 +42,7 @@ namespace UnitTests
 		public TestContext TestContext { get; set; }
 
 		[TestMethod]
+		[TestCategory("WPF")]
 		public async Task TestShapefile()
 		{
 			string[] shapefiles = Directory.GetFiles((_testImages + @"Shapefiles\Seattle_GAT"), @"*.shp", SearchOption.AllDirectories);

@@ -1,0 +1,88 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.IO;
+using System.Runtime.CompilerServices;
+using System.Threading.Tasks;
+using System.Windows.Input;
+using gxcommon_wpf.Annotations;
+
+namespace gxcommon_wpf
+{
+    /// <summary>
+    /// Adds files to the job list one at a time through the main form, reporting progress, until
+    /// all are added or the user cancels.
+    /// </summary>
+    public class AddFilesViewModel : INotifyPropertyChanged
+    {
+        private int _fileCount;
+        private int _filesDone;
+        private string _currentFile;
+        private bool _isCancelled;
+
+        /// <summary>Raised when the adding stops; the argument is false when it was cancelled.</summary>
+        public event Action<bool> Finished;
+
+        public int FileCount
+        {
+            get => _fileCount;
+            private set
+            {
+                _fileCount = value;
+                Notify();
+            }
+        }
+
+        public int FilesDone
+        {
+            get => _filesDone;
+            private set
+            {
+                _filesDone = value;
+                Notify();
+            }
+        }
+
+        public string CurrentFile
+        {
+            get => _currentFile;
+            private set
+            {
+                _currentFile = value;
+                Notify();
+            }
+        }
+
+        public ICommand CancelCommand => new RelayCommand(o => _isCancelled = true);
+
+        /// <summary>
+        /// Runs on the caller's (the form's) thread; it yields before each file so the progress
+        /// window can show and respond between files.
+        /// </summary>
+        public async Task AddFilesAsync(IList<string> files, IGxMainForm form)
+        {
+            FileCount = files.Count;
+            FilesDone = 0;
+            foreach (var file in files)
+            {
+                await Task.Yield();
+                if (_isCancelled)
+                {
+                    break;
+                }
+                CurrentFile = Path.GetFileName(file);
+                form.AddFileToCurrentJobList(file);
+                FilesDone++;
+            }
+            Finished?.Invoke(!_isCancelled);
+        }
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        [NotifyPropertyChangedInvocator]
+        protected virtual void Notify([CallerMemberName] string propertyName = null)
+        {
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+        }
+    }
+}
