@@ -31,6 +31,99 @@ namespace Kepler
 		private bool m_bIsRGB;
 		private AreaOfInterestObject m_pAOI;
 		
+		/// <summary>
+		/// Edits the mask colour of one area of interest. A custom colour needs an RGB image, so the
+		/// Custom choice is offered only when bIsRGB is set.
+		/// </summary>
+		public unsafe AOIMaskColorDlg(AreaOfInterestObject pAOI, bool bHasBackground, bool bHasTransparency, bool bIsRGB)
+		{
+			InitializeComponent();
+			Icon = Globals.GetIcon();
+
+			m_pAOI = pAOI;
+			m_bHasBackground = bHasBackground;
+			m_bHasTransparency = bHasTransparency;
+			m_bIsRGB = bIsRGB;
+			m_bDirty = false;
+
+			m_bIgnoreHandlers = true;
+			RadioCustom.Enabled = m_bIsRGB;
+			EditRed.Text = "0";
+			EditGreen.Text = "0";
+			EditBlue.Text = "0";
+
+			GeoEngineCLR.MAOIParams aoi = (m_pAOI != null && m_pAOI.aoi != null) ? GeoEngineCLR.MAOIParams.wrap(m_pAOI.aoi, false) : null;
+			GeoEngineCLR.MAOIParams.MaskColorType eiColor = (aoi != null) ? aoi.MaskColor : GeoEngineCLR.MAOIParams.MaskColorType.Black;
+			if (eiColor == GeoEngineCLR.MAOIParams.MaskColorType.Custom && m_bIsRGB)
+			{
+				RadioCustom.Checked = true;
+				GeoEngineCLR.MPixel pixel = aoi.MaskPixel;
+				if (pixel != null && pixel.getImp() != null && pixel.getImp()->getNumBands() >= 3)
+				{
+					EditRed.Text = Convert.ToString((int)pixel.getImp()->GetSampleRef(0).getValue());
+					EditGreen.Text = Convert.ToString((int)pixel.getImp()->GetSampleRef(1).getValue());
+					EditBlue.Text = Convert.ToString((int)pixel.getImp()->GetSampleRef(2).getValue());
+				}
+			}
+			else if (eiColor == GeoEngineCLR.MAOIParams.MaskColorType.White)
+			{
+				RadioWhite.Checked = true;
+			}
+			else
+			{
+				RadioBlack.Checked = true;
+			}
+			GroupMaskColor.Enabled = RadioCustom.Enabled && RadioCustom.Checked;
+			m_bIgnoreHandlers = false;
+		}
+
+		/// <summary>
+		/// Writes the chosen colour into the area of interest. A custom colour needs three values
+		/// from 0 to 255; otherwise the box at fault gets the focus and nothing is written.
+		/// </summary>
+		private unsafe bool ValidateAndSave()
+		{
+			if (!m_bDirty || m_pAOI == null || m_pAOI.aoi == null)
+				return true;
+
+			GeoEngineCLR.MAOIParams aoi = GeoEngineCLR.MAOIParams.wrap(m_pAOI.aoi, false);
+			if (RadioCustom.Enabled && RadioCustom.Checked)
+			{
+				int[] rgb = new int[3];
+				TextBox[] edits = { EditRed, EditGreen, EditBlue };
+				for (int i = 0; i < 3; i++)
+				{
+					if (!int.TryParse(edits[i].Text, out rgb[i]) || rgb[i] < 0 || rgb[i] > 255)
+					{
+						Module1.ShowMessage(Strings.GetString("VAL_INVALIDMASKCOLOR_MSG"), true);
+						edits[i].Focus();
+						edits[i].SelectAll();
+						return false;
+					}
+				}
+
+				TelveLix.LTIPixel* pixel = (TelveLix.LTIPixel*)global::Module1.@new(24uL);
+				*pixel = new TelveLix.LTIPixel(LTIColorSpace.RGB, 3, LTIDataType.LTI_DATATYPE_UINT8, null);
+				for (int i = 0; i < 3; i++)
+					pixel->GetSampleRef(i).SetV(rgb[i]);
+
+				// The area keeps its own copy of the pixel.
+				GeoEngineCLR.MPixel maskPixel = GeoEngineCLR.MPixel.wrap(pixel, true);
+				aoi.MaskPixel = maskPixel;
+				maskPixel.Dispose();
+				aoi.MaskColor = GeoEngineCLR.MAOIParams.MaskColorType.Custom;
+			}
+			else if (RadioWhite.Checked)
+			{
+				aoi.MaskColor = GeoEngineCLR.MAOIParams.MaskColorType.White;
+			}
+			else
+			{
+				aoi.MaskColor = GeoEngineCLR.MAOIParams.MaskColorType.Black;
+			}
+			return true;
+		}
+
 		private void DisposeComponents()
 		{
 			var container = components;

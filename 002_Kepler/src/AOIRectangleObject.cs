@@ -6,6 +6,11 @@ namespace Kepler
     /// </summary>
     public class AOIRectangleObject : AreaOfInterestObject
     {
+        public unsafe AOIRectangleObject()
+            : base()
+        {
+        }
+
         public unsafe AOIRectangleObject(TelveLix.AOIParams* a)
             : base(a)
         {

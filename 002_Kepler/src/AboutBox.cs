@@ -96,6 +96,22 @@ namespace Kepler
             }
         }
 
+        /// <summary>
+        /// Opens the vendor's site, whose address is the link's own text.
+        /// </summary>
+        private void TelveLixLink_Click(object sender, EventArgs e)
+        {
+            this.TelveLixLink.LinkVisited = true;
+            try
+            {
+                System.Diagnostics.Process.Start(this.TelveLixLink.Text);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+            }
+        }
+
         private void DisposeComponents()
         {
             if (this.components != null)

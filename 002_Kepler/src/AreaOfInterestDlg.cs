@@ -65,9 +65,9 @@ namespace Kepler
         /// </summary>
         public AreaOfInterestDlg(EncodeSettings settings)
         {
-            m_pSourceImageDims = settings.job.get_psd_src_image_dims();
+            m_pSourceImageDims = Module1.GetImageProps(settings.EncodeJob);
             m_pEncodeSettings = settings;
-            TelveLix.SimpleImageStageManager* imageManagerruntimeVariableName = new TelveLix.SimpleImageStageManager();
+            TelveLix.SimpleImageStageManager* imageManagerruntimeVariableName = TelveLix.SimpleImageStageManager.create();
             
             m_imageManager = imageManagerruntimeVariableName;
 
@@ -1030,8 +1030,8 @@ namespace Kepler
 
             // The pixel is allocated in unmanaged memory, and whoever receives it becomes
             // responsible for freeing it.
-            TelveLix.LTIPixel* pixel = new TelveLix.LTIPixel(LTIColorSpace.RGB, 3,
-                LTIDataType.UINT8, null);
+            TelveLix.LTIPixel* pixel = (TelveLix.LTIPixel*)global::Module1.@new(24uL); *pixel = new TelveLix.LTIPixel(LTIColorSpace.RGB, 3,
+                LTIDataType.LTI_DATATYPE_UINT8, null);
 
             pixel->GetSampleRef(0).SetV(iRed);
             pixel->GetSampleRef(1).SetV(iGreen);

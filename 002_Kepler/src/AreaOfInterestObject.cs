@@ -98,6 +98,17 @@ namespace Kepler
         }
 
         // ***********************************************************************
+        // Frees the native parameters (and their 56-byte block); a second call finds null.
+        private unsafe void ceq()
+        {
+            if (aoi != null)
+            {
+                global::Module1.delete(aoi, 56uL);
+                aoi = null;
+            }
+        }
+
+        // ***********************************************************************
         public void Dispose()
         {
             Dispose(true);

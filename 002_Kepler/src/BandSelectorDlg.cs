@@ -385,6 +385,65 @@ namespace Kepler
             this.ComboGray.Items.Clear();
         }
 
+        /// <summary>
+        /// Shows the display props of the job (those of the encode preview when bEncodePreview)
+        /// with one entry per band of its image; no job leaves the controls reset.
+        /// </summary>
+        public void SetControls(EncodeSettings props, bool bEncodePreview)
+        {
+            bIgnoreHandlers = true;
+
+            GeoEngineCLR.MRasterSource source = (props != null && props.EncodeJob != null) ? props.EncodeJob.RasterSource : null;
+            DisplayProps display = (props == null) ? null : (bEncodePreview ? props.GetPreviewDisplayProps() : props.GetSourceDisplayProps());
+            int iNumBands = (source != null) ? source.NumBands : 0;
+
+            ResetControls();
+            if (display != null && iNumBands > 0)
+            {
+                ImageControlDlg.PopulateBandComboBox(ComboRed, iNumBands, false, false, false);
+                ImageControlDlg.PopulateBandComboBox(ComboGreen, iNumBands, false, false, false);
+                ImageControlDlg.PopulateBandComboBox(ComboBlue, iNumBands, false, false, false);
+                ImageControlDlg.PopulateBandComboBox(ComboGray, iNumBands, false, true, false);
+
+                // Bands not chosen yet start as the first three (or the first, for gray).
+                ImageControlDlg.SelectBand(ComboRed, display.GetRedBand() > 0 ? display.GetRedBand() : 1, iNumBands);
+                ImageControlDlg.SelectBand(ComboGreen, display.GetGreenBand() > 0 ? display.GetGreenBand() : Math.Min(2, iNumBands), iNumBands);
+                ImageControlDlg.SelectBand(ComboBlue, display.GetBlueBand() > 0 ? display.GetBlueBand() : Math.Min(3, iNumBands), iNumBands);
+                ImageControlDlg.SelectBand(ComboGray, display.GetGrayBand() > 0 ? display.GetGrayBand() : 1, iNumBands);
+
+                PanelBandSelector.Enabled = true;
+                if (display.GetDisplayCS() == ColorSpaceENUM.RGB)
+                    RadioViewRGB.Checked = true;
+                else if (display.GetDisplayCS() == ColorSpaceENUM.GRAYSCALE)
+                    RadioViewGrayscale.Checked = true;
+                else
+                    RadioViewDefault.Checked = true;
+            }
+
+            bIgnoreHandlers = false;
+        }
+
+        /// <summary>
+        /// Writes the chosen view and bands into props.
+        /// </summary>
+        public void UpdateDisplayProps(EncodeSettings settings, DisplayProps props)
+        {
+            if (props == null)
+                return;
+
+            if (RadioViewRGB.Checked)
+                props.SetDisplayCS(ColorSpaceENUM.RGB);
+            else if (RadioViewGrayscale.Checked)
+                props.SetDisplayCS(ColorSpaceENUM.GRAYSCALE);
+            else
+                props.SetDisplayCS(ColorSpaceENUM.None);
+
+            props.SetRedBand(ImageControlDlg.GetSelectedBand(ComboRed));
+            props.SetGreenBand(ImageControlDlg.GetSelectedBand(ComboGreen));
+            props.SetBlueBand(ImageControlDlg.GetSelectedBand(ComboBlue));
+            props.SetGrayBand(ImageControlDlg.GetSelectedBand(ComboGray));
+        }
+
         private void RaiseChangeEvent()
         {
             if (m_changeHandler != null)

@@ -215,7 +215,7 @@ namespace Kepler
             BrightnessSliderControl slider = m_slider;
             if (slider == null)
             {
-                return StatusENUM.FAILURE;
+                return StatusENUM.GX_ERROR;
             }
 
             int max = slider.GetMaximumValue();
@@ -241,7 +241,7 @@ namespace Kepler
             EditValue.Refresh();
 
             m_bIgnoreChange = false;
-            return StatusENUM.SUCCESS;
+            return StatusENUM.GX_OK;
         }
 
         public StatusENUM ConvertBrightnessToControlValue(double dBrightness, double dContrast, int* iValue)
@@ -250,7 +250,7 @@ namespace Kepler
             // The output pointer is left untouched in that case.
             if (dContrast <= 0.0)
             {
-                return StatusENUM.FAILURE;
+                return StatusENUM.GX_ERROR;
             }
 
             // This inverts GetBrightnessFromControlValue. For 8-bit data dc is 128, so contrast 2
@@ -274,7 +274,7 @@ namespace Kepler
             double dRelativeValue = dx / dc;
             *iValue = (int)(m_slider.GetMaximumValue() * dRelativeValue);
 
-            return StatusENUM.SUCCESS;
+            return StatusENUM.GX_OK;
         }
 
         public StatusENUM ConvertContrastToControlValue(double dContrast, int* iValue)
@@ -298,7 +298,7 @@ namespace Kepler
             double dRelativeValue = Math.Log10(dContrast) / m_dContrastExponentMax;
             *iValue = (int)(m_slider.GetMaximumValue() * dRelativeValue);
 
-            return StatusENUM.SUCCESS;
+            return StatusENUM.GX_OK;
         }
 
         /// <summary>

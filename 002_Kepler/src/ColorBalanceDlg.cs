@@ -350,17 +350,17 @@ namespace Kepler {
       bool bMatchToJob = false;
       bool bCmbMatchBands = true;
       switch (GetSelectedMatchMethod()) {
-        case HistogramMatchENUM.HISTOGRAM_MATCH_NONE:
+        case HistogramMatchENUM.NONE:
           bCmbMatchBands = false;
           break;
-        case HistogramMatchENUM.HISTOGRAM_MATCH_ENTIRE_IMAGE:
+        case HistogramMatchENUM.HISTOGRAMMATCH_EACHOTHER:
           // With exactly one tile selected, entire-image matching is disabled. Zero tiles (the
           // whole mosaic) or two or more tiles enable it.
           if (ListViewTiles.SelectedItems.Count != 1) {
             bEnabled = true;
           }
           break;
-        case HistogramMatchENUM.HISTOGRAM_MATCH_TILE:
+        case HistogramMatchENUM.HISTOGRAMMATCH_TOTILE:
           bMatchToTile = true;
           // Tile matching is enabled only after a source tile has been set, which leaves
           // LabelSourceTileName non-empty.
@@ -369,7 +369,7 @@ namespace Kepler {
           }
           UpdateSelectSourceTileButton();
           break;
-        case HistogramMatchENUM.HISTOGRAM_MATCH_FILE:
+        case HistogramMatchENUM.HISTOGRAMMATCH_TOFILE:
           bMatchToFile = true;
           if (EditSourceFile.Text.Length > 0 && m_bSourceFileChanged) {       // File changed
             bEnabled = true;
@@ -397,7 +397,7 @@ namespace Kepler {
     }
 
     private void UpdateSelectSourceTileButton() {
-      if (GetSelectedMatchMethod() == HistogramMatchENUM.HISTOGRAM_MATCH_TILE &&
+      if (GetSelectedMatchMethod() == HistogramMatchENUM.HISTOGRAMMATCH_TOTILE &&
               ListViewTiles.SelectedItems.Count == 1) {
         BtnSetSelectedTile.Enabled = true;
       } else {

@@ -356,10 +356,10 @@ namespace Kepler
 
       // default color space
       global::Module1.PopulateColorSpaces(ComboColorSpace, 10);
-      global::Module1.SelectColorSpace(ComboColorSpace, TargetColorSpaceENUM.TargetColorSpaceTRANSPARENCY);
+      global::Module1.SelectColorSpace(ComboColorSpace, TargetColorSpaceENUM.RGB);
 
       // The colour space is passed in directly rather than read back from the combo.
-      UpdateBandList(TargetColorSpaceENUM.TargetColorSpaceTRANSPARENCY);
+      UpdateBandList(TargetColorSpaceENUM.RGB);
 
       UpdateEditNumBandsButton();
       UpdateEditFileNameButton();
@@ -407,7 +407,7 @@ namespace Kepler
     private void UpdateBandList(TargetColorSpaceENUM eiColorSpace)
     {
       // TRANSPARENCY always has exactly three bands, whatever count was set before.
-      if (eiColorSpace == TargetColorSpaceENUM.TargetColorSpaceTRANSPARENCY)
+      if (eiColorSpace == TargetColorSpaceENUM.RGB)
       {
         m_iNumBands = 3;
       }
@@ -436,14 +436,14 @@ namespace Kepler
       }
 
       // label the list
-      if (eiColorSpace == TargetColorSpaceENUM.TargetColorSpaceTRANSPARENCY)
+      if (eiColorSpace == TargetColorSpaceENUM.RGB)
       {
         // These three indexes exist because m_iNumBands was forced to 3 above.
         ListViewBands.Items[0].Text = Strings.GetString("LIST_TRANSPARENCY_RED");
         ListViewBands.Items[1].Text = Strings.GetString("LIST_TRANSPARENCY_GREEN");
         ListViewBands.Items[2].Text = Strings.GetString("LIST_TRANSPARENCY_BLUE");
       }
-      else if (eiColorSpace == TargetColorSpaceENUM.TargetColorSpaceGRAYSCALE)
+      else if (eiColorSpace == TargetColorSpaceENUM.MULTISPECTRAL)
       {
         for (int i = 0; i < m_iNumBands; i++)
         {
@@ -494,7 +494,7 @@ namespace Kepler
     private void UpdateEditNumBandsButton()
     {
       // Only GRAYSCALE allows a user-chosen band count; other spaces keep the button disabled.
-      if (global::Module1.GetSelectedColorSpace(ComboColorSpace) == TargetColorSpaceENUM.TargetColorSpaceGRAYSCALE)
+      if (global::Module1.GetSelectedColorSpace(ComboColorSpace) == TargetColorSpaceENUM.MULTISPECTRAL)
       {
         BtnEditNumBands.Enabled = true;
       }
@@ -540,6 +540,105 @@ namespace Kepler
         return ListViewBands.SelectedItems[0].SubItems[1].Text;
       }
       return null;
+    }
+
+    //***************************************************************************************
+    private void BtnImageSegment_Click(object sender, System.EventArgs e)
+    {
+      string stFileName = GetSelectedFileName();
+      if (stFileName == null || stFileName.Length == 0)
+        return;
+
+      MNITFRasterSource nitfSource = MDataSource.create(stFileName, MDataSource.FileFormat.NITF) as MNITFRasterSource;
+      if (nitfSource == null)
+      {
+        Globals.ShowErrorMessage(Strings.GetString("ERROR_FILE_DOESNT_EXIST") + ":\n" + stFileName);
+        return;
+      }
+
+      // The band's current segment is the only active one when the chooser opens.
+      int iImageSegment = GetSelectedImageSegment();
+      var segments = nitfSource.Segments;
+      for (int i = 0; i < segments.Length; i++)
+        segments[i].Active = (i == iImageSegment - 1);
+
+      var dlg = new gxcommon_wpf.GxMultiSegmentSelect(nitfSource);
+      var windowInteropHelper = new System.Windows.Interop.WindowInteropHelper(dlg);
+      windowInteropHelper.Owner = this.Handle;
+      if ((bool)dlg.ShowDialog())
+      {
+        // One band takes one segment: the first one chosen.
+        for (int i = 0; i < segments.Length; i++)
+        {
+          if (segments[i].Active)
+          {
+            ListViewBands.SelectedItems[0].SubItems[2].Text = Convert.ToString(i + 1);
+            m_bDirty = true;
+            break;
+          }
+        }
+      }
+    }
+
+    //***************************************************************************************
+    private int GetSelectedImageSegment()
+    {
+      // 0 when no single row is selected or the row has no segment (empty or stNOSEGMENT).
+      int iImageSegment = 0;
+      if (ListViewBands.SelectedItems.Count == 1)
+      {
+        string stSegment = ListViewBands.SelectedItems[0].SubItems[2].Text;
+        if (stSegment != stNOSEGMENT && !int.TryParse(stSegment, out iImageSegment))
+          iImageSegment = 0;
+      }
+      return iImageSegment;
+    }
+
+    //***************************************************************************************
+    private bool ValidateAndSave()
+    {
+      int iCount = ListViewBands.Items.Count;
+      MRasterSource[] sources = new MRasterSource[iCount];
+
+      // Every band needs an existing, readable file; the first one that fails is selected and
+      // nothing is stored.
+      for (int i = 0; i < iCount; i++)
+      {
+        string stFile = ListViewBands.Items[i].SubItems[1].Text;
+        if (stFile == null || stFile.Length == 0 || !System.IO.File.Exists(stFile))
+        {
+          ListViewBands.Items[i].Selected = true;
+          Globals.ShowErrorMessage(string.Format("{0}:\n{1} {2}", Strings.GetString("ERROR_FILE_DOESNT_EXIST"), ListViewBands.Items[i].Text, stFile));
+          return false;
+        }
+
+        sources[i] = MDataSource.create(stFile, MDataSource.FileFormat.Unknown) as MRasterSource;
+        if (sources[i] == null)
+        {
+          ListViewBands.Items[i].Selected = true;
+          Globals.ShowErrorMessage(string.Format("Could not complete your request because the file is not a recognized image format:\n{0}", stFile));
+          return false;
+        }
+
+        int iImageSegment;
+        MNITFRasterSource nitfSource = sources[i] as MNITFRasterSource;
+        if (nitfSource != null && int.TryParse(ListViewBands.Items[i].SubItems[2].Text, out iImageSegment) && iImageSegment > 0)
+        {
+          var segments = nitfSource.Segments;
+          for (int j = 0; j < segments.Length; j++)
+            segments[j].Active = (j == iImageSegment - 1);
+        }
+      }
+
+      if (global::Module1.GetSelectedColorSpace(ComboColorSpace) == TargetColorSpaceENUM.RGB)
+        m_source.ColorSpace = ColorSpaceENUM.RGB;
+      else
+        m_source.ColorSpace = (iCount == 1) ? ColorSpaceENUM.GRAYSCALE : ColorSpaceENUM.Multiband;
+      foreach (MRasterSource source in sources)
+      {
+        m_source.push(source);
+      }
+      return true;
     }
 
     public static int iLASTIMAGEFILTER = 0;

@@ -84,7 +84,7 @@ namespace Kepler
         {
             // These are the same defaults ResetContent sets: colour space cs_UNK and every band 0.
             // Keep the two in step.
-            this.m_displayCS = ColorSpaceENUM.cs_UNK;
+            this.m_displayCS = ColorSpaceENUM.None;
             this.m_redBand = 0;
             this.m_greenBand = 0;
             this.m_blueBand = 0;
@@ -139,7 +139,7 @@ namespace Kepler
         // ***********************************************************************
         public void ResetContent()
         {
-            this.m_displayCS = ColorSpaceENUM.cs_UNK;
+            this.m_displayCS = ColorSpaceENUM.None;
             this.m_redBand = 0;
             this.m_greenBand = 0;
             this.m_blueBand = 0;

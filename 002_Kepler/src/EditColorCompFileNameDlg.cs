@@ -43,8 +43,7 @@ namespace Kepler
         m_stFileName = stFileName;
         m_stLabel = stLabel;
 
-        // -1 is the only value this dialog ever sets, so GetImageSegment returns -1 for every
-        // instance.
+        // -1 means no segment; BtnOK_Click sets 1 for a NITF file.
         m_iImageSegment = -1;
 
         EditFileName.Text = stFileName;
@@ -266,6 +265,34 @@ namespace Kepler
       Close();
     }
 
+    private void BtnOK_Click(object sender, System.EventArgs e)
+    {
+      // Unchanged text closes the dialog like Cancel.
+      if (m_bDirty == false)
+      {
+        BtnCancel_Click(sender, e);
+        return;
+      }
+
+      string stFileName = EditFileName.Text.Trim();
+      // An empty name clears the band; any other name must be an existing file.
+      if (stFileName.Length > 0 && !System.IO.File.Exists(stFileName))
+      {
+        Globals.ShowErrorMessage(Strings.GetString("ERROR_FILE_DOESNT_EXIST") + ":\n" + stFileName);
+        EditFileName.Focus();
+        return;
+      }
+
+      m_stFileName = stFileName;
+      // A NITF file starts on its first image segment; the composite dialog lets the user pick
+      // another one.
+      if (stFileName.Length > 0 && GeoEngineCLR.MDataSource.GuessFormat(stFileName) == GeoEngineCLR.MDataSource.FileFormat.NITF)
+        m_iImageSegment = 1;
+
+      DialogResult = DialogResult.OK;
+      Close();
+    }
+
     private void EditFileName_TextChanged(object sender, System.EventArgs e)
     {
       m_bDirty = true;
@@ -273,8 +300,7 @@ namespace Kepler
 
     public string GetFileName()
     {
-      // Returns the value given to the constructor. Edits made in the text box or through Browse
-      // are not reflected here.
+      // Returns the value given to the constructor until OK stores the edited name.
       return m_stFileName;
     }
 

@@ -20,8 +20,7 @@ namespace Kepler
     {
       this.InitializeComponent();
 
-      // The value stays what the caller passed; this dialog never stores the edited text into it,
-      // so GetNumBands returns the initial count.
+      // The value stays what the caller passed until OK stores the edited count.
       m_iNumBands = iNumBands;
       EditNumBands.Text = Convert.ToString(iNumBands);
       m_bDirty = false;
@@ -135,6 +134,29 @@ namespace Kepler
     {
       // Keeps the text box limited to digits so the entry stays a plain number.
       global::Module1.AllowOnlyDigitKeys(sender, e);
+    }
+
+    //**********************************************************************
+    private void BtnOK_Click(object sender, System.EventArgs e)
+    {
+      // Unchanged text closes the dialog like Cancel.
+      if (m_bDirty == false)
+      {
+        BtnCancel_Click(sender, e);
+        return;
+      }
+
+      int iNumBands;
+      if (!int.TryParse(EditNumBands.Text.Trim(), out iNumBands) || iNumBands < 1)
+      {
+        Globals.ShowErrorMessage("The number of bands must be a whole number of at least 1.");
+        EditNumBands.Focus();
+        return;
+      }
+
+      m_iNumBands = iNumBands;
+      this.DialogResult = System.Windows.Forms.DialogResult.OK;
+      this.Close();
     }
 
     //**********************************************************************

@@ -1,7 +1,7 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using TelveLix.EncodeProps;
+using static TelveLix.EncodeProps;
 using GeoEngineCLR;
 
 namespace Kepler
@@ -96,7 +96,7 @@ namespace Kepler
 		/// </summary>
 		private void EditWeight_TextChanged(object sender, System.EventArgs e) {
 			if (!m_bIgnoreChange) {
-				m_selection.eiMSWeight = MultiStateENUM.PART_NEW;
+				m_selection.eiMSWeight = MultiStateENUM.MULTI_VARY;
 				m_selection.bWeightDirty = true;
 			}
 		}
@@ -111,7 +111,7 @@ namespace Kepler
 
 		private void EditKWeight_TextChanged(object sender, System.EventArgs e) {
 			if (!m_bIgnoreChange) {
-				m_selection.eiMSKWeight = MultiStateENUM.PART_NEW;
+				m_selection.eiMSKWeight = MultiStateENUM.MULTI_VARY;
 				m_selection.bKWeightDirty = true;
 			}
 		}
@@ -125,7 +125,7 @@ namespace Kepler
 
 		private void EditFreqBalance_TextChanged(object sender, System.EventArgs e) {
 			if (!m_bIgnoreChange) {
-				m_selection.eiMSGamma = MultiStateENUM.PART_NEW;
+				m_selection.eiMSGamma = MultiStateENUM.MULTI_VARY;
 				m_selection.bGammaDirty = true;
 			}
 		}
@@ -140,7 +140,7 @@ namespace Kepler
 
 		private void EditSharpness_TextChanged(object sender, System.EventArgs e) {
             if (!m_bIgnoreChange) {
-                m_selection.eiMSSharpness = MultiStateENUM.PART_NEW;
+                m_selection.eiMSSharpness = MultiStateENUM.MULTI_VARY;
                 m_selection.bSharpnessDirty = true;
             }
 		}
@@ -155,7 +155,7 @@ namespace Kepler
 
 		private void EditBlockSize_TextChanged(object sender, System.EventArgs e) {
 			if (!m_bIgnoreChange) {
-				m_selection.eiMSMG3BlockSize = MultiStateENUM.PART_NEW;
+				m_selection.eiMSMG3BlockSize = MultiStateENUM.MULTI_VARY;
 				m_selection.bMG3BlockSizeDirty = true;
 			}
 		}
@@ -175,7 +175,7 @@ namespace Kepler
 
 		private void EditStripHeight_TextChanged(object sender, System.EventArgs e) {
 			if (!m_bIgnoreChange) {
-				m_selection.eiMSStripHeight = MultiStateENUM.PART_NEW;
+				m_selection.eiMSStripHeight = MultiStateENUM.MULTI_VARY;
 				m_selection.bStripHeightDirty = true;
 			}
 		}
@@ -196,7 +196,7 @@ namespace Kepler
 		/// </summary>
 		private void Radio1Pass_CheckedChanged(object sender, System.EventArgs e) {
 			if (!m_bIgnoreChange) {
-				m_selection.eiMSPipeFilter = MultiStateENUM.PART_NEW;
+				m_selection.eiMSPipeFilter = MultiStateENUM.MULTI_VARY;
 				m_selection.bPipeFilterDirty = true;
 				RefreshMG3MG4EstimatedMemory();
 			}
@@ -212,7 +212,7 @@ namespace Kepler
 
 		private void Radio2Pass_CheckedChanged(object sender, System.EventArgs e) {
 			if (!m_bIgnoreChange) {
-				m_selection.eiMSPipeFilter = MultiStateENUM.PART_NEW;
+				m_selection.eiMSPipeFilter = MultiStateENUM.MULTI_VARY;
 				m_selection.bPipeFilterDirty = true;
 				RefreshMG3MG4EstimatedMemory();
 			}
@@ -228,7 +228,7 @@ namespace Kepler
 
 		private void ChkOptimizable_CheckStateChanged(object sender, System.EventArgs e) {
 			if (!m_bIgnoreChange) {
-				m_selection.eiMSOptimizable = MultiStateENUM.PART_NEW;
+				m_selection.eiMSOptimizable = MultiStateENUM.MULTI_VARY;
 				m_selection.bOptimizableDirty = true;
 			}
 			
@@ -247,7 +247,7 @@ namespace Kepler
 		/// </summary>
 		private void EditMG2Weight_TextChanged(object sender, System.EventArgs e) {
 			if (!m_bIgnoreChange) {
-				m_selection.eiMSWeight = MultiStateENUM.PART_NEW;
+				m_selection.eiMSWeight = MultiStateENUM.MULTI_VARY;
 				m_selection.bWeightDirty = true;
 			}	    
 		}
@@ -265,7 +265,7 @@ namespace Kepler
 		/// </summary>
 		private void EditMG2Gamma_TextChanged(object sender, System.EventArgs e) {
 			if (!m_bIgnoreChange) {
-				m_selection.eiMSGamma = MultiStateENUM.PART_NEW;
+				m_selection.eiMSGamma = MultiStateENUM.MULTI_VARY;
 				m_selection.bGammaDirty = true;
 			}	    
 		}
@@ -284,8 +284,8 @@ namespace Kepler
 		/// </summary>
 		private void EditMG2BlockSize_TextChanged(object sender, System.EventArgs e) {
 			if (!m_bIgnoreChange) {
-				m_selection.eiMSMG2BlockSize = MultiStateENUM.PART_NEW;
-				m_selection.eiMSMG2DefBlockSize = MultiStateENUM.PART_NEW;
+				m_selection.eiMSMG2BlockSize = MultiStateENUM.MULTI_VARY;
+				m_selection.eiMSMG2DefBlockSize = MultiStateENUM.MULTI_VARY;
 				m_selection.bMG2BlockSizeDirty = true;
 				m_selection.bMG2DefBlockSizeDirty = true;
 			}	    
@@ -303,7 +303,7 @@ namespace Kepler
 
 		private void ChkDither_CheckStateChanged(object sender, System.EventArgs e) {
 			if (!m_bIgnoreChange) {
-				m_selection.eiMSDither = MultiStateENUM.PART_NEW;
+				m_selection.eiMSDither = MultiStateENUM.MULTI_VARY;
 				m_selection.bDitherDirty = true;
 			}
 		}
@@ -327,7 +327,7 @@ namespace Kepler
 				EditPassword.Enabled = newEnabled;
 				LabelConfirmPassword.Enabled = newEnabled;
 				EditConfirmPassword.Enabled = newEnabled;
-                m_selection.eiMSHasPassword = MultiStateENUM.PART_NEW;
+                m_selection.eiMSHasPassword = MultiStateENUM.MULTI_VARY;
 				m_selection.bHasPasswordDirty = true;
 			}
 		}
@@ -388,7 +388,7 @@ namespace Kepler
 		private void ChkStatistics_CheckStateChanged(object sender, EventArgs e)
 		{
 			if (!m_bIgnoreChange) {
-				m_selection.eiMSStatistics = MultiStateENUM.PART_NEW;
+				m_selection.eiMSStatistics = MultiStateENUM.MULTI_VARY;
 				m_selection.bStatisticsDirty = true;
 			}
 		}
@@ -408,7 +408,7 @@ namespace Kepler
 		private void EditJ2KStripHeight_TextChanged(object sender, EventArgs e)
 		{
 			if (!m_bIgnoreChange) {
-				m_selection.eiMSJ2KStripHeight = MultiStateENUM.PART_NEW;
+				m_selection.eiMSJ2KStripHeight = MultiStateENUM.MULTI_VARY;
 				m_selection.bJ2KStripHeightDirty = true;
 				SetJ2kProfilePurity(false, OutputFormatENUM.JPEG2000);
 			}
@@ -429,7 +429,7 @@ namespace Kepler
 		private void ComboJ2KBitsOfPrecision_SelectionChangeCommitted(object sender, EventArgs e)
 		{
 			if (!m_bIgnoreChange) {
-				m_selection.eiMSBitsOfPrecision = MultiStateENUM.PART_NEW;
+				m_selection.eiMSBitsOfPrecision = MultiStateENUM.MULTI_VARY;
 				m_selection.bBitsOfPrecisionDirty = true;
 				ClearJP2AdvancedHelpText();	
 				SetJ2kProfilePurity(false, OutputFormatENUM.JPEG2000);
@@ -617,7 +617,7 @@ namespace Kepler
 		
 		private void EditJ2KQualityLayers_TextChanged(object sender, System.EventArgs e) {
 			if (!m_bIgnoreChange) {
-				m_selection.eiMSJ2KQualityLayers = MultiStateENUM.PART_NEW;
+				m_selection.eiMSJ2KQualityLayers = MultiStateENUM.MULTI_VARY;
 				m_selection.bJ2KQualityLayersDirty = true;
 				SetJ2kProfilePurity(false, OutputFormatENUM.JPEG2000);
 			}
@@ -646,7 +646,7 @@ namespace Kepler
 					EditJ2KTileSizeHeight.Enabled = false;
 				}
 
-                m_selection.eiMSJ2KUseTileSize = MultiStateENUM.PART_NEW;
+                m_selection.eiMSJ2KUseTileSize = MultiStateENUM.MULTI_VARY;
 				m_selection.bJ2KUseTileSizeDirty = true;
 				SetJ2kProfilePurity(false, OutputFormatENUM.JPEG2000);
 			}
@@ -665,7 +665,7 @@ namespace Kepler
 		/// </summary>
 		private void EditJ2KTileSizeWidth_TextChanged(object sender, System.EventArgs e) {
 			if (!m_bIgnoreChange) {
-				m_selection.eiMSJ2KTileSize = MultiStateENUM.PART_NEW;
+				m_selection.eiMSJ2KTileSize = MultiStateENUM.MULTI_VARY;
 				m_selection.bJ2KTileSizeDirty = true;
 				SetJ2kProfilePurity(false, OutputFormatENUM.JPEG2000);
 			}
@@ -681,7 +681,7 @@ namespace Kepler
 
 		private void EditJ2KTileSizeHeight_TextChanged(object sender, System.EventArgs e) {
 			if (!m_bIgnoreChange) {
-				m_selection.eiMSJ2KTileSize = MultiStateENUM.PART_NEW;
+				m_selection.eiMSJ2KTileSize = MultiStateENUM.MULTI_VARY;
 				m_selection.bJ2KTileSizeDirty = true;
 				SetJ2kProfilePurity(false, OutputFormatENUM.JPEG2000);
 			}
@@ -700,7 +700,7 @@ namespace Kepler
 		/// </summary>
 		private void EditJ2KCodeblockWidth_TextChanged(object sender, System.EventArgs e) {
 			if (!m_bIgnoreChange) {
-				m_selection.eiMSJ2KCodeblockSize = MultiStateENUM.PART_NEW;
+				m_selection.eiMSJ2KCodeblockSize = MultiStateENUM.MULTI_VARY;
 				m_selection.bJ2KCodeblockSizeDirty = true;
 				SetJ2kProfilePurity(false, OutputFormatENUM.JPEG2000);
 			}
@@ -716,7 +716,7 @@ namespace Kepler
 
 		private void EditJ2KCodeblockHeight_TextChanged(object sender, System.EventArgs e) {
 			if (!m_bIgnoreChange) {
-				m_selection.eiMSJ2KCodeblockSize = MultiStateENUM.PART_NEW;
+				m_selection.eiMSJ2KCodeblockSize = MultiStateENUM.MULTI_VARY;
 				m_selection.bJ2KCodeblockSizeDirty = true;
 				SetJ2kProfilePurity(false, OutputFormatENUM.JPEG2000);
 			}
@@ -742,7 +742,7 @@ namespace Kepler
 					EditJ2KFlushPeriod.Enabled = false;
 				}
 
-                m_selection.eiMSJ2KUseFlushPeriod = MultiStateENUM.PART_NEW;
+                m_selection.eiMSJ2KUseFlushPeriod = MultiStateENUM.MULTI_VARY;
 				m_selection.bJ2KUseFlushPeriodDirty = true;
 				SetJ2kProfilePurity(false, OutputFormatENUM.JPEG2000);
 			}
@@ -758,7 +758,7 @@ namespace Kepler
 
 		private void EditJ2KFlushPeriod_TextChanged(object sender, System.EventArgs e) {
 			if (!m_bIgnoreChange) {
-				m_selection.eiMSJ2KFlushPeriod = MultiStateENUM.PART_NEW;
+				m_selection.eiMSJ2KFlushPeriod = MultiStateENUM.MULTI_VARY;
 				m_selection.bJ2KFlushPeriodDirty = true;
 				SetJ2kProfilePurity(false, OutputFormatENUM.JPEG2000);
 			}
@@ -770,7 +770,7 @@ namespace Kepler
 		/// </summary>
 		private void ComboJ2KProgressionOrder_SelectionChangeCommitted(object sender, System.EventArgs e) {
 			if (!m_bIgnoreChange) {
-				m_selection.eiMSJ2KProgressionOrder = MultiStateENUM.PART_NEW;
+				m_selection.eiMSJ2KProgressionOrder = MultiStateENUM.MULTI_VARY;
 				m_selection.bJ2KProgressionOrderDirty = true;
 				ClearJP2AdvancedHelpText();
 				SetJ2kProfilePurity(false, OutputFormatENUM.JPEG2000);
@@ -786,7 +786,7 @@ namespace Kepler
 		}
 		private void ChkJ2KTilePartsR_CheckStateChanged(object sender, System.EventArgs e) {
 			if (!m_bIgnoreChange) {
-				m_selection.eiMSJ2KTilePartsR = MultiStateENUM.PART_NEW;
+				m_selection.eiMSJ2KTilePartsR = MultiStateENUM.MULTI_VARY;
 				m_selection.bJ2KTilePartsRDirty = true;
 				SetJ2kProfilePurity(false, OutputFormatENUM.JPEG2000);
 			}
@@ -800,7 +800,7 @@ namespace Kepler
 		}
 		private void ChkJ2KTilePartsL_CheckStateChanged(object sender, System.EventArgs e) {
 			if (!m_bIgnoreChange) {
-				m_selection.eiMSJ2KTilePartsL = MultiStateENUM.PART_NEW;
+				m_selection.eiMSJ2KTilePartsL = MultiStateENUM.MULTI_VARY;
 				m_selection.bJ2KTilePartsLDirty = true;
 				SetJ2kProfilePurity(false, OutputFormatENUM.JPEG2000);
 			}
@@ -814,7 +814,7 @@ namespace Kepler
 		}
 		private void ChkJ2KTilePartsC_CheckStateChanged(object sender, System.EventArgs e) {
 			if (!m_bIgnoreChange) {
-				m_selection.eiMSJ2KTilePartsC = MultiStateENUM.PART_NEW;
+				m_selection.eiMSJ2KTilePartsC = MultiStateENUM.MULTI_VARY;
 				m_selection.bJ2KTilePartsCDirty = true;
 				SetJ2kProfilePurity(false, OutputFormatENUM.JPEG2000);
 			}
@@ -828,7 +828,7 @@ namespace Kepler
 		}
 		private void ChkJ2KUsePLTMarkers_CheckStateChanged(object sender, System.EventArgs e) {
 			if (!m_bIgnoreChange) {
-				m_selection.eiMSJ2KPacketLengthMarkers = MultiStateENUM.PART_NEW;
+				m_selection.eiMSJ2KPacketLengthMarkers = MultiStateENUM.MULTI_VARY;
 				m_selection.bJ2KPacketLengthMarkersDirty = true;
 				SetJ2kProfilePurity(false, OutputFormatENUM.JPEG2000);
 			}
@@ -844,7 +844,7 @@ namespace Kepler
 
 		private void ChkJ2KUse97Wavelet_CheckStateChanged(object sender, System.EventArgs e) {
 			if (!m_bIgnoreChange) {
-				m_selection.eiMSJ2K97Wavelet = MultiStateENUM.PART_NEW;
+				m_selection.eiMSJ2K97Wavelet = MultiStateENUM.MULTI_VARY;
 				m_selection.bJ2K97WaveletDirty = true;
 				SetJ2kProfilePurity(false, OutputFormatENUM.JPEG2000);
 			

@@ -74,7 +74,7 @@ namespace Kepler
                     ChkMultiRes.CheckState = CheckState.Checked;
                     if (m_dataSource.TargetCRS == null)
                     {
-                        m_dataSource.TargetCRS = MCRS.WGS84;
+                        m_dataSource.TargetCRS = CoordinateReferenceSystem.WGS84;
                     }
                 }
                 else if (ChkMultiSRSMosaic.CheckState == CheckState.Unchecked)
@@ -180,7 +180,7 @@ namespace Kepler
                 if (ChkConvertTo8Bit.CheckState == CheckState.Checked)
                     m_pixelParams.DataType = PixelDataTypeENUM.GE_DT_UINT8;
                 else if (ChkConvertTo8Bit.CheckState == CheckState.Unchecked)
-                    m_pixelParams.DataType = PixelDataTypeENUM.GE_DT_UNKNOWN;
+                    m_pixelParams.DataType = PixelDataTypeENUM.INVALID;
             }
         }
 
@@ -205,7 +205,7 @@ namespace Kepler
                 m_selection.bJ2KUseTileLengthMarkersDirty = true;
                 // Any manual edit to tile length markers means the JP2 settings no longer match a
                 // pure profile.
-                SetJ2kProfilePurity(false, TelveLix.EncodeProps.OutputFormatENUM.OUTFORMAT_JP2);
+                SetJ2kProfilePurity(false, OutputFormatENUM.JPEG2000);
             }
         }
 
@@ -225,7 +225,7 @@ namespace Kepler
             {
                 m_selection.eiMSJ2KTileLengthMarkers = MultiStateENUM.MULTI_VARY;
                 m_selection.bJ2KTileLengthMarkersDirty = true;
-                SetJ2kProfilePurity(false, TelveLix.EncodeProps.OutputFormatENUM.OUTFORMAT_JP2);
+                SetJ2kProfilePurity(false, OutputFormatENUM.JPEG2000);
             }
         }
 
@@ -447,11 +447,11 @@ namespace Kepler
             bHasMosaicItems = false;
 
             // Encoding a batch job ...
-            if (m_settings.getEncodeOp() == TelveLix.EncodeProps.EncodeOperationENUM.OPER_BATCH &&
+            if (m_settings.getEncodeOp() == TelveLix.EncodeProps.EncodeOperationENUM.Encode_ImageMosaic &&
                   // 1 single source format ...
                 m_multiFormat.SingleValue && 
                   // ... and all source files are mosaics.
-                m_multiFormat.FirstValue.Equals(FileFormat.FORMAT_IMAGEMOSAIC))
+                m_multiFormat.FirstValue.Equals(FileFormat.MOS))
             {
                 bHasMosaicItems = true; 
             }
@@ -482,8 +482,8 @@ namespace Kepler
 
             // The MG2 page appears only when every selected job outputs MG2. The success path
             // leaves m_eiMG2AdvancedTabEnabled unchanged.
-            if ((m_selection.eiMSOutputFormat == MultiStateENUM.MULTI_ONEVALUE) &&
-                (m_settings.getOutputFormat() == TelveLix.EncodeProps.OutputFormatENUM.OUTFORMAT_MG2))
+            if ((m_selection.eiMSOutputFormat == MultiStateENUM.MST_SAME) &&
+                (m_settings.getOutputFormat() == TelveLix.EncodeProps.OutputFormatENUM.OutputFormat_MG2))
             {
                 bool bSaveIgnoreChange = m_bIgnoreChange;
                 m_bIgnoreChange = true;
@@ -508,16 +508,16 @@ namespace Kepler
             // Every path except the early return below falls through to hiding the tab. The tab
             // needs one shared output format that is MG3 or MG4, and no MrSID mosaics or update
             // base tiles.
-            if (m_selection.eiMSOutputFormat == MultiStateENUM.MULTI_ONEVALUE)
+            if (m_selection.eiMSOutputFormat == MultiStateENUM.MST_SAME)
             {
-                if ((m_settings.getOutputFormat() == TelveLix.EncodeProps.OutputFormatENUM.OUTFORMAT_MG3) ||
-                    (m_settings.getOutputFormat() == TelveLix.EncodeProps.OutputFormatENUM.OUTFORMAT_MG4))
+                if ((m_settings.getOutputFormat() == TelveLix.EncodeProps.OutputFormatENUM.OutputFormat_MG3) ||
+                    (m_settings.getOutputFormat() == TelveLix.EncodeProps.OutputFormatENUM.OutputFormat_MG4R))
                 {
                     SelectionProperties selectionSP = m_selection;
                     if (selectionSP.bHasMrSIDMosaics == false &&
                         selectionSP.bHasUpdateBaseTiles == false)
                     {
-                        if (m_settings.getOutputFormat() == TelveLix.EncodeProps.OutputFormatENUM.OUTFORMAT_MG3)
+                        if (m_settings.getOutputFormat() == TelveLix.EncodeProps.OutputFormatENUM.OutputFormat_MG3)
                             GroupDynamicRange.Hide();
 
                         // NOVALUE means no selected job carries this setting, so its field is
@@ -534,7 +534,7 @@ namespace Kepler
                             LabelStripHeight.Enabled = false;
                         }
 
-                        if (m_settings.getOutputFormat() == TelveLix.EncodeProps.OutputFormatENUM.OUTFORMAT_MG3)
+                        if (m_settings.getOutputFormat() == TelveLix.EncodeProps.OutputFormatENUM.OutputFormat_MG3)
                         {
                             GroupAdvancedMG3MG4.Text = Strings.GetString("MRSID_GENERATION_3");
                         }

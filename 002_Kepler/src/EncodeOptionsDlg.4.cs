@@ -43,7 +43,7 @@ namespace Kepler
                 {
                     // With mixed resample methods there is no common value, so the combo falls
                     // back to nearest neighbour.
-                    SetResampleMethod(ResampleMethodType.NEAREST_NEIGHBOR, ComboMultiresResample);
+                    SetResampleMethod(ResampleMethodType.RESAMPLE_NEAREST, ComboMultiresResample);
                 }
                 Module1.ApplyCheckBoxState(ChkMultiresResolution, m_multiWarpParams.MultiUseResolution.State, m_multiWarpParams.UseResolution);
 
@@ -73,7 +73,7 @@ namespace Kepler
                 // stale values show.
                 ChkMultiresResolution.Checked = false;
                 ChkMultiresTempFiles.Checked = false;
-                SetResampleMethod(ResampleMethodType.NEAREST_NEIGHBOR, ComboMultiresResample);
+                SetResampleMethod(ResampleMethodType.RESAMPLE_NEAREST, ComboMultiresResample);
                 EditMultiresXRes.Text = "";
                 EditMultiresYRes.Text = "";
                 EditMultiresBlockSize.Text = "";

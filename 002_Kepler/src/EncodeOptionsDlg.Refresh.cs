@@ -3,7 +3,8 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using GeoEngineCLR;
 using TelveLix;
-using TelveLix.EncodeProps;
+using static TelveLix.EncodeProps;
+using EncodeOpENUM = TelveLix.EncodeProps.EncodeOperationENUM;
 using TelveLix.LidarAppSupport;
 
 
@@ -38,7 +39,7 @@ namespace Kepler
 
                     switch (m_settings.getEncodeOp())
                     {
-                        case EncodeOpENUM.ENC_MRSD:
+                        case EncodeOpENUM.ENCODE_OP_ENCODE:
                             // A single-output job built from a color composite is labelled as a
                             // composite; any other source is labelled as a single image.
                             if (colorCompositeRasterSource != null)
@@ -46,26 +47,26 @@ namespace Kepler
                             else
                                 stInputType = Strings.GetString("LABEL_INPUT_TYPE_SINGLE");
                             break;
-                        case EncodeOpENUM.ENC_MOSAIC:
+                        case EncodeOpENUM.Encode_ImageMosaic:
                             stInputType = Strings.GetString("LABEL_INPUT_TYPE_MOSAIC");
                             break;
-                        case EncodeOpENUM.ENC_COMPOSITE:
+                        case EncodeOpENUM.ENCODE_OP_COMPOSITE:
                             stInputType = Strings.GetString("LABEL_INPUT_TYPE_COMPOSITE");
                             break;
-                        case EncodeOpENUM.ENC_UPDATE:
+                        case EncodeOpENUM.Encode_UpdateBaseTile:
                             stInputType = Strings.GetString("LABEL_INPUT_TYPE_UPDATE");
                             break;
                         // ENC_IMPORT leaves stInputType empty, so the label shows only the prefix
                         // followed by a space.
-                        case EncodeOpENUM.ENC_IMPORT:
+                        case EncodeOpENUM.ENCODE_OPERATION_APPEND:
                             break;
-                        case EncodeOpENUM.ENC_COPY:
+                        case EncodeOpENUM.OPTIMIZE:
                             stInputType = Strings.GetString("LABEL_INPUT_TYPE_OPTIMIZE");
                             break;
-                        case EncodeOpENUM.ENC_METADATA:
+                        case EncodeOpENUM.METADATA:
                             stInputType = Strings.GetString("LABEL_INPUT_TYPE_EDITMETADATA");
                             break;
-                        case EncodeOpENUM.ENC_DESPECKLE:
+                        case EncodeOpENUM.DESPECKLE:
                             stInputType = Strings.GetString("LABEL_INPUT_TYPE_DESPECKLE");
                             break;
                     }
@@ -77,14 +78,14 @@ namespace Kepler
                     {
                         string[] strLabels = null;
 
-                        if (colorCompositeRasterSource.ColorSpace == ColorSpaceENUM.PHOTO_RGB)
+                        if (colorCompositeRasterSource.ColorSpace == ColorSpaceENUM.RGB)
                         {
                             strLabels = new string[] {
                                 Strings.GetString("LIST_TRANSPARENCY_RED"),
                                 Strings.GetString("LIST_TRANSPARENCY_GREEN"),
                                 Strings.GetString("LIST_TRANSPARENCY_BLUE"), };
                         }
-                        else if (colorCompositeRasterSource.ColorSpace == ColorSpaceENUM.PHOTO_CMYK)
+                        else if (colorCompositeRasterSource.ColorSpace == ColorSpaceENUM.CMYK)
                         {
                             strLabels = new string[] {
                                 Strings.GetString("LIST_TRANSPARENCY_CYAN"),
@@ -145,7 +146,7 @@ namespace Kepler
 
             //------------------------------------//
 
-            if (m_selection.iSelectedJobs > 0 && m_mosaicRasterSource.MultiMultiRes.State != MultiState.ST_INDETERMINATE)
+            if (m_selection.iSelectedJobs > 0 && m_mosaicRasterSource.MultiMultiRes.State != MultiState.Consistent)
             {
                 // The group and its checkboxes need at least one job, a determinate multires state
                 // across the selection, and image mosaics in it.
@@ -210,7 +211,7 @@ namespace Kepler
         {
             // Estimated memory is computed only for a single job writing ENC_SID output.
             if (m_selection.iSelectedJobs == 1 &&
-                m_settings.getOutputFormat() == OutputFormatENUM.ENC_SID)
+                m_settings.getOutputFormat() == TelveLix.EncodeProps.OutputFormatENUM.OutputFormat_MG2)
             {
                 RefreshMG2EstimatedMemory();
             }
@@ -246,7 +247,7 @@ namespace Kepler
                 properties.eiMSHasAlpha== MultiStateENUM.MST_SAME && 
                 properties.iSelectedJobs != 0 && 
                 !properties.HasDecodeJobs() && 
-                m_settings.getOutputFormat() != OutputFormatENUM.ENC_LAS)
+                m_settings.getOutputFormat() != TelveLix.EncodeProps.OutputFormatENUM.OutputFormat_LAS)
             {
                 bool bSave = m_bIgnoreChange;
                 m_bIgnoreChange = true;
@@ -283,7 +284,7 @@ namespace Kepler
                 // Values appear only when every selected job has the same no-data pixel; otherwise
                 // each band row is blanked.
                 if (m_rasterSource.NoDataPixel != null &&
-                    m_rasterSource.MultiNoDataPixel.State == MultiState.ST_SAME)
+                    m_rasterSource.MultiNoDataPixel.State == MultiState.Identical)
                 {
                     // Raw pointer into the native pixel. Bands are read by 0-based index and
                     // written to 1-based list rows.
@@ -324,7 +325,7 @@ namespace Kepler
             {
                 // The two radios are mutually exclusive. For mixed selections, and when the group
                 // is disabled, both are cleared so neither choice shows.
-                if (m_rasterSource.MultiClipDOQs.State == MultiState.ST_SAME)
+                if (m_rasterSource.MultiClipDOQs.State == MultiState.Identical)
                 {
                     RadioDOQPrimary.Checked = m_rasterSource.ClipDOQs;
 
@@ -358,7 +359,7 @@ namespace Kepler
             {
                 switch (eiOutputFormat)
                 {
-                    case OutputFormatENUM.ENC_JP2:
+                    case OutputFormatENUM.JPEG2000:
                     case OutputFormatENUM.ENC_J2K:
                     case OutputFormatENUM.ENC_J2PC:
                         GroupProfiles.Enabled = true;
@@ -897,7 +898,7 @@ namespace Kepler
             // Other formats leave BtnSaveProfile untouched.
             switch (eiOutputFormat)
             {
-                case OutputFormatENUM.ENC_JP2:
+                case OutputFormatENUM.JPEG2000:
                 case OutputFormatENUM.ENC_J2K:
                 case OutputFormatENUM.ENC_J2PC:
                     BtnSaveProfile.Enabled = EnableSaveProfile(eiOutputFormat);
@@ -910,7 +911,7 @@ namespace Kepler
         {
             switch (eiOutputFormat)
             {
-                case OutputFormatENUM.ENC_JP2:
+                case OutputFormatENUM.JPEG2000:
                 case OutputFormatENUM.ENC_J2K:
                 case OutputFormatENUM.ENC_J2PC:
                     // Setting purity here makes it agreed across the whole selection and marks it
@@ -928,7 +929,7 @@ namespace Kepler
         {
             // Any of the three JPEG 2000 formats takes the same branch. ENC_JP2 is passed, so the
             // group refreshes and checks save-profile as for JP2.
-            SetJ2kProfilePurity(bPure, OutputFormatENUM.ENC_JP2);
+            SetJ2kProfilePurity(bPure, OutputFormatENUM.JPEG2000);
         }
 
 

@@ -60,6 +60,10 @@ namespace Kepler
         public int iExpressServerSRID;
         public int iExpressServerUploadLimit;
         /// <summary>
+        /// The job's metadata (user and image tags) set in Tools > Metadata; null when it has none.
+        /// </summary>
+        public MetadataTemplate pMetadata;
+        /// <summary>
         /// Line-width bounds shared by every instance. They are static and writable, so a change
         /// applies everywhere at once.
         /// </summary>
@@ -74,7 +78,7 @@ namespace Kepler
         private static long iENCODECHARGE = 0;
         private static long iFILESIZE = 0;
         private static uint ulIMAGEHEIGHT = 0;
-        private static ColorSpaceENUM eiCOLORSPACE = ColorSpaceENUM.UNDEFINED;
+        private static ColorSpaceENUM eiCOLORSPACE = ColorSpaceENUM.None;
         private static bool bHASINTERNALCOLORTRANSFORM = false;
         private static bool bISCOMPOSITE = false;
         private static bool bHASGEOINFO = false;
@@ -323,6 +327,9 @@ namespace Kepler
         }
         private void ReleaseResources()
         {
+            if (pMetadata != null)
+                pMetadata.Dispose();
+            pMetadata = null;
         }
         /// <summary>
         /// Restores per-job defaults. The encode job itself, thread count, GeoUnits, selection,
@@ -378,6 +385,7 @@ namespace Kepler
             pExpressServerCredentials.Reset();
             iExpressServerSRID = 0;
             iExpressServerUploadLimit = 0;
+            ReleaseResources();
         }
         [return: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)]
         public bool CopyTo(ref EncodeSettings target)
@@ -408,7 +416,7 @@ namespace Kepler
             {
                 case ColorSpaceENUM.GRAYSCALE:
                     return (global::LTIColorSpace)(!hasAlpha ? 257 : 65793);
-                case ColorSpaceENUM.NONE:
+                case ColorSpaceENUM.None:
                     return (global::LTIColorSpace)(!hasAlpha ? 769 : 66305);
                 case ColorSpaceENUM.RGB:
                     return (global::LTIColorSpace)(!hasAlpha ? 1026 : 66562);
@@ -438,13 +446,13 @@ namespace Kepler
                 case ((global::LTIColorSpace)257):
                     return ColorSpaceENUM.GRAYSCALE;
                 case ((global::LTIColorSpace)769):
-                    return ColorSpaceENUM.NONE;
+                    return ColorSpaceENUM.None;
                 case ((global::LTIColorSpace)1026):
                     return ColorSpaceENUM.RGB;
             }
             // Only the YCbCr value without alpha maps back: 65281 gives YCbCr, while 130817 gives
             // UNDEFINED.
-            return (eiValue == ((global::LTIColorSpace)65281) ? ColorSpaceENUM.YCbCr : ColorSpaceENUM.UNDEFINED);
+            return (eiValue == ((global::LTIColorSpace)65281) ? ColorSpaceENUM.YCbCr : ColorSpaceENUM.None);
         }
         public static string HistogramMatchENUMToString(HistogramMatchENUM eiValue)
         {
@@ -494,7 +502,7 @@ namespace Kepler
         {
             switch (format)
             {
-                case OutputFormatENUM.LIDAR_MG4:
+                case OutputFormatENUM.OutputFormat_MG4L:
                     {
                         // MG4
                         global::GeoEngineCLR.MMG4LidarSink sink = global::GeoEngineCLR.MMG4LidarSink.create();
@@ -520,11 +528,11 @@ namespace Kepler
                     }
                 // Only MG4 takes settings from the lidar preferences; the other writers are
                 // created with their own defaults.
-                case OutputFormatENUM.LIDAR_LAS:
+                case OutputFormatENUM.OutputFormat_LAS:
                     return global::GeoEngineCLR.MLASLidarSink.create();
-                case OutputFormatENUM.LIDAR_LAZ:
+                case OutputFormatENUM.OutputFormat_LAZ:
                     return global::GeoEngineCLR.MLAZLidarSink.create();
-                case OutputFormatENUM.LIDAR_PDAL:
+                case OutputFormatENUM.OutputFormat_BPF:
                     return global::GeoEngineCLR.MPDALLidarSink.create();
                 // Formats that are not lidar writers return null, so callers must check.
                 default:
@@ -553,6 +561,135 @@ namespace Kepler
         public virtual global::GeoEngineCLR.EncodeOperationENUM GetOptimalEncodeOperation()
         {
             return global::Module1.GetOptimalEncodeOperation(this);
+        }
+        /// <summary>
+        /// The job these settings belong to (the same object as EncodeJob).
+        /// </summary>
+        public global::GeoEngineCLR.MEncodeJob job { get { return m_encodeJob; } }
+        /// <summary>
+        /// The output format of the job's sink, as the native encoder numbers it; OUTPUT_NOTSET
+        /// while the job has no sink.
+        /// </summary>
+        public global::TelveLix.EncodeProps.OutputFormatENUM getOutputFormat()
+        {
+            global::GeoEngineCLR.MDataSink sink = (m_encodeJob != null) ? m_encodeJob.DataSink : null;
+            return (sink == null) ? global::TelveLix.EncodeProps.OutputFormatENUM.OUTPUT_NOTSET : (global::TelveLix.EncodeProps.OutputFormatENUM)sink.Format;
+        }
+        /// <summary>
+        /// The encode operation of a raster job; a job without raster encode props reports the
+        /// plain encode.
+        /// </summary>
+        public global::TelveLix.EncodeProps.EncodeOperationENUM getEncodeOp()
+        {
+            global::GeoEngineCLR.MEncodeProps props = (m_encodeJob != null) ? m_encodeJob.DataSink as global::GeoEngineCLR.MEncodeProps : null;
+            return (props == null) ? global::TelveLix.EncodeProps.EncodeOperationENUM.ENCODE_OP_ENCODE : (global::TelveLix.EncodeProps.EncodeOperationENUM)props.EncodeOperation;
+        }
+        /// <summary>
+        /// True when a shapefile crop writes one output file per polygon.
+        /// </summary>
+        public virtual bool IsMultiCropOutput
+        {
+            [return: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)]
+            get
+            {
+                global::GeoEngineCLR.MDataSource source = (m_encodeJob != null) ? m_encodeJob.DataSource : null;
+                global::GeoEngineCLR.MShapefileCroppingParams shapes = (source != null) ? source.Cropping as global::GeoEngineCLR.MShapefileCroppingParams : null;
+                return shapes != null && shapes.Mode == global::GeoEngineCLR.MShapefileCroppingParams.CropMode.separate_file;
+            }
+        }
+        /// <summary>
+        /// Bytes the encoder holds while encoding: an MG2 encode keeps the whole image, the other
+        /// encoders one strip of rows. 0 when the input image cannot be read.
+        /// </summary>
+        public virtual unsafe ulong GetEncodeMemoryUsage(global::GeoEngineCLR.MEncodeJob job)
+        {
+            ImageDims* dims = global::Module1.GetImageProps(job);
+            long lImageSize = global::Module1.GetColorSpaceAdjustedImageSize(dims);
+            if (dims == null || dims->height <= 0)
+                return 0;
+            if (getOutputFormat() == global::TelveLix.EncodeProps.OutputFormatENUM.OutputFormat_MG2)
+                return (ulong)lImageSize;
+            return (ulong)(lImageSize / dims->height * System.Math.Min(dims->height, global::Module1.DefaultJ2KStripHeight));
+        }
+        /// <summary>
+        /// The expected output size: the target size when one is set, otherwise the image size
+        /// divided by the compression ratio (lossless counts as ratio 1). 0 when unknown.
+        /// </summary>
+        public virtual unsafe ulong GetOutputFilesize(global::GeoEngineCLR.MEncodeJob job)
+        {
+            global::GeoEngineCLR.MEncodeProps props = (job != null) ? job.DataSink as global::GeoEngineCLR.MEncodeProps : null;
+            long lImageSize = global::Module1.GetColorSpaceAdjustedImageSize(global::Module1.GetImageProps(job));
+            if (props == null || lImageSize <= 0)
+                return 0;
+            global::GeoEngineCLR.MCompressionRatioParams ratio = props.CompressionRatio;
+            if (ratio.Method == global::GeoEngineCLR.MCompressionRatioParams.MethodType.MTargetFilesize && ratio.TargetFilesize > 0)
+                return (ulong)ratio.TargetFilesize;
+            float fRatio = (ratio.Method == global::GeoEngineCLR.MCompressionRatioParams.MethodType.MLossless || ratio.CompressionRatio < 1f) ? 1f : ratio.CompressionRatio;
+            return (ulong)(lImageSize / fRatio);
+        }
+        /// <summary>
+        /// Copies these settings into target. The target gets usethismjob as its job, or a copy
+        /// of this job when none is given.
+        /// </summary>
+        [return: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)]
+        public bool CopyTo(ref EncodeSettings target, global::GeoEngineCLR.MEncodeJob usethismjob)
+        {
+            if (target == null || m_encodeJob == null)
+                return false;
+            target.EncodeJob = (usethismjob != null) ? usethismjob : m_encodeJob.copy();
+            target.stOutputDirectory = stOutputDirectory;
+            target.bImagePropsInitialized = bImagePropsInitialized;
+            target.bShowQueryImageFailure = bShowQueryImageFailure;
+            target.iEncodeCharge = iEncodeCharge;
+            target.iFileSize = iFileSize;
+            target.eiColorSpace = eiColorSpace;
+            target.bHasInternalColorTransform = bHasInternalColorTransform;
+            target.bOperationRequiresEncode = bOperationRequiresEncode;
+            target.bIsComposite = bIsComposite;
+            target.iSourceLevels = iSourceLevels;
+            target.iMaxLevels = iMaxLevels;
+            target.iMaxBitsOfPrecision = iMaxBitsOfPrecision;
+            target._iJobID = _iJobID;
+            target._GeoUnits = _GeoUnits;
+            target.m_useRGBVertices = m_useRGBVertices;
+            target.m_useCustomGradient = m_useCustomGradient;
+            target.m_customGradientMin = m_customGradientMin;
+            target.m_customGradientMax = m_customGradientMax;
+            target.m_zScale = m_zScale;
+            target.m_pointSize = m_pointSize;
+            target.m_threshold = m_threshold;
+            target.m_maxNumPointsToRead = m_maxNumPointsToRead;
+            target.m_thresholdOperator = m_thresholdOperator;
+            target.m_alphaChannel = m_alphaChannel;
+            target.m_thresholdChannel = m_thresholdChannel;
+            DisplayProps.Assign(target.m_sourceDisplayProps, m_sourceDisplayProps);
+            DisplayProps.Assign(target.m_defaultDisplayProps, m_defaultDisplayProps);
+            DisplayProps.Assign(target.m_defPreviewDisplayProps, m_defPreviewDisplayProps);
+            DisplayProps.Assign(target.m_previewDisplayProps, m_previewDisplayProps);
+            target.eiPreviewColorSpace = eiPreviewColorSpace;
+            CropDisplayProps.Assign(target.pCropColors, pCropColors);
+            CropDisplayProps.Assign(target.pAOIColors, pAOIColors);
+            CropDisplayProps.Assign(target.pColorBalanceColors, pColorBalanceColors);
+            target.eiHistogramMatchMethod = eiHistogramMatchMethod;
+            target.stHistogramMatchTile = stHistogramMatchTile;
+            target.stHistogramMatchFile = stHistogramMatchFile;
+            target.bHistogramMatchPerBand = bHistogramMatchPerBand;
+            target.bVirginOutputColorSpace = bVirginOutputColorSpace;
+            target.stJ2KProfileName = stJ2KProfileName;
+            target.stJ2KProfileFile = stJ2KProfileFile;
+            target.bJ2KPureProfile = bJ2KPureProfile;
+            target.eiNITFFormat = eiNITFFormat;
+            target.pExpressServerCredentials.stUser = pExpressServerCredentials.stUser;
+            target.pExpressServerCredentials.stPassword = pExpressServerCredentials.stPassword;
+            target.iExpressServerSRID = iExpressServerSRID;
+            target.iExpressServerUploadLimit = iExpressServerUploadLimit;
+            target.ReleaseResources();
+            if (pMetadata != null)
+            {
+                target.pMetadata = new MetadataTemplate();
+                pMetadata.CopyTo(ref target.pMetadata);
+            }
+            return true;
         }
         protected virtual void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
         {

@@ -497,6 +497,179 @@ namespace Kepler
 			return false;
 		}
 
+		/// <summary>
+		/// Asks the server for its catalog list with the given credentials. When it wants a
+		/// sign-in, the user is asked for one until the server accepts it or the user cancels.
+		/// Any other failure is left for the browse query to report.
+		/// </summary>
+		private bool AuthenticateExpressServer(string stURL, ExpressServerCredentials credObj)
+		{
+			while (true)
+			{
+				System.Net.HttpWebRequest request = (System.Net.HttpWebRequest)System.Net.WebRequest.Create(string.Format("http://{0}/telvelix/iserv/browse", stURL));
+				SetAuthorization(request, credObj.stUser, credObj.stPassword);
+				try
+				{
+					using (request.GetResponse())
+					{
+					}
+					return true;
+				}
+				catch (System.Net.WebException e)
+				{
+					System.Net.HttpWebResponse response = e.Response as System.Net.HttpWebResponse;
+					if ((response == null) || (response.StatusCode != System.Net.HttpStatusCode.Unauthorized))
+					{
+						return true;
+					}
+					response.Close();
+				}
+				using (AuthenticationDlg dlg = new AuthenticationDlg(stURL, credObj.stUser, credObj.stPassword))
+				{
+					if (dlg.ShowDialog(this) != System.Windows.Forms.DialogResult.OK)
+					{
+						return false;
+					}
+					credObj.stUser = dlg.GetUser();
+					credObj.stPassword = dlg.GetPassword();
+				}
+			}
+		}
+
+		private static void SetAuthorization(System.Net.WebRequest request, string stUser, string stPassword)
+		{
+			if (!string.IsNullOrEmpty(stUser))
+			{
+				request.Headers[System.Net.HttpRequestHeader.Authorization] = "Basic " +
+					Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(stUser + ":" + stPassword));
+			}
+		}
+
+		/// <summary>
+		/// Runs a browse query and adds what the reply lists below parentNode (the catalogs at the
+		/// top when it is null): catalogs always, folders and files only when the dialog shows
+		/// them. Nodes that can hold more get a placeholder child that is filled on expanding. On
+		/// failure stResult holds the reason.
+		/// </summary>
+		private bool QueryExpressServer(string stQuery, TreeNode parentNode, ref string stResult)
+		{
+			System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
+			doc.XmlResolver = null;
+			try
+			{
+				System.Net.WebRequest request = System.Net.WebRequest.Create(stQuery);
+				SetAuthorization(request, this.m_stUser, this.m_stPassword);
+				using (System.Net.WebResponse response = request.GetResponse())
+				using (StreamReader reader = new StreamReader(response.GetResponseStream()))
+				{
+					this.m_stResponse = reader.ReadToEnd();
+				}
+				doc.LoadXml(this.m_stResponse);
+			}
+			catch (Exception e)
+			{
+				stResult = e.Message;
+				return false;
+			}
+			System.Xml.XmlElement root = doc.DocumentElement;
+			System.Xml.XmlNode status = (root != null) ? root.SelectSingleNode(XML_RESPONSE + "/" + XML_STATUS) : null;
+			if ((root == null) || (root.Name != XML_ROOT) || (status == null) || (status.InnerText != "OK"))
+			{
+				stResult = (status != null) ? status.InnerText : this.m_stResponse;
+				return false;
+			}
+			this.m_stExpressServerVersion = root.GetAttribute(XML_VERSION);
+
+			TreeNodeCollection nodes = (parentNode != null) ? parentNode.Nodes : this.m_TreeViewCatalogs.Nodes;
+			foreach (System.Xml.XmlNode list in root.SelectNodes(XML_RESPONSE + "/" + XML_CONTENTLIST))
+			{
+				string stType = ((System.Xml.XmlElement)list).GetAttribute(XML_CONTENTLIST_TYPE);
+				ExpressServerItemENUM eiType = (stType == XML_CATALOG) ? ExpressServerItemENUM.Catalog :
+					(stType == XML_DIRECTORY) ? ExpressServerItemENUM.Directory :
+					(stType == XML_IMAGE) ? ExpressServerItemENUM.Image :
+					(stType == XML_DOCUMENT) ? ExpressServerItemENUM.Document : ExpressServerItemENUM.None;
+				if ((eiType == ExpressServerItemENUM.None) || ((eiType == ExpressServerItemENUM.Directory) && !this.m_bShowFolders) ||
+					((eiType == ExpressServerItemENUM.Image || eiType == ExpressServerItemENUM.Document) && !this.m_bShowFiles))
+				{
+					continue;
+				}
+				foreach (System.Xml.XmlNode item in list.ChildNodes)
+				{
+					System.Xml.XmlElement element = item as System.Xml.XmlElement;
+					if ((element == null) || ((element.Name != XML_ITEM) && (element.Name != XML_CATALOG_FOLDER)))
+					{
+						continue;
+					}
+					ExpressServerNodeObject nodeObj = new ExpressServerNodeObject();
+					nodeObj.eiItemType = eiType;
+					nodeObj.stName = element.GetAttribute(XML_ITEM_NAME);
+					nodeObj.SpatialReferenceSystem = element.GetAttribute(XML_ITEM_SRS);
+					System.Xml.XmlElement limit = element.SelectSingleNode(string.Format("{0}[@{1}='{2}']", XML_PROPERTY, XML_PROPERTY_NAME, XML_PROPERTY_UPLOADCONSTRAINT)) as System.Xml.XmlElement;
+					int iLimit;
+					if ((limit != null) && int.TryParse(limit.InnerText, out iLimit))
+					{
+						nodeObj.iCatalogUploadLimit = iLimit;
+					}
+					// The image index follows the image list: catalog 1, folder 3, file 4, document 5.
+					int iImage = (eiType == ExpressServerItemENUM.Catalog) ? 1 : (eiType == ExpressServerItemENUM.Directory) ? 3 :
+						(eiType == ExpressServerItemENUM.Image) ? 4 : 5;
+					TreeNode node = new TreeNode(nodeObj.stName, iImage, iImage);
+					node.Tag = nodeObj;
+					if (CanHaveChildren(eiType) && (this.m_bShowFolders || this.m_bShowFiles))
+					{
+						node.Nodes.Add(new TreeNode());
+					}
+					nodes.Add(node);
+				}
+			}
+			this.m_PanelBrowser.Enabled = true;
+			this.RefreshOKButton();
+			return true;
+		}
+
+		/// <summary>
+		/// Makes the selected node the publishing target: the server, its catalog, the folder path
+		/// below the catalog and the replace choice, with the catalog's SRS and upload limit.
+		/// </summary>
+		private unsafe void SaveTargetValues(TreeNode node)
+		{
+			string stFolder = "";
+			ExpressServerNodeObject catalogObj = null;
+			for (TreeNode currNode = node; currNode != null; currNode = currNode.Parent)
+			{
+				ExpressServerNodeObject nodeObj = (ExpressServerNodeObject)currNode.Tag;
+				if ((nodeObj != null) && (nodeObj.eiItemType == ExpressServerItemENUM.Directory))
+				{
+					stFolder = string.Format("/{0}{1}", nodeObj.stName, stFolder);
+				}
+				else if ((nodeObj != null) && (nodeObj.eiItemType == ExpressServerItemENUM.Catalog))
+				{
+					catalogObj = nodeObj;
+					break;
+				}
+			}
+			NativeEngine.ExpressServerParamsState props = this.m_pProps->getParams();
+			props.Server = this.m_stExpressServerURL;
+			props.Catalog = (catalogObj != null) ? catalogObj.stName : "";
+			props.Folder = stFolder;
+			props.Replace = this.m_ChkOverwrite.Checked;
+			this.m_stSRS = (catalogObj != null) ? catalogObj.SpatialReferenceSystem : null;
+			this.m_iUploadLimit = (catalogObj != null) ? catalogObj.iCatalogUploadLimit : 0;
+		}
+
+		private unsafe void DisposeManagedResources()
+		{
+			if (this.components != null)
+			{
+				this.components.Dispose();
+			}
+			if (this.m_pProps != null)
+			{
+				Module1.delete((void*)this.m_pProps, 0x98);
+			}
+			this.m_pProps = null;
+		}
+
 		public static string GetMMCConsoleFileName()
 		{
 			return (string)Registry.GetValue(stMMCCONSOLEREGKEY, stMMCCONSOLEREGVALUE, "");

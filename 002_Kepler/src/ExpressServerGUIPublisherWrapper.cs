@@ -11,6 +11,37 @@ namespace Kepler
     {
         public ExpressServerGUIPublisherWrapper() {}
 
+        private ExpressServerGUIPublisher m_pPublisher;
+
+        /// <summary>
+        /// A publisher to the server, catalog and folder in props, signing in with the
+        /// credentials; targetSRID is the catalog's SRID and uploadLimit the number of images it
+        /// takes at one time (0 for no limit).
+        /// </summary>
+        public unsafe ExpressServerGUIPublisherWrapper(TelveLix.ExpressServerParams* props, ExpressServerCredentials credentials, int targetSRID, int uploadLimit)
+        {
+            m_pPublisher = new ExpressServerGUIPublisher(props,
+                (credentials != null) ? credentials.stUser : null, (credentials != null) ? credentials.stPassword : null,
+                targetSRID, uploadLimit);
+        }
+
+        /// <summary>
+        /// Publishes one file. progress gets the percentage sent; the dialog's cancel flags stop
+        /// the upload. On failure stError holds the message for the user.
+        /// </summary>
+        public unsafe bool Publish(String stSourceFile, ManagedPublishProgress progress, ref String stError)
+        {
+            if (m_pPublisher == null)
+            {
+                stError = GetErrorMessage(ExpressServerGUIPublisher.ExpressServerPublisherStatusENUM.PropsNull, IntPtr.Zero);
+                return false;
+            }
+            ExpressServerGUIPublisher.ExpressServerPublisherStatusENUM status =
+                m_pPublisher.Publish(stSourceFile, progress, () => global::Module1.IsPublishInterrupted(null) != 0);
+            stError = GetErrorMessage(status, m_pPublisher.GetServerResponse());
+            return status == ExpressServerGUIPublisher.ExpressServerPublisherStatusENUM.Success;
+        }
+
         /// <summary>
         /// Builds the text shown for a publishing status. szMsg is either zero or a null-terminated
         /// ANSI string from the server, and an empty string counts as no reply.
@@ -62,6 +93,11 @@ namespace Kepler
         protected virtual void Dispose(Boolean bDisposing)
         {
             if (!bDisposing) { }
+            else if (m_pPublisher != null)
+            {
+                m_pPublisher.Dispose();
+                m_pPublisher = null;
+            }
         }
 
         public void Dispose()

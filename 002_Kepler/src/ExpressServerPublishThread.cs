@@ -60,6 +60,60 @@ namespace Kepler
 			this.m_pParent = pParent;
 		}
 
+		/// <summary>
+		/// Publishes the files one after the other, showing progress in the parent dialog and
+		/// logging each result. Cancel All stops before the next file; Cancel Current stops the
+		/// running upload only. Runs on the publish thread.
+		/// </summary>
+		public unsafe void Run()
+		{
+			LogFileText log = this.m_pParent.GetLogFile();
+			int num = this.m_pSourceFiles.Count;
+			this.m_pParent.SetAllJobsRange(num);
+			using (ExpressServerGUIPublisherWrapper publisher = new ExpressServerGUIPublisherWrapper(this.m_pProps, this.m_pCredentials, this.m_targetSRID, this.m_uploadLimit))
+			{
+				for (int i = 0; i < num && !PublishImagesDlg.bCANCELALLJOBS; i++)
+				{
+					string text = (string)this.m_pSourceFiles[i];
+					string stError = "";
+					PublishImagesDlg.bCANCELCURRENTJOB = false;
+					this.m_pParent.SetAllJobsProgress(i);
+					this.m_pParent.SetCurrentJobName(text);
+					this.m_pParent.SetCurrentJobProgress(0f);
+					bool flag = publisher.Publish(text, new ManagedPublishProgress(this.m_pParent.SetCurrentJobProgress), ref stError);
+					// The log numbers the files from 1.
+					if (PublishImagesDlg.bCANCELCURRENTJOB)
+					{
+						log.PublishCancelled(i + 1, text);
+					}
+					else if (flag)
+					{
+						log.PublishToExpressServerSummary(i + 1, text, this.m_pProps);
+					}
+					else
+					{
+						log.PublishToExpressServerErrorSummary(i + 1, text, stError);
+					}
+				}
+			}
+			this.m_pParent.PublishFinished();
+		}
+
+		/// <summary>
+		/// Frees the copy of the server settings; the file list and parent belong to the caller.
+		/// </summary>
+		protected unsafe void Cleanup()
+		{
+			if (this.m_pProps != null)
+			{
+				Module1.@delete((void*)this.m_pProps, 152uL);
+			}
+			this.m_pProps = null;
+			this.m_pCredentials = null;
+			this.m_pSourceFiles = null;
+			this.m_pParent = null;
+		}
+
 		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
 			if (disposing)

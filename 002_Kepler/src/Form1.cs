@@ -1309,7 +1309,7 @@ namespace Kepler
 
             switch (jobs.GetActiveList())
             {
-                case MEncodeJob.Type.JOB_IMAGELIST:
+                case MEncodeJob.Type.RASTER:
                     MenuEncodeSelectedJobs.Text = Strings.GetString("MENU_ENCODESELECTED_IMAGE");
                     break;
                 case MEncodeJob.Type.JOB_MOSAICLIST:
@@ -1483,6 +1483,70 @@ namespace Kepler
             MenuAbout.Enabled = true;
             MenuOnlineSupport.Enabled = true;
             MenuOpenLogFilesFolder.Enabled = true;
+        }
+
+        /// <summary>
+        /// Opens the user guide with the program the system has for it.
+        /// </summary>
+        private void MenuHelpContents_Click(object sender, System.EventArgs e)
+        {
+            string stHelpFile = Module1.BuildDocumentationPath();
+
+            if (File.Exists(stHelpFile))
+                OpenWithShell(stHelpFile);
+            else
+                ShowErrorMessage(string.Format("{0}:\n{1}", Strings.GetString("ERROR_FILE_DOESNT_EXIST"), stHelpFile));
+        }
+
+        private void MenuAbout_Click(object sender, System.EventArgs e)
+        {
+            using (AboutBox about = new AboutBox())
+            {
+                about.ShowDialog(this);
+            }
+        }
+
+        /// <summary>
+        /// Asks whether anonymous usage data may be shared; the answer is kept in the preferences.
+        /// </summary>
+        private void MenuOptOut_Click(object sender, System.EventArgs e)
+        {
+            var optOutDialog = new gxcommon_wpf.OptOutDialog();
+            optOutDialog.DoShareAnonymousAppUsage = Globals.PREFS.bShareAnonymousAppUsage;
+            var windowInteropHelper = new WindowInteropHelper(optOutDialog);
+            windowInteropHelper.Owner = this.Handle;
+
+            if (optOutDialog.ShowDialog() == true)
+            {
+                Globals.PREFS.bShareAnonymousAppUsage = (optOutDialog.DoShareAnonymousAppUsage == true);
+            }
+        }
+
+        private void MenuOnlineSupport_Click(object sender, System.EventArgs e)
+        {
+            OpenWithShell("http://www.vendor.example");
+        }
+
+        private void MenuOpenLogFilesFolder_Click(object sender, System.EventArgs e)
+        {
+            OpenWithShell(Globals.PREFS.GetLogFolder());
+        }
+
+        /// <summary>
+        /// Hands a file, folder or web address to the system to open; when nothing can open it,
+        /// the reason is shown.
+        /// </summary>
+        private void OpenWithShell(string stTarget)
+        {
+            try
+            {
+                System.Diagnostics.Process.Start(stTarget);
+            }
+            catch (Exception ex)
+            {
+                Globals.ERROR_MESSAGE = ex.Message;
+                ShowErrorMessage(string.Format("Could not open {0}", stTarget));
+            }
         }
         #endregion    // Help menu
 
@@ -1664,7 +1728,7 @@ namespace Kepler
             windowInteropHelper.Owner = this.Handle;
 
             // The projection is preselected only when every selected job shares one source CRS.
-            if (mainViewModel.JobCollection.MultiSourceCRS == MultiState.Single)
+            if (mainViewModel.JobCollection.MultiSourceCRS == MultiState.Identical)
             {
                 projectionViewModel.SelectedProjection =
                     mainViewModel.JobCollection.SourceCRS;
@@ -1925,23 +1989,23 @@ namespace Kepler
 
                 switch (currentSettings.getOutputFormat())
                 {
-                    case TelveLix.EncodeProps.OutputFormatENUM.MG2:
-                    case TelveLix.EncodeProps.OutputFormatENUM.MG3:
-                    case TelveLix.EncodeProps.OutputFormatENUM.MG4:
+                    case TelveLix.EncodeProps.OutputFormatENUM.OutputFormat_MG2:
+                    case TelveLix.EncodeProps.OutputFormatENUM.OutputFormat_MG3:
+                    case TelveLix.EncodeProps.OutputFormatENUM.OutputFormat_MG4R:
                         stDefExt = Strings.GetString("MRSID_EXTENSION");
                         stFilter = Strings.GetString("MRSID_FILTER");
                         break;
-                    case TelveLix.EncodeProps.OutputFormatENUM.J2K:
-                    case TelveLix.EncodeProps.OutputFormatENUM.JPC:
+                    case TelveLix.EncodeProps.OutputFormatENUM.JPEG2000:
+                    case TelveLix.EncodeProps.OutputFormatENUM.OutputFormat_GMLJP2:
                         stDefExt = Strings.GetString("JPEG2000_EXTENSION");
                         stFilter = Strings.GetString("J2K_FILTER");
                         break;
-                    case TelveLix.EncodeProps.OutputFormatENUM.NITF_UNCOMP:
-                    case TelveLix.EncodeProps.OutputFormatENUM.NITF_C8:
+                    case TelveLix.EncodeProps.OutputFormatENUM.OutputFormat_NITF:
+                    case TelveLix.EncodeProps.OutputFormatENUM.OutputFormat_NITFJP2:
                         stDefExt = Strings.GetString("NITF_EXTENSION");
                         stFilter = Strings.GetString("NITF_FILTER");
                         break;
-                    case TelveLix.EncodeProps.OutputFormatENUM.TIFF:
+                    case TelveLix.EncodeProps.OutputFormatENUM.OutputFormat_GeoTIFF:
                         stDefExt = Strings.GetString("GEOTIFF_EXTENSION");
                         stFilter = Strings.GetString("TIFF_FILTER");
                         break;
@@ -2134,6 +2198,63 @@ namespace Kepler
 
         #region Startup/shutdown-related methods
         /// <summary>
+        /// Creates the window's parts: the WPF main panel (whose view model creates the job
+        /// queue), the job list, project, clipboard and selection state, then the controls. The
+        /// preferences, profiles and recent-files menu already exist (Program).
+        /// </summary>
+        private void Form1_Load(System.Object sender, System.EventArgs e)
+        {
+            mainViewModel = new gxcommon_wpf.MainViewModel(this, Globals.PREFS.UserPreferences);
+            m_mainPanel = new gxcommon_wpf.MainPanel(mainViewModel);
+            MainPanelElementHost.Child = m_mainPanel;
+            // The panel's tabs are bound to SelectedTab, so a tab change arrives as its change.
+            mainViewModel.PropertyChanged += (s, args) =>
+            {
+                if (args.PropertyName == "SelectedTab")
+                    MainTabControl_SelectedIndexChanged(s, args);
+            };
+
+            Globals.JOBQUEUE = mainViewModel.JobQueue;
+            Globals.JOBQUEUE.MaxRunningJobs = Globals.PREFS.getNumConcurrentJobs();
+            Globals.JOBQUEUE.MaxThreads = Globals.PREFS.getNumThreadsTotal();
+
+            jobs = new JobListWrapper(m_mainPanel.JobTreeView, this);
+            project = new KeplerProject(ref jobs, this);
+            clipboard = new KeplerClipboard(ref jobs, ref project);
+            currentSettings = new EncodeSettings();
+            currentSelection = new SelectionProperties();
+
+            Globals.MRUMENU.Initialize(ref MenuRecentProjects, ref MenuRecentFiles);
+            GxUtils.OnUnknownFileType += Module1.ShowIdentifyFileTypeDialog;
+
+            m_applyDisplayPropsHandler = new ApplyDisplayPropsHandler(ApplyDisplayProps);
+            m_bandSelectorClosedHandler = new BandSelectorClosedHandler(BandSelectorClosed);
+            m_deactivateHandler = new FloatingWindowDeactivateHandler(Form1_Deactivate);
+
+            InitializeControls();
+
+            TimerNetworkECM.Enabled = (Globals.PREFS.UserPreferences.UsageMeter == UsageMeterENUM.ECW_Cartridge);
+            bAppInit = true;
+        }
+
+        /// <summary>
+        /// Closing needs the user's consent to cancel queued jobs and a saved (or discarded) dirty
+        /// project; otherwise the window stays open. The preferences are saved on the way out.
+        /// </summary>
+        private void MainWindow_Closing(System.Object sender, System.ComponentModel.CancelEventArgs e)
+        {
+            if (!mainViewModel.PromptCancelRunningJobs("Closing the program will cancel currently running jobs.") ||
+                SaveBeforeClose() != StatusENUM.GX_OK)
+            {
+                e.Cancel = true;
+                return;
+            }
+
+            if (Globals.PREFS.SavePrefs() != StatusENUM.GX_OK)
+                ShowErrorMessage(Strings.GetString("ERROR_COULDNT_SAVE_PREFS"));
+        }
+
+        /// <summary>
         /// The licence dialog opens unless the running licence is valid and not restricted to
         /// terminal mode. A trial whose splash is declined (ShowDialog returns false) also goes to
         /// the licence dialog; an accepted trial or a full licence returns without it.
@@ -2146,7 +2267,7 @@ namespace Kepler
             if (licenseModel.IsRunningLicenseValid)
             {
                 if (!licenseModel.IsTerminalServices ||
-                    (licenseModel.SNValid != LicenseModel.SNValidation.Terminal_Mode))
+                    (licenseModel.SNValid != LicenseModel.SNValidation.Warning))
                 {
 
                     if (SecurityCheck.IsTrial())
@@ -2443,7 +2564,7 @@ namespace Kepler
             if (eiResult != StatusENUM.GX_OK)
                 return eiResult;
 
-            if (format == MDataSource.FileFormat.MrSID_Image_Mosaic)
+            if (format == MDataSource.FileFormat.MOS)
             {
                 MMosaicRasterSource mosaic =
                     MMosaicRasterSource.create();
@@ -3639,6 +3760,18 @@ namespace Kepler
         }
 
         /// <summary>
+        /// Metadata is edited on any selection except GeoTIFF output, which carries no user
+        /// metadata; the Tools menu also refuses it while a selected job is queued.
+        /// </summary>
+        [return: MarshalAs(UnmanagedType.U1)]
+        private bool EnableMetadata()
+        {
+            SelectionProperties selection = currentSelection;
+
+            return selection.iSelectedJobs != 0 && !selection.bHasGeoTIFFJobs;
+        }
+
+        /// <summary>
         /// Cropping, AOI, colour balance and reprojection are all refused while a selected job is
         /// queued or running.
         /// </summary>
@@ -3686,7 +3819,7 @@ namespace Kepler
                 !selection.bHasUpdateBaseTiles &&
                 !selection.bHasMG2Jobs &&
                 !selection.bHasGeoTIFFJobs &&
-                selection.eiMSOutputFormat == MultiStateENUM.MS_SINGLE)
+                selection.eiMSOutputFormat == MultiStateENUM.MST_SAME)
             {
                 return true;
             }
@@ -3706,13 +3839,13 @@ namespace Kepler
             if (job == null)
                 return false;
 
-            if (job.getOutputFormat() == TelveLix.EncodeProps.OutputFormatENUM.TIFF)
+            if (job.getOutputFormat() == TelveLix.EncodeProps.OutputFormatENUM.OutputFormat_GeoTIFF)
                 return false;
 
             TelveLix.EncodeProps.EncodeOperationENUM eiOperation = job.getEncodeOp();
-            if (eiOperation == TelveLix.EncodeProps.EncodeOperationENUM.EDIT_METADATA ||
+            if (eiOperation == TelveLix.EncodeProps.EncodeOperationENUM.METADATA ||
                 eiOperation == TelveLix.EncodeProps.EncodeOperationENUM.DESPECKLE ||
-                eiOperation == TelveLix.EncodeProps.EncodeOperationENUM.UPDATE ||
+                eiOperation == TelveLix.EncodeProps.EncodeOperationENUM.Encode_UpdateBaseTile ||
                 eiOperation == TelveLix.EncodeProps.EncodeOperationENUM.OPTIMIZE)
             {
                 return false;
@@ -3737,6 +3870,16 @@ namespace Kepler
                 SaveTextToCurrentSelection();
                 SetDirty(true);
             }
+        }
+
+        /// <summary>
+        /// Writes the output file name held in currentSettings to the selected jobs.
+        /// </summary>
+        private void SaveTextToCurrentSelection()
+        {
+            currentSelection.bOutputFileDirty = true;
+            jobs.SaveCurrentSettingsToSelection(ref currentSettings, ref currentSelection);
+            m_bOutputFileDirty = false;
         }
 
         /// <summary>

@@ -290,7 +290,7 @@ namespace Kepler
 			EditMinValue.Refresh();
 
 			m_bIgnoreChange = false;
-			return StatusENUM.Successful;
+			return StatusENUM.GX_OK;
 		}
 
 		// Item 255
@@ -329,7 +329,7 @@ namespace Kepler
 			m_bDirty = true;
 
 			m_bIgnoreChange = false;
-			return StatusENUM.Successful;
+			return StatusENUM.GX_OK;
 		}
 
 		// Item 256
@@ -370,7 +370,7 @@ namespace Kepler
 			}
 			EditMidValue.Refresh();
 			m_bIgnoreChange = false;
-			return StatusENUM.Successful;
+			return StatusENUM.GX_OK;
 		}
 
 		// Item 257
@@ -435,7 +435,7 @@ namespace Kepler
 			}
 
 			EditMidValue.Refresh();
-			return StatusENUM.Successful;
+			return StatusENUM.GX_OK;
 		}
 
 		// Item 258
@@ -467,7 +467,7 @@ namespace Kepler
 			EditMaxValue.Refresh();
 
 			m_bIgnoreChange = false;
-			return StatusENUM.Successful;
+			return StatusENUM.GX_OK;
 		}
 
 		// Item 259
@@ -505,7 +505,7 @@ namespace Kepler
 			m_bDirty = true;
 
 			m_bIgnoreChange = false;
-			return StatusENUM.Successful;
+			return StatusENUM.GX_OK;
 		}
 
 		// Item 260
@@ -545,7 +545,7 @@ namespace Kepler
 
 				EditMidValue.Refresh();
 				m_bIgnoreChange = false;
-				return StatusENUM.Successful;
+				return StatusENUM.GX_OK;
 			}
 			return StatusENUM.InvalidParams;
 		}
@@ -732,10 +732,10 @@ namespace Kepler
 
 			// A data type outside the range from after Unspecified up to SInt16 falls back to
 			// UInt8.
-			if ((m_eiDataType <= LTIDataType.Unspecified) ||
-				(m_eiDataType > LTIDataType.SInt16))
+			if ((m_eiDataType <= LTIDataType.LTI_DATATYPE_INVALID) ||
+				(m_eiDataType > LTIDataType.LTI_DATATYPE_SINT16))
 			{
-                m_eiDataType = LTIDataType.UInt8;
+                m_eiDataType = LTIDataType.LTI_DATATYPE_UINT8;
 			}
 		}
 
@@ -1109,13 +1109,13 @@ namespace Kepler
 		{
 			switch (dataType)
 			{
-				case LTIDataType.UInt8:
+				case LTIDataType.LTI_DATATYPE_UINT8:
 					return 0;
-				case LTIDataType.SInt8:
+				case LTIDataType.LTI_DATATYPE_SINT8:
 					return -128;
-				case LTIDataType.UInt16:
+				case LTIDataType.LTI_DATATYPE_UINT16:
 					return 0;
-				case LTIDataType.SInt16:
+				case LTIDataType.LTI_DATATYPE_SINT16:
 					return -32768;
 			}
 
@@ -1128,13 +1128,13 @@ namespace Kepler
 		{
 			switch (dataType)
 			{
-				case LTIDataType.UInt8:
+				case LTIDataType.LTI_DATATYPE_UINT8:
 					return 255;
-				case LTIDataType.SInt8:
+				case LTIDataType.LTI_DATATYPE_SINT8:
 					return 127;
-				case LTIDataType.UInt16:
+				case LTIDataType.LTI_DATATYPE_UINT16:
 					return 65535;
-				case LTIDataType.SInt16:
+				case LTIDataType.LTI_DATATYPE_SINT16:
 					return 32767;
 			}
 

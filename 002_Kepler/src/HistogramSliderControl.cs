@@ -71,7 +71,7 @@ public class HistogramSliderControl : UserControl
             //
             // Default values
             //
-            m_eiSelection = SliderSelectionENUM.SLIDER_SELECTION_NONE;
+            m_eiSelection = SliderSelectionENUM.None;
             m_bUseMidSlider = false;
             m_sliderChanged = null;
 
@@ -180,7 +180,7 @@ public class HistogramSliderControl : UserControl
         // order cannot be grabbed.
         if (true == m_rcMaxSlider.Contains(iXPos, iYPos))
         {
-            m_eiSelection = SliderSelectionENUM.SLIDER_SELECTION_MAX;
+            m_eiSelection = SliderSelectionENUM.Max;
 
             // This is the grab offset inside the image. OnMouseMove subtracts it so the point
             // first clicked stays under the cursor.
@@ -191,21 +191,21 @@ public class HistogramSliderControl : UserControl
             bTRUE == m_bUseMidSlider &&
             true == m_rcMidSlider.Contains(iXPos, iYPos))
         {
-            m_eiSelection = SliderSelectionENUM.SLIDER_SELECTION_MID;
+            m_eiSelection = SliderSelectionENUM.Mid;
 
             m_iMouseX = iXPos - m_rcMidSlider.X;
             m_iMouseY = iYPos - m_rcMidSlider.Y;
         }
         else if (true == m_rcMinSlider.Contains(iXPos, iYPos))
         {
-            m_eiSelection = SliderSelectionENUM.SLIDER_SELECTION_MIN;
+            m_eiSelection = SliderSelectionENUM.Min;
 
             m_iMouseX = iXPos - m_rcMinSlider.X;
             m_iMouseY = iYPos - m_rcMinSlider.Y;
         }
         else
         {
-            m_eiSelection = SliderSelectionENUM.SLIDER_SELECTION_NONE;
+            m_eiSelection = SliderSelectionENUM.None;
 
             m_iMouseX = 0;
             m_iMouseY = 0;
@@ -224,7 +224,7 @@ public class HistogramSliderControl : UserControl
         base.OnMouseUp(e);
 
         // Releasing the button always ends the drag, wherever the cursor is.
-        m_eiSelection = SliderSelectionENUM.SLIDER_SELECTION_NONE;
+        m_eiSelection = SliderSelectionENUM.None;
 
         return;
     }
@@ -242,7 +242,7 @@ public class HistogramSliderControl : UserControl
         //
         // Calculate new slider positions
         //
-        if ((m_eiSelection == SliderSelectionENUM.SLIDER_SELECTION_MIN) &&
+        if ((m_eiSelection == SliderSelectionENUM.Min) &&
             (e.X != m_iPrevMouseX))
         {
             //
@@ -286,7 +286,7 @@ public class HistogramSliderControl : UserControl
             }
         }
         else if (bTRUE == m_bUseMidSlider &&
-                m_eiSelection == SliderSelectionENUM.SLIDER_SELECTION_MID)
+                m_eiSelection == SliderSelectionENUM.Mid)
         {
             //
             // Mid slider
@@ -331,7 +331,7 @@ public class HistogramSliderControl : UserControl
                 RaiseChangedEvent(m_eiSelection);
             }
         }
-        else if (m_eiSelection == SliderSelectionENUM.SLIDER_SELECTION_MAX)
+        else if (m_eiSelection == SliderSelectionENUM.Max)
         {
             //
             // Max slider

@@ -1,8 +1,5 @@
 using System;
 using System.Windows.Forms;
-using DocumentLib;
-using TelveLix.DSDK.Dsdk;
-using TelveLix.Localization;
 
 namespace Kepler
 {
@@ -83,11 +80,11 @@ namespace Kepler
             {
                 // User has made changes - update the DisplayProps...
                 if (RadioRGB.Checked)
-                    m_pProps.SetDisplayCS(ColorSpaceENUM.cs_RGB);
+                    m_pProps.SetDisplayCS(ColorSpaceENUM.RGB);
                 else if (RadioGray.Checked)
-                    m_pProps.SetDisplayCS(ColorSpaceENUM.cs_GRAY);
+                    m_pProps.SetDisplayCS(ColorSpaceENUM.GRAYSCALE);
                 else
-                    m_pProps.SetDisplayCS(ColorSpaceENUM.cs_unknown);
+                    m_pProps.SetDisplayCS(ColorSpaceENUM.None);
 
                 // Combos filled with a "None" entry map index 0 to band 0, so with 3 bands the
                 // item "Band 2" at index 2 yields 2.
@@ -269,9 +266,9 @@ namespace Kepler
             RadioRGB.Checked = false;
             RadioGray.Checked = false;
 
-            if (m_pProps.GetDisplayCS() == ColorSpaceENUM.cs_RGB)
+            if (m_pProps.GetDisplayCS() == ColorSpaceENUM.RGB)
                 RadioRGB.Checked = true;
-            else if (m_pProps.GetDisplayCS() == ColorSpaceENUM.cs_GRAY)
+            else if (m_pProps.GetDisplayCS() == ColorSpaceENUM.GRAYSCALE)
                 RadioGray.Checked = true;
             else
                 EnableBandSelectors(false, false);

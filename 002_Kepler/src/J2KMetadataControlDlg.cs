@@ -146,6 +146,66 @@ namespace Kepler
 
 		}
 
+		/// <summary>
+		/// Shows the jobs' GML setting (the preference when they have none) and data file.
+		/// </summary>
+		private void J2KMetadataControlDlg_Load(object sender, System.EventArgs e)
+		{
+			m_bIgnoreChange = true;
+			Module1.ApplyCheckBoxState(ChkMetadataGML, m_selection.eiMSJ2KMetadataGML,
+				JobListWrapper.GetEncodeValue(m_encodeSettings.EncodeJob, "J2KMetadataGML", Globals.PREFS.bJ2KMetadataGML));
+			EditGMLData.Text = (m_selection.eiMSJ2KGMLDataFile == MultiStateENUM.MST_SAME) ?
+				JobListWrapper.GetEncodeValue(m_encodeSettings.EncodeJob, "J2KGMLDataFile", "") : "";
+			RefreshGMLJP2Controls();
+			m_bGMLDirty = false;
+			m_bGMLDataDirty = false;
+			m_bIgnoreChange = false;
+		}
+
+		private void BtnBrowseGMLData_Click(object sender, System.EventArgs e)
+		{
+			using (OpenFileDialog dlg = new OpenFileDialog())
+			{
+				dlg.CheckFileExists = true;
+				dlg.Filter = Strings.GetString("ALL_FILTER");
+				dlg.FileName = EditGMLData.Text;
+				if (dlg.ShowDialog(this) == DialogResult.OK)
+					EditGMLData.Text = dlg.FileName;
+			}
+		}
+
+		/// <summary>
+		/// A GML data file that is given must exist. OK without a change is a cancel.
+		/// </summary>
+		private void BtnOK_Click(object sender, System.EventArgs e)
+		{
+			if (!IsDirty())
+			{
+				BtnCancel_Click(sender, e);
+				return;
+			}
+			string stFile = EditGMLData.Text.Trim();
+			if (EditGMLData.Enabled && m_bGMLDataDirty && stFile.Length > 0 && !System.IO.File.Exists(stFile))
+			{
+				Module1.ShowErrorAndFocus(Strings.GetString("VAL_INVALIDGMLFILE_MSG"), Strings.GetString("VAL_INVALIDVALUE_LABEL"), EditGMLData);
+				return;
+			}
+			if (m_bGMLDirty && ChkMetadataGML.CheckState != CheckState.Indeterminate)
+			{
+				JobListWrapper.SetEncodeValue(m_encodeSettings.EncodeJob, "J2KMetadataGML", ChkMetadataGML.Checked);
+				m_selection.eiMSJ2KMetadataGML = MultiStateENUM.MST_SAME;
+				m_selection.bJ2KMetadataGMLDirty = true;
+			}
+			if (EditGMLData.Enabled && m_bGMLDataDirty)
+			{
+				JobListWrapper.SetEncodeValue(m_encodeSettings.EncodeJob, "J2KGMLDataFile", stFile);
+				m_selection.eiMSJ2KGMLDataFile = MultiStateENUM.MST_SAME;
+				m_selection.bJ2KGMLDataFileDirty = true;
+			}
+			DialogResult = DialogResult.OK;
+			Close();
+		}
+
 		private void BtnCancel_Click(object sender, System.EventArgs e)
 		{
 			DialogResult = DialogResult.Cancel;

@@ -7,11 +7,11 @@ using System.Windows.Interop;
 using System.Text;
 using System.Runtime.InteropServices;
 using TelveLix.TreeControl;
-using TelveLix.GeoSpatial;
 using gxcommon_wpf;
 using TelveLix;
 using GeoEngineCLR;
 using System.Linq;
+using System.Xml;
 
 namespace Kepler
 {
@@ -160,10 +160,10 @@ namespace Kepler
         /// <returns></returns>
         private StatusENUM AddJobToList(ListView list, ListViewItem newJob, int index, [MarshalAs(UnmanagedType.U1)] bool bSelect) {
             if (list == null) {
-                return StatusENUM.STATUS_ERROR;
+                return StatusENUM.GX_ERROR;
             }
             if (newJob == null) {
-                return StatusENUM.STATUS_ERROR;
+                return StatusENUM.GX_ERROR;
             }
 
             // An index outside the current range, including -1, adds the item to the end. bSelect
@@ -176,7 +176,7 @@ namespace Kepler
             {
                 list.Items.Add(newJob);
             }
-            return StatusENUM.STATUS_OK;
+            return StatusENUM.GX_OK;
         }
 
         public StatusENUM AddJobToList(ref EncodeSettings settings, int index, [MarshalAs(UnmanagedType.U1)] bool bSelect)
@@ -204,7 +204,7 @@ namespace Kepler
                 JobTree.SetActive(node);
             }
 
-            return StatusENUM.STATUS_OK;
+            return StatusENUM.GX_OK;
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
@@ -261,7 +261,7 @@ namespace Kepler
                     // Move in next selected job
                     if(!iterSel.MoveNext()){
                         // return error
-                        return StatusENUM.STATUS_ERROR;
+                        return StatusENUM.GX_ERROR;
                     }
                     iterSel.Current.Settings = job.EncodeSettings;
                     // update Name
@@ -270,7 +270,7 @@ namespace Kepler
                 }
             }
             // Check if any selected leftover
-            return !iterSel.MoveNext() ? StatusENUM.STATUS_OK : StatusENUM.STATUS_ERROR;
+            return !iterSel.MoveNext() ? StatusENUM.GX_OK : StatusENUM.GX_ERROR;
         }
         #endregion GetSelectedJobs
     
@@ -318,13 +318,13 @@ namespace Kepler
         public EncodeSettings GetSelectedJob()
         {
             // Returns null unless exactly one job is selected.
-            return ((GetNumSelected() == 1 && JobTree.SelectedJobs[0] != null) ? JobTree.SelectedJobs[0].Settings : null);
+            return ((GetNumSelected() == 1 && JobTree.SelectedJobs[0] != null) ? (EncodeSettings)JobTree.SelectedJobs[0].Settings : null);
         }
 
         public EncodeSettings GetJobA(int iJobID)
         {
             EncodeSettingsNode node = JobTree.GetNode(iJobID);
-            return (node != null ? node.Settings : null);
+            return (node != null ? (EncodeSettings)node.Settings : null);
         }
 
         public MEncodeJob GetSelectedEncodeJob()
@@ -340,7 +340,7 @@ namespace Kepler
             // jobs selected, nothing changes and false is returned.
             if(GetNumSelected() == 1 && JobTree.SelectedJobs[0] != null)
             {
-                settings = job.EncodeSettings;
+                settings = (EncodeSettings)job.EncodeSettings;
                 JobTree.SelectedJobs[0].Settings = settings;
                 if(updateTree)
                     UpdateMosaicNodeTiles(JobTree, ref settings, true);
@@ -369,7 +369,7 @@ namespace Kepler
                     }
                     Globals.SetStatusMessage(string.Format(Strings.GetString("SB_INITIALIZING_JOB"), settings.stDisplayName));
                     stAddendum = "";
-                    if (Module1.bbk(ref settings, ref stAddendum) == StatusENUM.STATUS_ERROR)
+                    if (Module1.bbk(ref settings, ref stAddendum) == StatusENUM.GX_ERROR)
                     {
                         // The warning is shown at most once per job; the flag is cleared
                         // afterwards and only ResetImageQuery sets it again.
@@ -454,7 +454,7 @@ namespace Kepler
                 // A job ID of -1 marks the pasted copy as a new job, so it does not share its ID
                 // with the source.
                 pNew.iJobID = -1;
-                bSuccess = AddJobToList(ref pNew, -1, false) == StatusENUM.STATUS_OK;
+                bSuccess = AddJobToList(ref pNew, -1, false) == StatusENUM.GX_OK;
                 // Stops at the first job that fails to add; the jobs pasted before it stay in the
                 // list.
                 if (!bSuccess)
@@ -473,6 +473,31 @@ namespace Kepler
 
 
 
+        /// <summary>
+        /// A mosaic job is listed only once its tiles are read: its properties come from them.
+        /// </summary>
+        public static StatusENUM UpdateTiles(ref EncodeSettings settings, ref string stError)
+        {
+            MDataSource source = settings.EncodeJob.DataSource;
+            if (source == null || source.NumChildren == 0)
+            {
+                stError = "The mosaic has no tiles.";
+                return StatusENUM.GX_ERROR;
+            }
+            if (settings.bImagePropsInitialized)
+                return StatusENUM.GX_OK;
+            return QueryImage(ref settings, ref stError);
+        }
+
+        /// <summary>
+        /// Reads the properties of the job's input into its settings (the engine's image query,
+        /// Module1.bbk). On failure the settings stay uninitialized and stError tells why.
+        /// </summary>
+        public static StatusENUM QueryImage(ref EncodeSettings settings, ref string stError)
+        {
+            return Module1.bbk(ref settings, ref stError);
+        }
+
         public void UpdateTiles()
         {
             const bool bShowFailure = true;
@@ -489,7 +514,7 @@ namespace Kepler
                         if(settings.bImagePropsInitialized == false) {
                             Globals.SetStatusMessage(string.Format(Strings.GetString("SB_INITIALIZING_JOB"),settings.stDisplayName));
                             stAddendum = "";
-                            if (Module1.bbk(ref settings, ref stAddendum) == StatusENUM.STATUS_ERROR ) {
+                            if (Module1.bbk(ref settings, ref stAddendum) == StatusENUM.GX_ERROR ) {
                                 if(settings.bShowQueryImageFailure == bShowFailure) {
                                     stMessage = (string.Format(Strings.GetString("COULDNT_QUERY_IMAGE"), settings.stDisplayName));
                                     if (stAddendum.Length > 0)
@@ -572,7 +597,7 @@ namespace Kepler
             // first thing
             if (!EnableAreaOfInterest())
             {
-                return (StatusENUM.STATUS_ERROR);
+                return (StatusENUM.GX_ERROR);
             }
 
             *bDirty = false;
@@ -580,7 +605,7 @@ namespace Kepler
             EncodeSettings settings = GetSelectedJob();
             if (settings == null)
             {
-                return (StatusENUM.STATUS_ERROR);
+                return (StatusENUM.GX_ERROR);
             }
             using(AreaOfInterestDlg dlg = new AreaOfInterestDlg(settings))
             {
@@ -589,15 +614,132 @@ namespace Kepler
                 // false.
                 if (AoiDlg.ShowDialog() != System.Windows.Forms.DialogResult.OK)
                 {
-                    return (StatusENUM.STATUS_OK);
+                    return (StatusENUM.GX_OK);
                 }
                 if (AoiDlg.IsDirty() != bIsDirty)
                 {
-                     return (StatusENUM.STATUS_OK);
+                     return (StatusENUM.GX_OK);
                 }
                 *bDirty = true;
             }
-            return (StatusENUM.STATUS_OK);
+            return (StatusENUM.GX_OK);
+        }
+
+        /// <summary>
+        /// Cropping works on one job at a time.
+        /// </summary>
+        [return: MarshalAs(UnmanagedType.U1)]
+        public bool EnableCropping()
+        {
+            return (GetNumSelected() == 1 && GetSelectedJob() != null);
+        }
+
+        /// <summary>
+        /// One raster job, whose output format can keep an area of interest (MG2 and GeoTIFF
+        /// cannot).
+        /// </summary>
+        [return: MarshalAs(UnmanagedType.U1)]
+        public bool EnableAreaOfInterest()
+        {
+            EncodeSettings settings = GetSelectedJob();
+            if (settings == null || !settings.EncodeJob.IsRasterJob)
+                return false;
+
+            TelveLix.EncodeProps.OutputFormatENUM eiFormat = settings.getOutputFormat();
+            return (eiFormat != TelveLix.EncodeProps.OutputFormatENUM.OutputFormat_MG2 && eiFormat != TelveLix.EncodeProps.OutputFormatENUM.OutputFormat_GeoTIFF);
+        }
+
+        /// <summary>
+        /// Raster jobs whose inputs share their number of bands and a colour space that can be
+        /// balanced, none of them with an MG2 or GeoTIFF output.
+        /// </summary>
+        [return: MarshalAs(UnmanagedType.U1)]
+        public static bool EnableColorBalance(EncodeSettings settings, SelectionProperties selection)
+        {
+            if (settings == null || selection == null || selection.iSelectedJobs == 0)
+                return false;
+
+            return (settings.EncodeJob.IsRasterJob &&
+                    !selection.bHasMG2Jobs && !selection.bHasGeoTIFFJobs &&
+                    selection.bAllInputsHaveSameNumberOfBands &&
+                    selection.bOutputColorSpacesAreBalanceCompatible);
+        }
+
+        /// <summary>
+        /// Reads again the properties of the selected jobs, after a change (a crop, new options)
+        /// that alters what they output.
+        /// </summary>
+        public void UpdateSelectedJobsOutputImageProps()
+        {
+            string stError = null;
+            foreach (EncodeSettingsNode node in JobTree.SelectedJobs) {
+                EncodeSettings settings = (EncodeSettings)node.Settings;
+                if (settings == null || settings.EncodeJob.DataSource == null)
+                    continue;
+                settings.EncodeJob.DataSource.clearCachedProps();
+                stError = "";
+                QueryImage(ref settings, ref stError);
+            }
+        }
+
+        /// <summary>
+        /// Shrinks each column to its header and widens it to its widest value.
+        /// </summary>
+        public static void ResetListViewWidth(ListView listView)
+        {
+            if (listView == null)
+                return;
+            for (int iColumn = 0; iColumn < listView.Columns.Count; iColumn++)
+            {
+                listView.Columns[iColumn].Width = 0;
+                AdjustListViewWidth(listView, listView.Columns[iColumn].Text, iColumn);
+                foreach (ListViewItem item in listView.Items)
+                {
+                    if (iColumn < item.SubItems.Count)
+                        AdjustListViewWidth(listView, item.SubItems[iColumn].Text, iColumn);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The XML project that jobs are written into: the project being saved, or the jobs sent
+        /// to be encoded.
+        /// </summary>
+        private static XmlDocument s_xmlProject = null;
+
+        public static XmlDocument NewXMLProject()
+        {
+            s_xmlProject = KeplerProject.CreateProjectDocument();
+            return s_xmlProject;
+        }
+
+        /// <summary>
+        /// Writes the job into the XML project. With bCheckSources (before an encode) a job whose
+        /// input files are missing is refused with a message.
+        /// </summary>
+        [return: MarshalAs(UnmanagedType.U1)]
+        public static bool AddToXMLProject(ref EncodeSettings job, [MarshalAs(UnmanagedType.U1)] bool bCheckSources)
+        {
+            if (bCheckSources && Module1.HasMissingSourceFiles(job))
+            {
+                Globals.ShowErrorMessage(string.Format("{0}:\n{1}", Strings.GetString("ERROR_FILE_DOESNT_EXIST"), job.stDisplayName));
+                return false;
+            }
+
+            if (s_xmlProject == null)
+                NewXMLProject();
+            try
+            {
+                KeplerProject.WriteJob(s_xmlProject, job);
+            }
+            catch (Exception e)
+            {
+                Globals.ERROR_MESSAGE = e.Message;
+                if (bCheckSources)
+                    Globals.ShowErrorMessage(job.stDisplayName);
+                return false;
+            }
+            return true;
         }
 
         public void ResetImageQuery()
@@ -632,8 +774,8 @@ namespace Kepler
             }
             EncodeSettingsNode parent = tree.GetNode(curJob);
             if (parent != null && 
-                (curJob.getEncodeOp() == EncodeProps.EncodeOperationENUM.MOSAIC ||
-                curJob.getEncodeOp() == EncodeProps.EncodeOperationENUM.APP_NAV_MOSAIC))
+                (curJob.EncodeJob.IsMosaicJob ||
+                curJob.getEncodeOp() == EncodeProps.EncodeOperationENUM.ENCODE_OP_COMPOSITE))
             {
 
                 // resync with tree
@@ -668,11 +810,11 @@ namespace Kepler
 
                 tree.IgnoreHandlers = false;
 
-                return StatusENUM.STATUS_OK;
+                return StatusENUM.GX_OK;
             }
             // This is returned for jobs that are not mosaics or that are not in the tree; no tiles
             // are touched in that case.
-            return StatusENUM.STATUS_ERROR;
+            return StatusENUM.GX_ERROR;
         }
 
         public StatusENUM UpdateMosaicNodeTiles(ref EncodeSettings curJob, [MarshalAs(UnmanagedType.U1)] bool bIgnoreHandlers)
@@ -687,7 +829,7 @@ namespace Kepler
         {
             switch (eiMultiState)
             {
-                case MultiStateENUM.MIXED:
+                case MultiStateENUM.MULTI_VARY:
                 case MultiStateENUM.FALSE:
                     {
                         break;

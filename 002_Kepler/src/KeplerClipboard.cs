@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.IO;
 
-using GeoEngine;
 using GeoEngineCLR;
 
 using gxcommon_wpf;
@@ -76,7 +75,7 @@ namespace Kepler {
 
             pJL = JobList;
             if (pJL == null) {
-                return StatusENUM.FAILURE;
+                return StatusENUM.GX_ERROR;
             }
 
             ppJobSettings = pJL.GetSelectedJobs();
@@ -94,25 +93,25 @@ namespace Kepler {
                 ClipboardItems.Add(pES);
             }
 
-            return (ClipboardItems.Count > 0) ? StatusENUM.SUCCESS : StatusENUM.FAILURE;
+            return (ClipboardItems.Count > 0) ? StatusENUM.GX_OK : StatusENUM.GX_ERROR;
         }
 
         public StatusENUM PasteJobsFromClipboard() {
-            if (JobList == null) return StatusENUM.FAILURE;
+            if (JobList == null) return StatusENUM.GX_ERROR;
 
             if (ClipboardItems.Count == 0) {
-                return StatusENUM.FAILURE;
+                return StatusENUM.GX_ERROR;
             }
 
             // The undo copy is taken only after the checks pass. Its status is ignored, so a
             // failed save does not block the paste.
             SaveUndoFile();
 
-            return (JobList.JobListPaste(ref ClipboardItems)) ? StatusENUM.SUCCESS : StatusENUM.FAILURE;
+            return (JobList.JobListPaste(ref ClipboardItems)) ? StatusENUM.GX_OK : StatusENUM.GX_ERROR;
         }
 
         public StatusENUM UndoClipboardOperation() {
-            return bImplementUndo ? StatusENUM.FAILURE : StatusENUM.UNSUPPORTED_OPERATION;
+            return bImplementUndo ? StatusENUM.GX_ERROR : StatusENUM.UNSUPPORTED_OPERATION;
         }
 
 
@@ -154,7 +153,7 @@ namespace Kepler {
             StatusENUM Status;
 
             if (!bImplementUndo) return StatusENUM.UNSUPPORTED_OPERATION;
-            if (Project == null) return StatusENUM.FAILURE;
+            if (Project == null) return StatusENUM.GX_ERROR;
 
             stUndoFile = Strings.AssembleFileName
                 (GxUtils.GetGeoAppDir(),
@@ -164,7 +163,7 @@ namespace Kepler {
             Status = Project.SaveCopyOfProject(stUndoFile);
 
             // A failed save clears the flag, so an older undo file is not offered.
-            if (Status == StatusENUM.SUCCESS) m_bHaveUndo = true;
+            if (Status == StatusENUM.GX_OK) m_bHaveUndo = true;
             else m_bHaveUndo = false;
 
             return Status;
@@ -174,7 +173,7 @@ namespace Kepler {
         /// Deletes the undo file.
         /// </summary>
         private StatusENUM RemoveUndoFile() {
-            StatusENUM Status = StatusENUM.SUCCESS;
+            StatusENUM Status = StatusENUM.GX_OK;
             string stUndoFile;
             Exception eReturn = null;
 
@@ -190,7 +189,7 @@ namespace Kepler {
                 File.Delete(stUndoFile);
             } catch (Exception e) {
                 eReturn = e;
-                Status = StatusENUM.FAILURE;
+                Status = StatusENUM.GX_ERROR;
             }
 
             return Status;

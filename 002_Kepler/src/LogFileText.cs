@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using System.IO;
 using System.Security.Cryptography.X509Certificates;
 
-using TelveLix.EncodeProps;
 using System.Management;
 
 using System.Diagnostics;
@@ -29,7 +28,7 @@ namespace Kepler
         private static string stPUBLISHSESSIONLOGFILE = "publish_session_log.txt";
         private static string stPERSISTENTPUBLISHLOGFILE = "GeoExpressPublish_log.txt";
 
-        private static string stDEFAULTTYPEFACE = "Lucida Console";
+        internal static string stDEFAULTTYPEFACE = "Lucida Console";
 
         #endregion
 
@@ -395,7 +394,7 @@ namespace Kepler
                 WriteFormattedStatusString(settings.iJobID, stTempText, null );
                 
                 stTempText = String.Format("{0} {1}", Strings.GetString("LOG_ENCODEJOBTYPE"),
-                                            Module1.GetEncodeOperationLogMessage(settings.GetOptimalEncodeOperation(), settings.getOutputFormat()) );
+                                            Module1.GetEncodeOperationLogMessage((TelveLix.EncodeProps.EncodeOperationENUM)settings.GetOptimalEncodeOperation(), settings.getOutputFormat()) );
                 
                 WriteFormattedStatusString(settings.iJobID, stTempText, null);
 
@@ -457,7 +456,7 @@ namespace Kepler
                     }
 
                 GeoEngineCLR.MDataSource _datasource = settings.EncodeJob.DataSource;
-                GeoEngineCLR.MRasterSourceBase _rastersource = settings.EncodeJob.RasterSource;
+                GeoEngineCLR.MRasterSource _rastersource = settings.EncodeJob.RasterSource;
                 // The encode operation value is shifted down by one to pick the case. Values 1
                 // through 8 select cases 0 through 7, each writing a different set of input lines.
                 // Any other value writes only the title.
@@ -636,6 +635,60 @@ namespace Kepler
             ElapsedTime(iJobID, dtStart, dtEnd);
             }
 #pragma warning restore 649, 169, 414
+
+        /// <summary>
+        /// Write the heading of a new session log: program, kind of log and start time.
+        /// </summary>
+        public void SessionLogHeader()
+            {
+            if(m_swSessionLog != null)
+                {
+                try
+                    {
+                    m_swSessionLog.WriteLine("{0} - {1}", Strings.GetString("APP_NAME"),
+                        Strings.GetString(m_eiLogType == LogTypeENUM.Publish ? "LOG_PUBLISHSESSION" : "LOG_ENCODESESSION"));
+                    m_swSessionLog.WriteLine("{0} {1}", Strings.GetString("LOG_SESSIONSTARTED"), System.DateTime.Now.ToString("F"));
+                    m_swSessionLog.WriteLine();
+                    }
+                catch(Exception)
+                    {
+                    }
+                }
+            }
+
+        /// <summary>
+        /// Write the time the job started
+        /// </summary>
+        public unsafe void StartTime(int iJobID, System.DateTime* dtStart)
+            {
+            string stTempText = String.Format("{0} {1}", Strings.GetString("LOG_STARTTIME"), dtStart->ToString("F"));
+            WriteFormattedStatusString(iJobID, stTempText, null );
+            }
+
+        /// <summary>
+        /// Write the time the job ended
+        /// </summary>
+        public unsafe void EndTime(int iJobID, System.DateTime* dtEnd)
+            {
+            string stTempText = String.Format("{0} {1}", Strings.GetString("LOG_ENDTIME"), dtEnd->ToString("F"));
+            WriteFormattedStatusString(iJobID, stTempText, null );
+            }
+
+        /// <summary>
+        /// Write info about the output of a finished encode: file, format, size and encoder.
+        /// </summary>
+        public void OutputProperties(ref EncodeSettings settings)
+            {
+            if(settings != null)
+                {
+                string APPENDIX_TITLE = "     ";
+                WriteFormattedStatusString(settings.iJobID, Strings.GetString("LOG_OUTPUTPROPERTIES"), null );
+                OutputFileName(settings.iJobID, settings.getOutputFile(), APPENDIX_TITLE, false );
+                OutputFormat(settings.iJobID, settings.getOutputFormat(), APPENDIX_TITLE );
+                OutputFileSize(settings.iJobID, settings.getOutputFile(), APPENDIX_TITLE );
+                EncoderVersion(settings.iJobID, APPENDIX_TITLE );
+                }
+            }
 
         /// <summary>
         /// Write log info "Process cancelled by user" condition
@@ -1020,7 +1073,7 @@ namespace Kepler
                 GeoEngineCLR.MColorCompositeRasterSource monoCmpRasterSrc = _datasource as GeoEngineCLR.MColorCompositeRasterSource;
                 if(monoCmpRasterSrc != null)
                     {
-                    if (monoCmpRasterSrc.ColorSpace == TelveLix.ColorSpace.RGB) //RGB color space
+                    if (monoCmpRasterSrc.ColorSpace == ColorSpaceENUM.RGB) //RGB color space
                     {
                         arrColor = new string[]
                             {
@@ -1029,7 +1082,7 @@ namespace Kepler
                                 Strings.GetString("LOG_INPUTBLUEBAND")
                             };
                     }
-                    else if (monoCmpRasterSrc.ColorSpace == TelveLix.ColorSpace.CMYK) //CMYK color space
+                    else if (monoCmpRasterSrc.ColorSpace == ColorSpaceENUM.CMYK) //CMYK color space
                     {
                         arrCMYK = new string[]
                             {
@@ -1150,6 +1203,54 @@ namespace Kepler
                 stText = string.Format("{0}{1} {2}", stIndent, Strings.GetString("LOG_GEOREFERENCED"), Strings.GetString("NO"));
                 }
             WriteFormattedStatusString(iJobID, stText, null );
+            }
+
+        /// <summary>
+        /// Write the uncompressed size of the input image, or of its cropped part
+        /// </summary>
+        /// <param name="settings">EncodeSettings for this job</param>
+        /// <param name="bCropped">Is the input cropped?</param>
+        /// <param name="stIndent">Text indent eg "-   "</param>
+        private void InputImageSize(EncodeSettings settings, bool bCropped, string stIndent)
+            {
+            double dSize = settings.GetColorSpaceAdjustedImageSize();
+            GeoEngineCLR.MRasterSource _rastersource = settings.EncodeJob.RasterSource;
+            if(bCropped && _rastersource != null)
+                {
+                // The cropped part keeps the bands and samples of the whole image.
+                using(GeoEngineCLR.MImageProps whole = _rastersource.OutputImagePropsWithoutCropping)
+                using(GeoEngineCLR.MImageProps part = _rastersource.OutputImageProps)
+                    {
+                    if(whole != null && part != null && whole.Width > 0 && whole.Height > 0)
+                        {
+                        dSize = dSize * part.Width / whole.Width * part.Height / whole.Height;
+                        }
+                    }
+                }
+            FileSize(settings.iJobID, dSize, Strings.GetString(bCropped ? "LOG_CROPPEDIMAGESIZE" : "LOG_INPUTIMAGESIZE"), stIndent);
+            }
+
+        /// <summary>
+        /// Write where a published image went: server, catalog and its name on the server
+        /// </summary>
+        /// <param name="pProps">settings for Express Server</param>
+        /// <param name="stInput">Published file</param>
+        /// <param name="stIndent">Text indent eg "-   "</param>
+        /// <param name="bHyperlink">Show the name with a "file://" prefix</param>
+        /// <returns>false when there are no settings</returns>
+        private unsafe bool ExpressServerOutputProperties(int iJobID, TelveLix.ExpressServerParams* pProps, string stInput, string stIndent, bool bHyperlink)
+            {
+            if(pProps == null)
+                {
+                return false;
+                }
+            NativeEngine.ExpressServerParamsState props = pProps->getParams();
+            WriteFormattedStatusString(iJobID, string.Format("{0}{1} {2}", stIndent, Strings.GetString("LOG_EXPRESSSERVER"), props.Server), null );
+            WriteFormattedStatusString(iJobID, string.Format("{0}{1} {2}", stIndent, Strings.GetString("LOG_EXPRESSSERVERCATALOG"), props.Catalog), null );
+            string stFolder = props.Folder.Trim('/');
+            string stName = Path.GetFileName(stInput);
+            OutputFileName(iJobID, (stFolder.Length > 0) ? stFolder + "/" + stName : stName, stIndent, bHyperlink );
+            return true;
             }
 
         /// <summary>

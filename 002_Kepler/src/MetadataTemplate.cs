@@ -78,7 +78,7 @@ namespace Kepler
         {
             // Must have a valid file
             if (stFile == null || stFile.Length == 0)
-                return StatusENUM.UNSUCCESSFUL;
+                return StatusENUM.GX_ERROR;
 
             // Must be a valid, clean, metadata props
             if (m_pMetadataProps != null)
@@ -98,7 +98,7 @@ namespace Kepler
                 // checks this before writing one.
                 if (stError != null)
                     stError = String.Format("{0}\n\n{1}", Strings.GetString("ERROR_METADATATEMPLATE_FILE_DOESNT_EXIST"), stFile);
-                return StatusENUM.UNSUCCESSFUL;
+                return StatusENUM.GX_ERROR;
             }
 
             // Read the file
@@ -186,7 +186,7 @@ namespace Kepler
                     {
                         if (String.Compare(reader.Name, XML_ROOT) == 0)
                         {
-                            status = StatusENUM.SUCCESSFUL;
+                            status = StatusENUM.GX_OK;
                             break;
                         }
                     }
@@ -199,7 +199,7 @@ namespace Kepler
                 {
                     if (stError != null)
                         stError = String.Format("{0}\n\n{1}", Strings.GetString("ERROR_METADATATEMPLATE_FILE_NOTVALID"), stFile);
-                    status = StatusENUM.UNSUCCESSFUL;
+                    status = StatusENUM.GX_ERROR;
                 }
             }
             catch (Exception err)
@@ -210,7 +210,7 @@ namespace Kepler
                 // Inform user if asked and then return false
                 if (stError != null)
                     stError = String.Copy(e.Message);
-                status = StatusENUM.UNSUCCESSFUL;
+                status = StatusENUM.GX_ERROR;
             }
             return status;
         }
@@ -221,7 +221,7 @@ namespace Kepler
         public StatusENUM SaveMetadataTemplate(string stFile, ref string stError)
         {
             // Init
-            StatusENUM status = StatusENUM.UNSUCCESSFUL;
+            StatusENUM status = StatusENUM.GX_ERROR;
             Exception e1 = null;
             Exception e2 = null;
             Exception e3 = null;
@@ -241,7 +241,7 @@ namespace Kepler
                 // Inform user if asked
                 if (stError != null)
                     stError = String.Format("{0}\n\n{1}", Strings.GetString("ERROR_METADATATEMPLATE_COULDNT_SAVE_FILE"), e1.Message);
-                return StatusENUM.UNSUCCESSFUL;
+                return StatusENUM.GX_ERROR;
             }
 
             // Create a stream writer which will help us write to the file
@@ -266,7 +266,7 @@ namespace Kepler
                 // Inform user if asked
                 if (stError != null)
                     stError = String.Format("{0}\n\n{1}", Strings.GetString("ERROR_METADATATEMPLATE_COULDNT_SAVE_FILE"), e2.Message);
-                return StatusENUM.UNSUCCESSFUL;
+                return StatusENUM.GX_ERROR;
             }
 
             // Now write the template to the file.
@@ -283,7 +283,7 @@ namespace Kepler
                 StatusENUM writeStatus = WriteMetadataFile(writer, ref stError);
                 // On a metadata write failure the partial file is deleted, and WriteMetadataFile's
                 // status and message are passed back unchanged.
-                if (writeStatus != StatusENUM.SUCCESSFUL)
+                if (writeStatus != StatusENUM.GX_OK)
                 {
                     fs.Close();
                     writer.Close();
@@ -305,7 +305,7 @@ namespace Kepler
                     fs.Dispose();
 
                 // Success
-                status = StatusENUM.SUCCESSFUL;
+                status = StatusENUM.GX_OK;
             }
             catch (Exception e)
             {
@@ -321,7 +321,7 @@ namespace Kepler
                 // Inform user if asked
                 if (stError != null)
                     stError = String.Format("{0}\n\n{1}", Strings.GetString("ERROR_METADATATEMPLATE_COULDNT_SAVE_FILE"), e3.Message);
-                return StatusENUM.UNSUCCESSFUL;
+                return StatusENUM.GX_ERROR;
             }
 
             // Success
@@ -415,6 +415,94 @@ namespace Kepler
         public string GetDisplayName()
         {
             return m_stDisplayName;
+        }
+
+        /// <summary>
+        /// Returns the props this template holds, creating empty ones (no user tags, no image tags
+        /// set) when it holds none.
+        /// </summary>
+        unsafe public MetadataProps* GetOrCreateMetadataProps()
+        {
+            if (m_pMetadataProps == null)
+            {
+                m_pMetadataProps = (MetadataProps*)NativeMethods.@new((uint)sizeof(MetadataProps));
+                NativeEngine.MetadataPropsState props = m_pMetadataProps->getProps();
+                // NaN marks an image tag that is not set, a null WKT a CRS that is not set.
+                props.Wkt = null;
+                props.XOrigin = props.YOrigin = props.XRes = props.YRes = double.NaN;
+                props.XRot = props.YRot = props.DRMin = props.DRMax = double.NaN;
+            }
+            return m_pMetadataProps;
+        }
+
+        /// <summary>
+        /// Reads the template's elements, from the root element to its end, into new props.
+        /// </summary>
+        unsafe private StatusENUM ReadMetadataFile(XmlTextReader reader, ref string stError)
+        {
+            GetOrCreateMetadataProps();
+            NativeEngine.MetadataPropsState props = m_pMetadataProps->getProps();
+            System.Globalization.CultureInfo ci = System.Globalization.CultureInfo.InvariantCulture;
+            while (reader.Read())
+            {
+                if (reader.NodeType == XmlNodeType.EndElement && String.Compare(reader.Name, XML_ROOT) == 0)
+                    return StatusENUM.GX_OK;
+                if (reader.NodeType != XmlNodeType.Element)
+                    continue;
+                string stName = reader.Name;
+                if (stName == XML_USER)
+                    props.UserTags.Add(new System.Collections.Generic.KeyValuePair<string, string>(
+                        reader.GetAttribute(XML_USER_NAME), reader.GetAttribute(XML_USER_VALUE) ?? ""));
+                else if (stName == XML_DISPLAY_NAME)
+                    SetDisplayName(reader.ReadString());
+                else if (stName == XML_IMAGE_WKT)
+                    props.Wkt = reader.ReadString();
+                else if (stName == XML_IMAGE_XORIGIN)
+                    props.XOrigin = Double.Parse(reader.ReadString(), ci);
+                else if (stName == XML_IMAGE_YORIGIN)
+                    props.YOrigin = Double.Parse(reader.ReadString(), ci);
+                else if (stName == XML_IMAGE_XRES)
+                    props.XRes = Double.Parse(reader.ReadString(), ci);
+                else if (stName == XML_IMAGE_YRES)
+                    props.YRes = Double.Parse(reader.ReadString(), ci);
+                else if (stName == XML_IMAGE_XROT)
+                    props.XRot = Double.Parse(reader.ReadString(), ci);
+                else if (stName == XML_IMAGE_YROT)
+                    props.YRot = Double.Parse(reader.ReadString(), ci);
+                else if (stName == XML_IMAGE_DRMIN)
+                    props.DRMin = Double.Parse(reader.ReadString(), ci);
+                else if (stName == XML_IMAGE_DRMAX)
+                    props.DRMax = Double.Parse(reader.ReadString(), ci);
+            }
+            // The file ended before the root was closed.
+            if (stError != null)
+                stError = Strings.GetString("ERROR_METADATATEMPLATE_FILE_NOTVALID");
+            return StatusENUM.GX_ERROR;
+        }
+
+        /// <summary>
+        /// Writes the display name, the user tags and the image tags that are set, one element
+        /// each, inside the root element.
+        /// </summary>
+        unsafe private StatusENUM WriteMetadataFile(StreamWriter writer, ref string stError)
+        {
+            writer.WriteLine("  <{0}>{1}</{0}>", XML_DISPLAY_NAME, System.Security.SecurityElement.Escape(m_stDisplayName));
+            if (m_pMetadataProps == null)
+                return StatusENUM.GX_OK;
+            NativeEngine.MetadataPropsState props = m_pMetadataProps->getProps();
+            foreach (System.Collections.Generic.KeyValuePair<string, string> tag in props.UserTags)
+                writer.WriteLine("  <{0} {1}='{2}' {3}='{4}'/>", XML_USER, XML_USER_NAME, System.Security.SecurityElement.Escape(tag.Key),
+                    XML_USER_VALUE, System.Security.SecurityElement.Escape(tag.Value));
+            if (props.Wkt != null)
+                writer.WriteLine("  <{0}>{1}</{0}>", XML_IMAGE_WKT, System.Security.SecurityElement.Escape(props.Wkt));
+            string[] arrNames = { XML_IMAGE_XORIGIN, XML_IMAGE_YORIGIN, XML_IMAGE_XRES, XML_IMAGE_YRES, XML_IMAGE_XROT, XML_IMAGE_YROT, XML_IMAGE_DRMIN, XML_IMAGE_DRMAX };
+            double[] arrValues = { props.XOrigin, props.YOrigin, props.XRes, props.YRes, props.XRot, props.YRot, props.DRMin, props.DRMax };
+            for (int i = 0; i < arrNames.Length; i++)
+            {
+                if (!Double.IsNaN(arrValues[i]))
+                    writer.WriteLine("  <{0}>{1}</{0}>", arrNames[i], arrValues[i].ToString("R", System.Globalization.CultureInfo.InvariantCulture));
+            }
+            return StatusENUM.GX_OK;
         }
 
         /// <summary>

@@ -328,7 +328,7 @@ namespace Kepler
 								{
 									string stError = "";
 
-									if (pMeta.LoadMetadataTemplate(stCheckFile, ref stError) == StatusENUM.SUCCESS)
+									if (pMeta.LoadMetadataTemplate(stCheckFile, ref stError) == StatusENUM.GX_OK)
 									{
 										string stName = pMeta.GetDisplayName();
 										// A template with a null or empty display name is listed
@@ -468,7 +468,7 @@ namespace Kepler
 				{
 					stError = Strings.GetString("ERROR_METADATATEMPLATE_EMPTY");
 				}
-				else if (pMeta.LoadMetadataTemplate(pObj.stFile, ref stError) == StatusENUM.SUCCESS)
+				else if (pMeta.LoadMetadataTemplate(pObj.stFile, ref stError) == StatusENUM.GX_OK)
 				{
 					return true;
 				}
@@ -544,7 +544,7 @@ namespace Kepler
 				m_pMetadata.SetDisplayName(stName);
 
 				string stError = "";
-				if (m_pMetadata.SaveMetadataTemplate(stFile, ref stError)!=StatusENUM.SUCCESS)
+				if (m_pMetadata.SaveMetadataTemplate(stFile, ref stError)!=StatusENUM.GX_OK)
 				{
 					MessageBox.Show(string.Format("{0}\n\n{1}", Strings.GetString("ERROR_METADATATEMPLATE_COULDNT_SAVE_FILE"), stError), Strings.GetString("MSGBOX_TITLE"), MessageBoxButtons.OK, MessageBoxIcon.Error);
 					return false;

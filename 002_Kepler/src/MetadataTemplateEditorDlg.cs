@@ -527,6 +527,37 @@ namespace Kepler
             this.m_bIgnoreChange = false;
         }
 
+        private void BtnApply_Click(object sender, System.EventArgs e)
+        {
+            // The template is applied only once everything in it is valid.
+            if (!this.ValidateData())
+            {
+                return;
+            }
+            this.SaveControls();
+            this.DialogResult = DialogResult.OK;
+            this.Close();
+        }
+
+        private void BtnSaveTemplate_Click(object sender, System.EventArgs e)
+        {
+            if (!this.ValidateData())
+            {
+                return;
+            }
+            this.SaveControls();
+            // The browser asks for the name and writes the template file.
+            using (MetadataTemplateBrowserDlg dlg = new MetadataTemplateBrowserDlg(
+                MetadataTemplateBrowserModeENUM.Save, ref this.m_pMetadata))
+            {
+                if (dlg.ShowDialog() == DialogResult.OK)
+                {
+                    this.m_bDirty = false;
+                    this.SetWindowTitle();
+                }
+            }
+        }
+
         private void BtnLoadTemplate_Click(object sender, System.EventArgs e)
         {
             // The browser dialog receives m_pMetadata by ref and may replace it, so the controls
@@ -723,6 +754,30 @@ namespace Kepler
             }
             return null;
         }
+
+        /// <summary>
+        /// Writes the controls into the template: the grid's user tags, and each image tag whose
+        /// checkbox is ticked; an unticked image tag is not set.
+        /// </summary>
+        private unsafe void SaveControls()
+        {
+            NativeEngine.MetadataPropsState props = this.m_pMetadata.GetOrCreateMetadataProps()->getProps();
+            props.UserTags.Clear();
+            foreach (DataGridViewRow pRow in this.DataGridUserTags.Rows)
+            {
+                if (!pRow.IsNewRow)
+                {
+                    props.UserTags.Add(new KeyValuePair<string, string>((string)pRow.Cells[0].Value, (string)pRow.Cells[1].Value));
+                }
+            }
+            props.XOrigin = this.ChkXYOrigin.Checked ? double.Parse(this.EditXOrigin.Text) : double.NaN;
+            props.YOrigin = this.ChkXYOrigin.Checked ? double.Parse(this.EditYOrigin.Text) : double.NaN;
+            props.XRes = this.ChkXRes.Checked ? double.Parse(this.EditXRes.Text) : double.NaN;
+            props.YRes = this.ChkYRes.Checked ? double.Parse(this.EditYRes.Text) : double.NaN;
+            props.DRMin = this.ChkDRMin.Checked ? double.Parse(this.EditDRMin.Text) : double.NaN;
+            props.DRMax = this.ChkDRMax.Checked ? double.Parse(this.EditDRMax.Text) : double.NaN;
+            props.Wkt = this.ChkCRS.Checked ? this.EditWKT.Text : null;
+        }
         #endregion
 
         // -------------------------------------------------------------
@@ -742,6 +797,47 @@ namespace Kepler
             this.EditDRMin.Enabled = this.ChkDRMin.Enabled && this.ChkDRMin.Checked;
             this.EditDRMax.Enabled = this.ChkDRMax.Enabled && this.ChkDRMax.Checked;
             this.GroupCRS.Enabled = this.ChkCRS.Enabled && this.ChkCRS.Checked;
+        }
+
+        /// <summary>
+        /// Fills the grid with the template's user tags and each image tag control with its value;
+        /// a tag that is set gets its checkbox ticked.
+        /// </summary>
+        private unsafe void PopulateControls()
+        {
+            bool bIgnoreChange = this.m_bIgnoreChange;
+            this.m_bIgnoreChange = true;
+            MetadataProps* pProps = (null != this.m_pMetadata) ? this.m_pMetadata.GetMetadataProps() : null;
+            NativeEngine.MetadataPropsState props = (null != pProps) ? pProps->getProps() : null;
+
+            this.DataGridUserTags.Rows.Clear();
+            if (null != props)
+            {
+                foreach (KeyValuePair<string, string> tag in props.UserTags)
+                {
+                    this.DataGridUserTags.Rows.Add(tag.Key, tag.Value);
+                }
+            }
+            double dNaN = double.NaN;
+            this.PopulateImageTag(this.ChkXYOrigin, this.EditXOrigin, (null != props) ? props.XOrigin : dNaN);
+            this.PopulateImageTag(this.ChkXYOrigin, this.EditYOrigin, (null != props) ? props.YOrigin : dNaN);
+            this.PopulateImageTag(this.ChkXRes, this.EditXRes, (null != props) ? props.XRes : dNaN);
+            this.PopulateImageTag(this.ChkYRes, this.EditYRes, (null != props) ? props.YRes : dNaN);
+            this.PopulateImageTag(this.ChkDRMin, this.EditDRMin, (null != props) ? props.DRMin : dNaN);
+            this.PopulateImageTag(this.ChkDRMax, this.EditDRMax, (null != props) ? props.DRMax : dNaN);
+            this.EditWKT.Text = (null != props && null != props.Wkt) ? props.Wkt : "";
+            this.ChkCRS.Checked = (null != props && null != props.Wkt);
+            this.m_bIgnoreChange = bIgnoreChange;
+        }
+
+        private void PopulateImageTag(CheckBox chk, TextBox edit, double dValue)
+        {
+            edit.Text = double.IsNaN(dValue) ? "" : dValue.ToString();
+            // The origin's checkbox covers both of its edits, so it is ticked only by the X value.
+            if (edit != this.EditYOrigin)
+            {
+                chk.Checked = !double.IsNaN(dValue);
+            }
         }
 
         // ------------------------------------------------------------
@@ -771,6 +867,44 @@ namespace Kepler
                 }
                 return true;
             }
+        }
+
+        /// <summary>
+        /// Each ticked image tag must hold a number, resolutions must not be 0 and a ticked dynamic
+        /// range minimum must lie below a ticked maximum. Stops at the first problem with a
+        /// message and the focus on its edit.
+        /// </summary>
+        private bool ValidateImageTags()
+        {
+            CheckBox[] arrChecks = { this.ChkXYOrigin, this.ChkXYOrigin, this.ChkXRes, this.ChkYRes, this.ChkDRMin, this.ChkDRMax };
+            TextBox[] arrEdits = { this.EditXOrigin, this.EditYOrigin, this.EditXRes, this.EditYRes, this.EditDRMin, this.EditDRMax };
+            double dValue;
+            for (int i = 0; i < arrChecks.Length; i++)
+            {
+                if (!arrChecks[i].Checked)
+                {
+                    continue;
+                }
+                bool bResolution = (arrEdits[i] == this.EditXRes) || (arrEdits[i] == this.EditYRes);
+                if (!double.TryParse(arrEdits[i].Text, out dValue) || (bResolution && dValue == 0))
+                {
+                    MessageBox.Show(string.Format("{0}: \"{1}\"", Strings.GetString("VAL_METADATA_IMAGE_TAG_INVALID"), arrEdits[i].Text),
+                        Strings.GetString("MSGBOX_TITLE"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                    arrEdits[i].Focus();
+                    arrEdits[i].SelectAll();
+                    return false;
+                }
+            }
+            if (this.ChkDRMin.Checked && this.ChkDRMax.Checked &&
+                double.Parse(this.EditDRMin.Text) >= double.Parse(this.EditDRMax.Text))
+            {
+                MessageBox.Show(Strings.GetString("VAL_METADATA_DYNAMIC_RANGE"),
+                    Strings.GetString("MSGBOX_TITLE"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                this.EditDRMin.Focus();
+                this.EditDRMin.SelectAll();
+                return false;
+            }
+            return true;
         }
 
         /// <summary>

@@ -5,6 +5,7 @@ using System.Diagnostics;
 using System.Xml;
 using System.IO;
 using System.Runtime.InteropServices;
+using System.Security;
 using GeoEngineCLR;
 using Kepler;
 using gxcommon_wpf;
@@ -636,21 +637,21 @@ internal static string BuildPreviewFileName(TelveLix.EncodeProps.OutputFormatENU
 	string extStr = "";
 	switch ( eiFormat ) 
 	{
-	case EncodeProps.OutputFormatENUM.SID_OUTPUT_FORMAT_SID_GEN2 :
-	case EncodeProps.OutputFormatENUM.SID_OUTPUT_FORMAT_SID_GEN3 :
-	case EncodeProps.OutputFormatENUM.SID_OUTPUT_FORMAT_SID_GEN4 :
+	case EncodeProps.OutputFormatENUM.OutputFormat_MG2 :
+	case EncodeProps.OutputFormatENUM.OutputFormat_MG3 :
+	case EncodeProps.OutputFormatENUM.OutputFormat_MG4R :
 		extStr = Strings.GetString("MRSID_EXTENSION");
 	break;
-	case EncodeProps.OutputFormatENUM.SID_OUTPUT_FORMAT_J2K_GENERIC :
-	case EncodeProps.OutputFormatENUM.SID_OUTPUT_FORMAT_J2K_GMLJP2 :
+	case EncodeProps.OutputFormatENUM.JPEG2000 :
+	case EncodeProps.OutputFormatENUM.OutputFormat_GMLJP2 :
 		extStr = Strings.GetString("JPEG2000_EXTENSION");
 	break;
-	case EncodeProps.OutputFormatENUM.SID_OUTPUT_FORMAT_J2K_NITF :
-	case EncodeProps.OutputFormatENUM.SID_OUTPUT_FORMAT_J2K_NITFJPEG2000 :
+	case EncodeProps.OutputFormatENUM.OutputFormat_NITF :
+	case EncodeProps.OutputFormatENUM.OutputFormat_NITFJP2 :
 		extStr = Strings.GetString("JPEG2000_EXTENSION");
 	// GeoTIFF output gets no extension, so the preview name is built with an empty extension.
 	break;
-	case EncodeProps.OutputFormatENUM.SID_OUTPUT_FORMAT_J2K_GEOTIFF :
+	case EncodeProps.OutputFormatENUM.OutputFormat_GeoTIFF :
 		break;
 	}
 	string stPreviewFile = Strings.AssembleFileName(dataDir, previewFileName, extStr);
@@ -723,21 +724,21 @@ internal static void AssignEncodeJobPointer(StdEncodeJobHolder* holder, EncodeJo
 internal static string GetOutputFormatName(TelveLix.EncodeProps.OutputFormatENUM eiFormat)
 {
 	switch ( eiFormat ) {
-	case EncodeProps.OutputFormatENUM.SID_OUTPUT_FORMAT_SID_GEN2 :
+	case EncodeProps.OutputFormatENUM.OutputFormat_MG2 :
 		return Strings.GetString("MG2");
-	case EncodeProps.OutputFormatENUM.SID_OUTPUT_FORMAT_SID_GEN3 :
+	case EncodeProps.OutputFormatENUM.OutputFormat_MG3 :
 		return Strings.GetString("MG3");
-	case EncodeProps.OutputFormatENUM.SID_OUTPUT_FORMAT_J2K_GENERIC :
+	case EncodeProps.OutputFormatENUM.JPEG2000 :
 		return Strings.GetString("JP2");
-	case EncodeProps.OutputFormatENUM.SID_OUTPUT_FORMAT_J2K_GMLJP2 :
+	case EncodeProps.OutputFormatENUM.OutputFormat_GMLJP2 :
 		return Strings.GetString("GMLJP2");
-	case EncodeProps.OutputFormatENUM.SID_OUTPUT_FORMAT_J2K_NITF :
+	case EncodeProps.OutputFormatENUM.OutputFormat_NITF :
 		return Strings.GetString("NITF");
-	case EncodeProps.OutputFormatENUM.SID_OUTPUT_FORMAT_J2K_NITFJPEG2000 :
+	case EncodeProps.OutputFormatENUM.OutputFormat_NITFJP2 :
 		return Strings.GetString("NITFJP2");
-	case EncodeProps.OutputFormatENUM.SID_OUTPUT_FORMAT_J2K_GEOTIFF :
+	case EncodeProps.OutputFormatENUM.OutputFormat_GeoTIFF :
 		return Strings.GetString("GEOTIFF");
-	case EncodeProps.OutputFormatENUM.SID_OUTPUT_FORMAT_SID_GEN4 :
+	case EncodeProps.OutputFormatENUM.OutputFormat_MG4R :
 		return Strings.GetString("MG4");
 	default:
 		return "";
@@ -755,25 +756,25 @@ internal static TelveLix.EncodeProps.OutputFormatENUM ParseOutputFormat(string s
 	string temp = stFormat.ToUpper();
 	
 	// Text that matches no name gives NOT_REQ.
-	eiRes = EncodeProps.OutputFormatENUM.SID_OUTPUT_FORMAT_NOT_REQ;
+	eiRes = EncodeProps.OutputFormatENUM.OUTPUT_NOTSET;
 	if ( string.Compare( temp, Strings.GetString("MG2") ) ==0 )
-		eiRes = EncodeProps.OutputFormatENUM.SID_OUTPUT_FORMAT_SID_GEN2 ;
+		eiRes = EncodeProps.OutputFormatENUM.OutputFormat_MG2 ;
 	else if ( string.Compare( temp, Strings.GetString("MG3") ) ==0 )
-		eiRes =EncodeProps.OutputFormatENUM.SID_OUTPUT_FORMAT_SID_GEN3 ;
+		eiRes =EncodeProps.OutputFormatENUM.OutputFormat_MG3 ;
 	else if ( string.Compare( temp, Strings.GetString("MG4") ) ==0 )
-		eiRes =EncodeProps.OutputFormatENUM.SID_OUTPUT_FORMAT_SID_GEN4 ;
+		eiRes =EncodeProps.OutputFormatENUM.OutputFormat_MG4R ;
 	else if ( string.Compare( temp, Strings.GetString("JP2") ) ==0 )
-		eiRes =EncodeProps.OutputFormatENUM.SID_OUTPUT_FORMAT_J2K_GENERIC ;
+		eiRes =EncodeProps.OutputFormatENUM.JPEG2000 ;
 	else if ( string.Compare( temp, Strings.GetString("GMLJP2") ) ==0 )
-		eiRes =EncodeProps.OutputFormatENUM.SID_OUTPUT_FORMAT_J2K_GMLJP2 ;
+		eiRes =EncodeProps.OutputFormatENUM.OutputFormat_GMLJP2 ;
 	else if ( string.Compare( temp, Strings.GetString("NITF") ) ==0 )
-		eiRes =EncodeProps.OutputFormatENUM.SID_OUTPUT_FORMAT_J2K_NITF ;
+		eiRes =EncodeProps.OutputFormatENUM.OutputFormat_NITF ;
 	else if ( string.Compare( temp, Strings.GetString("NITFJP2") ) ==0 )
-		eiRes =EncodeProps.OutputFormatENUM.SID_OUTPUT_FORMAT_J2K_NITFJPEG2000 ;
+		eiRes =EncodeProps.OutputFormatENUM.OutputFormat_NITFJP2 ;
 	else if ( string.Compare( temp, Strings.GetString("GEOTIFF") ) ==0 )
-		eiRes =EncodeProps.OutputFormatENUM.SID_OUTPUT_FORMAT_J2K_GEOTIFF ; 
+		eiRes =EncodeProps.OutputFormatENUM.OutputFormat_GeoTIFF ; 
 	else if ( string.Compare( temp, "J2K" ) == 0 )
-		eiRes = EncodeProps.OutputFormatENUM.SID_OUTPUT_FORMAT_J2K_GMLJP2;
+		eiRes = EncodeProps.OutputFormatENUM.OutputFormat_GMLJP2;
 	return eiRes;
 }
 
@@ -783,28 +784,28 @@ internal static TelveLix.EncodeProps.OutputFormatENUM ParseOutputFormat(string s
 internal static string GetOutputFormatDisplayName(TelveLix.EncodeProps.OutputFormatENUM eiFormat)
 {
 	switch ( eiFormat ) {
-	case EncodeProps.OutputFormatENUM.SID_OUTPUT_FORMAT_SID_GEN2 :
+	case EncodeProps.OutputFormatENUM.OutputFormat_MG2 :
 		return Strings.GetString("MRSID_GENERATION_2");
-	case EncodeProps.OutputFormatENUM.SID_OUTPUT_FORMAT_SID_GEN3 :
+	case EncodeProps.OutputFormatENUM.OutputFormat_MG3 :
 		return Strings.GetString("MRSID_GENERATION_3");
-	case EncodeProps.OutputFormatENUM.SID_OUTPUT_FORMAT_J2K_GENERIC :
+	case EncodeProps.OutputFormatENUM.JPEG2000 :
 		return Strings.GetString("JP2DISPLAY");
-	case EncodeProps.OutputFormatENUM.SID_OUTPUT_FORMAT_J2K_GMLJP2 :
+	case EncodeProps.OutputFormatENUM.OutputFormat_GMLJP2 :
 		return Strings.GetString("GMLJP2DISPLAY");
-	case EncodeProps.OutputFormatENUM.SID_OUTPUT_FORMAT_J2K_NITF :
+	case EncodeProps.OutputFormatENUM.OutputFormat_NITF :
 		return Strings.GetString("NITFDISPLAY");
-	case EncodeProps.OutputFormatENUM.SID_OUTPUT_FORMAT_J2K_NITFJPEG2000 :
+	case EncodeProps.OutputFormatENUM.OutputFormat_NITFJP2 :
 		return Strings.GetString("NITFJP2DISPLAY");
-	case EncodeProps.OutputFormatENUM.SID_OUTPUT_FORMAT_J2K_GEOTIFF :
+	case EncodeProps.OutputFormatENUM.OutputFormat_GeoTIFF :
 		return Strings.GetString("GEOTIFFDISPLAY");
-	case EncodeProps.OutputFormatENUM.SID_OUTPUT_FORMAT_SID_GEN4 :
-	case EncodeProps.OutputFormatENUM.SID_OUTPUT_FORMAT_SID_GEN4_LIDAR :
+	case EncodeProps.OutputFormatENUM.OutputFormat_MG4R :
+	case EncodeProps.OutputFormatENUM.OutputFormat_MG4L :
 		return Strings.GetString("MRSID_GENERATION_4");
-	case EncodeProps.OutputFormatENUM.SID_OUTPUT_FORMAT_LAS_LIDAR :
+	case EncodeProps.OutputFormatENUM.OutputFormat_LAS :
 		return Strings.GetString("LAS_LIDAR_DISPLAY");
-	case EncodeProps.OutputFormatENUM.SID_OUTPUT_FORMAT_LAZ_LIDAR :
+	case EncodeProps.OutputFormatENUM.OutputFormat_LAZ :
 		return Strings.GetString("LAZ_LIDAR_DISPLAY");
-	case EncodeProps.OutputFormatENUM.SID_OUTPUT_FORMAT_BPF_LIDAR :
+	case EncodeProps.OutputFormatENUM.OutputFormat_BPF :
 		return Strings.GetString("BPF_LIDAR_DISPLAY");
 	default:
 		return "";
@@ -977,33 +978,33 @@ internal static string GetEncodeOperationLogMessage(TelveLix.EncodeProps.EncodeO
 	string strValue = "";
 	switch ( eiType ) 
 	{
-	case EncodeProps.EncodeOperationENUM.SID_ENCODE_SINGLE_IMAGE :
+	case EncodeProps.EncodeOperationENUM.ENCODE_OP_ENCODE :
 		// A single image "encode" to GeoTIFF is logged as a decode.
-		if (EncodeProps.OutputFormatENUM.SID_OUTPUT_FORMAT_J2K_GEOTIFF == eiFormat)
+		if (EncodeProps.OutputFormatENUM.OutputFormat_GeoTIFF == eiFormat)
 			strValue = Strings.GetString("LOG_DECODEIMAGE");
 		else
 			strValue = Strings.GetString("LOG_ENCODEIMAGE");
 
 		break;
-	case EncodeProps.EncodeOperationENUM.SID_ENCODE_MOSAIC :
+	case EncodeProps.EncodeOperationENUM.Encode_ImageMosaic :
 		strValue = Strings.GetString("LOG_ENCODEMOSAIC");
 		break;
-	case EncodeProps.EncodeOperationENUM.SID_ENCODE_MRSIDMOSAIC :
+	case EncodeProps.EncodeOperationENUM.ENCODE_OP_COMPOSITE :
 		strValue = Strings.GetString("LOG_ENCODEMRSIDMOSAIC");
 		break;
-	case EncodeProps.EncodeOperationENUM.SID_ENCODE_UPDATEBASETILE :
+	case EncodeProps.EncodeOperationENUM.Encode_UpdateBaseTile :
 		strValue = Strings.GetString("LOG_ENCODEUPDATEBASETILE");
 		break;
-	case EncodeProps.EncodeOperationENUM.SID_ENCODE_MOSAICFLATTEN :
+	case EncodeProps.EncodeOperationENUM.Encode_FlattenMosaic :
 		strValue = Strings.GetString("LOG_ENCODEFLATTEN");
 		break;
-	case EncodeProps.EncodeOperationENUM.SID_ENCODE_MOSAICOPTIMIZE :
+	case EncodeProps.EncodeOperationENUM.OPTIMIZE :
 		strValue = Strings.GetString("LOG_ENCODEOPTIMIZE");
 		break;
-	case EncodeProps.EncodeOperationENUM.SID_EDIT_METADATA :
+	case EncodeProps.EncodeOperationENUM.METADATA :
 		strValue = Strings.GetString("LOG_EDITMETADATA");
 		break;
-	case EncodeProps.EncodeOperationENUM.SID_EDIT_DESPECKLE :
+	case EncodeProps.EncodeOperationENUM.DESPECKLE :
 		strValue = Strings.GetString("LOG_DESPECKLE");
 		break;
 	}
@@ -1034,14 +1035,14 @@ internal static TelveLix.EncodeProps.OutputFormatENUM ParseOutputFormatFromXml(s
 {
 	// Null and unknown tokens both give NOT_REQ.
 	if ( stValue == null )
-		return EncodeProps.OutputFormatENUM.SID_OUTPUT_FORMAT_NOT_REQ;
+		return EncodeProps.OutputFormatENUM.OUTPUT_NOTSET;
 	// The compare ignores case; "raw" is the token for plain NITF and "jp2" for NITF with JPEG
 	// 2000.
 	if ( string.Compare(stValue, "raw", true) == 0 )
-		return EncodeProps.OutputFormatENUM.SID_OUTPUT_FORMAT_J2K_NITF;
+		return EncodeProps.OutputFormatENUM.OutputFormat_NITF;
 	if ( string.Compare(stValue, "jp2", true) == 0 )
-		return EncodeProps.OutputFormatENUM.SID_OUTPUT_FORMAT_J2K_NITFJPEG2000;
-	return EncodeProps.OutputFormatENUM.SID_OUTPUT_FORMAT_NOT_REQ;
+		return EncodeProps.OutputFormatENUM.OutputFormat_NITFJP2;
+	return EncodeProps.OutputFormatENUM.OUTPUT_NOTSET;
 }
 
 }

@@ -73,20 +73,20 @@ internal partial class Module1
         switch (outputType)
         {
             // All three MrSID generations share one extension.
-            case EncodeProps.OutputFormatENUM.MRSID_MG2:
-            case EncodeProps.OutputFormatENUM.MRSID_MG3:
-            case EncodeProps.OutputFormatENUM.MRSID_MG4:
+            case EncodeProps.OutputFormatENUM.OutputFormat_MG2:
+            case EncodeProps.OutputFormatENUM.OutputFormat_MG3:
+            case EncodeProps.OutputFormatENUM.OutputFormat_MG4R:
                 result = Kepler.Strings.ReplaceExtension(fullPath, Kepler.Strings.GetString("MRSID_EXTENSION"));
                 break;
-            case EncodeProps.OutputFormatENUM.JP2:
-            case EncodeProps.OutputFormatENUM.JPX:
+            case EncodeProps.OutputFormatENUM.JPEG2000:
+            case EncodeProps.OutputFormatENUM.OutputFormat_GMLJP2:
                 result = Kepler.Strings.ReplaceExtension(fullPath, Kepler.Strings.GetString("JPEG2000_EXTENSION"));
                 break;
-            case EncodeProps.OutputFormatENUM.NITF_JP2:
-            case EncodeProps.OutputFormatENUM.NITF_RAW:
+            case EncodeProps.OutputFormatENUM.OutputFormat_NITFJP2:
+            case EncodeProps.OutputFormatENUM.OutputFormat_NITF:
                 result = Kepler.Strings.ReplaceExtension(fullPath, Kepler.Strings.GetString("NITF_EXTENSION"));
                 break;
-            case EncodeProps.OutputFormatENUM.GEOTIFF:
+            case EncodeProps.OutputFormatENUM.OutputFormat_GeoTIFF:
                 result = Kepler.Strings.ReplaceExtension(fullPath, Kepler.Strings.GetString("GEOTIFF_EXTENSION"));
                 break;
             default:

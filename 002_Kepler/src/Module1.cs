@@ -309,17 +309,17 @@ internal partial class Module1
         MultiState ms;
         switch (eiState)
         {
-            case Kepler.MultiStateENUM.STATE_ON:
-                ms = MultiState.On;
+            case Kepler.MultiStateENUM.MST_SAME:
+                ms = MultiState.Identical;
                 break;
-            case Kepler.MultiStateENUM.STATE_MULTISTATE:
-                ms = MultiState.Indeterminate;
+            case Kepler.MultiStateENUM.MULTI_VARY:
+                ms = MultiState.Mixed;
                 break;
-            case Kepler.MultiStateENUM.STATE_OFF:
-                ms = MultiState.Off;
+            case Kepler.MultiStateENUM.MULTI_NOVALUE:
+                ms = MultiState.Consistent;
                 break;
             default:
-                ms = MultiState.On;
+                ms = MultiState.Identical;
                 break;
         }
         ApplyCheckBoxState(checkbox, ms, bValue);
@@ -333,17 +333,17 @@ internal partial class Module1
             CheckState chkState = CheckState.Unchecked;
             switch (eiState)
             {
-                case MultiState.On:
+                case MultiState.Identical:
                     bEnabled = true;
                     // Only the On state lets bValue decide the check mark. Indeterminate always
                     // shows the mixed mark, whatever bValue is.
                     chkState = bValue == true ? CheckState.Checked : CheckState.Unchecked;
                     break;
-                case MultiState.Indeterminate:
+                case MultiState.Mixed:
                     bEnabled = true;
                     chkState = CheckState.Indeterminate;
                     break;
-                case MultiState.Off:
+                case MultiState.Consistent:
                     bEnabled = false;
                     chkState = CheckState.Unchecked;
                     break;
@@ -495,7 +495,7 @@ internal partial class Module1
         }
         // The checks stop at the first conflict and show a single warning. The user therefore only
         // learns of the next conflict after removing the first one.
-        if (eiFormat == OutputFormatENUM.MG2)
+        if (eiFormat == OutputFormatENUM.OutputFormat_MG2)
         {
             if (selection.bHasAreaOfInterest == true)
             {
@@ -513,7 +513,7 @@ internal partial class Module1
                 return false;
             }
         }
-        else if (eiFormat == OutputFormatENUM.GEOTIFF)
+        else if (eiFormat == OutputFormatENUM.OutputFormat_GeoTIFF)
         {
             if (selection.bHasAreaOfInterest == true)
             {
@@ -536,7 +536,7 @@ internal partial class Module1
                 return false;
             }
         }
-        else if (eiFormat == OutputFormatENUM.GXNITFRAW)
+        else if (eiFormat == OutputFormatENUM.OutputFormat_NITF)
         {
             if (selection.bHasUserMetadata == true)
             {
@@ -747,20 +747,20 @@ internal partial class Module1
         string str = "";
         switch (eiOutput)
         {
-            case OutputFormatENUM.MG2:
-            case OutputFormatENUM.MG3:
-            case OutputFormatENUM.MG4:
+            case OutputFormatENUM.OutputFormat_MG2:
+            case OutputFormatENUM.OutputFormat_MG3:
+            case OutputFormatENUM.OutputFormat_MG4R:
                 str = Kepler.Strings.GetString("MRSID_EXTENSION");
                 break;
-            case OutputFormatENUM.JP2FILE:
-            case OutputFormatENUM.J2KFILE:
+            case OutputFormatENUM.JPEG2000:
+            case OutputFormatENUM.OutputFormat_GMLJP2:
                 str = Kepler.Strings.GetString("JPEG2000_EXTENSION");
                 break;
-            case OutputFormatENUM.GXNITFRAW:
-            case OutputFormatENUM.GXNITF:
+            case OutputFormatENUM.OutputFormat_NITF:
+            case OutputFormatENUM.OutputFormat_NITFJP2:
                 str = Kepler.Strings.GetString("NITF_EXTENSION");
                 break;
-            case OutputFormatENUM.GEOTIFF:
+            case OutputFormatENUM.OutputFormat_GeoTIFF:
                 str = Kepler.Strings.GetString("GEOTIFF_EXTENSION");
                 break;
         }

@@ -841,5 +841,139 @@ namespace Kepler
 		private void listViewOutput_SelectedIndexChanged(object sender, EventArgs e)
 		{
 		}
+
+		/// <summary>
+		/// Fills the output list with the jobs' per-band ratios (or one entry per mapped band at
+		/// the job's ratio) and the input list with the bands not in the output.
+		/// </summary>
+		private void InitializePerBandDlg()
+		{
+			m_bIgnoreChange = true;
+
+			MEncodeJob job = m_settings.EncodeJob;
+			MRasterSource raster = job.RasterSource;
+			int iNumBands = (raster != null && raster.InputImageProps != null) ? raster.InputImageProps.NumBandsWithoutAlpha : 0;
+			bool bQuantized = m_selection.bAllInputsAreFloatingPoint && m_selection.HasOnlyMG4Jobs();
+
+			// A lossless job gives its bands the lossless ratio, 0.
+			float fRatio = 0.0f;
+			MEncodeProps props = job.DataSink as MEncodeProps;
+			if (props != null && props.CompressionRatio.Method != MCompressionRatioParams.MethodType.MLossless)
+				fRatio = props.CompressionRatio.CompressionRatio;
+
+			bool bUseColorTransform = JobListWrapper.GetEncodeValue(job, "ApplyColorTransform", false);
+			checkBoxColorTransform.Checked = bUseColorTransform;
+
+			int[] bandMap = m_pixelParams.BandMap;
+			if (bandMap == null || bandMap.Length == 0)
+			{
+				bandMap = new int[iNumBands];
+				for (int ii = 0; ii < iNumBands; ii++)
+					bandMap[ii] = ii;
+			}
+
+			m_outputBandList = null;
+			PerBandObject.Deserialize(bandMap, JobListWrapper.GetEncodeValue(job, "EncodeRatioPerBand", ""), bQuantized, ref m_outputBandList);
+			if (m_outputBandList == null)
+			{
+				m_outputBandList = new PerBandObject[bandMap.Length];
+				for (int ii = 0; ii < bandMap.Length; ii++)
+					m_outputBandList[ii] = new PerBandObject(bandMap[ii], fRatio, bUseColorTransform, bQuantized);
+			}
+			PopulateOutputBandList();
+			UpdateUseColorTransform(listViewOutput, bUseColorTransform);
+			UpdateOutBandIndexes(listViewOutput, false);
+
+			for (int ii = 0; ii < iNumBands; ii++)
+			{
+				if (Array.IndexOf(bandMap, ii) < 0)
+					AddBandToInputList(ii, fRatio, bUseColorTransform, bQuantized);
+			}
+			UpdateOutBandIndexes(listViewInput, true);
+
+			textBoxEncodingRatio.Text = (fRatio > 0.0f) ? Convert.ToString(fRatio) : "";
+			checkBoxLossless.Checked = (fRatio <= 0.0f);
+			RefreshButtons();
+
+			m_bIgnoreChange = false;
+		}
+
+		/// <summary>
+		/// A ratio is a number of at least 1 (for 1:1); lossless needs none.
+		/// </summary>
+		private bool ValidateTextBoxEncodeRatio()
+		{
+			float fRatio;
+			if (checkBoxLossless.Checked)
+				return true;
+			if (!float.TryParse(textBoxEncodingRatio.Text.Trim(), out fRatio) || fRatio < 1.0f)
+			{
+				Module1.ShowErrorAndFocus(Strings.GetString("VAL_INVALIDENCODERATIO_MSG"), Strings.GetString("VAL_INVALIDVALUE_LABEL"), textBoxEncodingRatio);
+				return false;
+			}
+			return true;
+		}
+
+		private void ApplyEncodeRatio(System.Collections.IList items)
+		{
+			if (!ValidateTextBoxEncodeRatio())
+				return;
+			float fRatio = checkBoxLossless.Checked ? 0.0f : float.Parse(textBoxEncodingRatio.Text.Trim());
+			foreach (PerBandObject item in items)
+				item.fEncodeRatio = fRatio;
+			m_selection.bEncodeRatioPerBandDirty = true;
+		}
+
+		private void buttonApplyToSelected_Click(object sender, EventArgs e)
+		{
+			ApplyEncodeRatio(listViewOutput.SelectedItems);
+		}
+
+		private void buttonApplyToAll_Click(object sender, EventArgs e)
+		{
+			ApplyEncodeRatio(listViewOutput.Items);
+		}
+
+		private void checkBoxColorTransform_CheckedChanged(object sender, EventArgs e)
+		{
+			UpdateUseColorTransform(listViewInput, checkBoxColorTransform.Checked);
+			UpdateUseColorTransform(listViewOutput, checkBoxColorTransform.Checked);
+			if (!m_bIgnoreChange)
+			{
+				m_selection.eiMSApplyColorTransform = MultiStateENUM.MULTI_VARY;
+				m_selection.bMG4ApplyColorTransformDirty = true;
+			}
+		}
+
+		/// <summary>
+		/// The output list becomes the jobs' band map (source band per output band) and their
+		/// per-band ratios.
+		/// </summary>
+		private void BtnOK_Click(object sender, EventArgs e)
+		{
+			if (!ValidateData())
+				return;
+
+			if (m_selection.bEncodeRatioPerBandDirty || m_selection.bMG4ApplyColorTransformDirty)
+			{
+				PerBandObject[] outArray = new PerBandObject[listViewOutput.Items.Count];
+				int[] bandMap = new int[outArray.Length];
+				for (int ii = 0; ii < outArray.Length; ii++)
+				{
+					outArray[ii] = (PerBandObject) listViewOutput.Items[ii];
+					bandMap[ii] = outArray[ii].iSrcBandIndex;
+				}
+				string pbCR = "";
+				PerBandObject.Serialize(outArray, ref pbCR);
+				JobListWrapper.SetEncodeValue(m_settings.EncodeJob, "EncodeRatioPerBand", pbCR);
+				JobListWrapper.SetEncodeValue(m_settings.EncodeJob, "ApplyColorTransform", checkBoxColorTransform.Checked);
+				if (m_selection.bEncodeRatioPerBandDirty)
+					m_pixelParams.BandMap = bandMap;
+				JobListWrapper.SaveSelectionState(m_jobs, m_settings, m_selection);
+			}
+
+			DialogResult = DialogResult.OK;
+			Close();
+		}
 	}
 }

@@ -38,6 +38,132 @@ namespace Kepler
 		private unsafe TelveLix.PrecinctParams* m_pPrecincts;
 		private int			m_iNumLevels;
 
+		/// <summary>
+		/// Edits the precincts of the settings' jobs: one size per resolution level of the first
+		/// job's image. Levels without a size of their own use the preferred size.
+		/// </summary>
+		public unsafe PrecinctsDlg(ref EncodeSettings settings, ref SelectionProperties selection)
+		{
+			InitializeComponent();
+			this.Icon = Globals.GetIcon();
+			m_encodeSettings = settings;
+			m_selection = selection;
+			m_pPrecincts = null;
+			m_bIgnoreChange = true;
+
+			// Each level halves the image, down to 64 pixels.
+			m_iNumLevels = 6;
+			ImageDims* dims = global::Module1.GetImageProps(m_encodeSettings.EncodeJob);
+			if (dims != null)
+			{
+				m_iNumLevels = 1;
+				for (int iSize = Math.Max(dims->width, dims->height); iSize / 2 >= 64 && m_iNumLevels < 32; iSize /= 2)
+					m_iNumLevels++;
+			}
+
+			bool bSame = (m_selection.eiMSJ2KPrecincts == MultiStateENUM.MST_SAME);
+			// Kept as "width,height" per level, in level order.
+			string[] sizes = JobListWrapper.GetEncodeValue(m_encodeSettings.EncodeJob, "J2KPrecincts", "").Split(',');
+			for (int i = 0; i < m_iNumLevels; i++)
+			{
+				ListViewPrecincts.Items.Add(Convert.ToString(i));
+				if (!bSame)
+					SetPrecinctText(i, 0, 0);
+				else if (2 * i + 1 < sizes.Length)
+					SetPrecinctText(i, int.Parse(sizes[2 * i]), int.Parse(sizes[2 * i + 1]));
+				else
+					SetPrecinctText(i, Globals.PREFS.iJ2KPrecinctsWidth, Globals.PREFS.iJ2KPrecinctsHeight);
+			}
+			Module1.ApplyCheckBoxState(ChkUsePrecincts, m_selection.eiMSJ2KUsePrecincts,
+				JobListWrapper.GetEncodeValue(m_encodeSettings.EncodeJob, "J2KUsePrecincts", Globals.PREFS.bJ2KUsePrecincts));
+			ListViewPrecincts.Enabled = (ChkUsePrecincts.CheckState == CheckState.Checked);
+			BtnEditPrecinct.Enabled = false;
+			BtnClearPrecinct.Enabled = false;
+
+			m_bIgnoreChange = false;
+			m_bDirty = false;
+		}
+
+		/// <summary>
+		/// Width and height of a row ("W x H"); 0 for a row without a size.
+		/// </summary>
+		private void GetPrecinctSize(int index, out int iWidth, out int iHeight)
+		{
+			iWidth = iHeight = 0;
+			ListViewItem item = this.ListViewPrecincts.Items[index];
+			if (item.SubItems.Count > 1)
+			{
+				string[] parts = item.SubItems[1].Text.Split('x');
+				if (parts.Length != 2 || !int.TryParse(parts[0].Trim(), out iWidth) || !int.TryParse(parts[1].Trim(), out iHeight))
+					iWidth = iHeight = 0;
+			}
+		}
+
+		/// <summary>
+		/// Precinct sides are powers of two up to 32768.
+		/// </summary>
+		private static bool IsValidPrecinctSide(int iValue)
+		{
+			return iValue > 0 && iValue <= 32768 && (iValue & (iValue - 1)) == 0;
+		}
+
+		private void BtnEditPrecinct_Click(object sender, System.EventArgs e)
+		{
+			if (ListViewPrecincts.SelectedItems.Count != 1)
+				return;
+			int index = ListViewPrecincts.SelectedIndices[0];
+			int iWidth, iHeight;
+			GetPrecinctSize(index, out iWidth, out iHeight);
+			string stDefault = (iWidth > 0) ? string.Format("{0} x {1}", iWidth, iHeight) : "";
+			string stValue = Microsoft.VisualBasic.Interaction.InputBox(Strings.GetString("PRECINCT_SIZE_PROMPT"), this.Text, stDefault);
+			// Cancel gives an empty answer and changes nothing.
+			if (stValue.Trim().Length == 0)
+				return;
+			string[] parts = stValue.Split('x', 'X');
+			if (parts.Length != 2 || !int.TryParse(parts[0].Trim(), out iWidth) || !int.TryParse(parts[1].Trim(), out iHeight) ||
+				!IsValidPrecinctSide(iWidth) || !IsValidPrecinctSide(iHeight))
+			{
+				Module1.ShowMessageBoxWithLabel(Strings.GetString("VAL_INVALIDPRECINCT_MSG"), Strings.GetString("VAL_INVALIDVALUE_LABEL"));
+				return;
+			}
+			SetPrecinctText(index, iWidth, iHeight);
+			m_bDirty = true;
+			UpdateListViewSelection();
+		}
+
+		private void BtnClearPrecinct_Click(object sender, System.EventArgs e)
+		{
+			if (ListViewPrecincts.SelectedItems.Count != 1)
+				return;
+			SetPrecinctText(ListViewPrecincts.SelectedIndices[0], 0, 0);
+			m_bDirty = true;
+			UpdateListViewSelection();
+		}
+
+		/// <summary>
+		/// The sizes go to the settings as width and height per level; OK without a change is a
+		/// cancel.
+		/// </summary>
+		private void BtnOK_Click(object sender, System.EventArgs e)
+		{
+			if (!m_bDirty)
+			{
+				BtnCancel_Click(sender, e);
+				return;
+			}
+			int[] sizes = new int[2 * ListViewPrecincts.Items.Count];
+			for (int i = 0; i < ListViewPrecincts.Items.Count; i++)
+				GetPrecinctSize(i, out sizes[2 * i], out sizes[2 * i + 1]);
+			JobListWrapper.SetEncodeValue(m_encodeSettings.EncodeJob, "J2KUsePrecincts", ChkUsePrecincts.Checked);
+			JobListWrapper.SetEncodeValue(m_encodeSettings.EncodeJob, "J2KPrecincts", string.Join(",", sizes));
+			m_selection.eiMSJ2KUsePrecincts = MultiStateENUM.MST_SAME;
+			m_selection.eiMSJ2KPrecincts = MultiStateENUM.MST_SAME;
+			m_selection.bJ2KUsePrecinctsDirty = true;
+			m_selection.bJ2KPrecinctsDirty = true;
+			DialogResult = DialogResult.OK;
+			Close();
+		}
+
 		private void InitializeComponent()
 		{
 			this.BtnCancel = new System.Windows.Forms.Button();

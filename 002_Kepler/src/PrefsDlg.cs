@@ -1,18 +1,13 @@
 using System.ComponentModel;
 using System.Management;
 using System.Windows.Forms;
-using OSGeo.GDAL;
 using System.Windows.Controls;
 
 using gxcommon_wpf;
 
-using TelveLix.GeoExpress.Core;
-using TelveLix.Logonic;
 using TelveLix.LidarViewerLib;
-using TelveLix.LidarDSDK;
 using TelveLix.LidarAppSupport;
 
-using LTI.Support;
 
 
 namespace Kepler {
@@ -326,6 +321,373 @@ public partial class PrefsDlg : System.Windows.Forms.Form {
     }
     base.Dispose( disposing );
   }
+  #region Windows Form Designer generated code
+  /// <summary>
+  /// Creates the pages and the controls the dialog reads and sets: folders, georeferencing side
+  /// files and concurrency (General), crop and area-of-interest drawing (Appearance), the MG4
+  /// dynamic range, the advanced JPEG 2000 preferences and the hosted lidar preferences.
+  /// </summary>
+  private void InitializeComponent()
+  {
+    this.TabControlPreferences = new System.Windows.Forms.TabControl();
+    this.TabPageGeneral = new System.Windows.Forms.TabPage();
+    this.label1 = new System.Windows.Forms.Label();
+    this.EditTempDir = new System.Windows.Forms.TextBox();
+    this.BtnBrowseTempDir = new System.Windows.Forms.Button();
+    this.label2 = new System.Windows.Forms.Label();
+    this.EditOutputDir = new System.Windows.Forms.TextBox();
+    this.BtnBrowseOutputDir = new System.Windows.Forms.Button();
+    this.GroupWorldFiles = new System.Windows.Forms.GroupBox();
+    this.ChkUseWorldFiles = new System.Windows.Forms.CheckBox();
+    this.ChkUseAuxXML = new System.Windows.Forms.CheckBox();
+    this.groupBoxConcurrency = new System.Windows.Forms.GroupBox();
+    this.LabelNumConcurrentJobs = new System.Windows.Forms.Label();
+    this.SpinnerNumConcurrentJobs = new System.Windows.Forms.NumericUpDown();
+    this.LabelThreadsTotal = new System.Windows.Forms.Label();
+    this.SpinnerThreadsTotal = new System.Windows.Forms.NumericUpDown();
+    this.groupBox5 = new System.Windows.Forms.GroupBox();
+    this.ComboOutputFormat = new System.Windows.Forms.ComboBox();
+    this.BtnGeneralRestoreDefaults = new System.Windows.Forms.Button();
+    this.TabPageAppearance = new System.Windows.Forms.TabPage();
+    this.GroupCropSettings = new System.Windows.Forms.GroupBox();
+    this.LabelCropLineColor = new System.Windows.Forms.Label();
+    this.BtnCropLineColor = new System.Windows.Forms.Button();
+    this.LabelCropHighlightColor = new System.Windows.Forms.Label();
+    this.BtnCropHighlightColor = new System.Windows.Forms.Button();
+    this.GroupAOISettings = new System.Windows.Forms.GroupBox();
+    this.LabelAOILineWidth = new System.Windows.Forms.Label();
+    this.EditAOILineWidth = new System.Windows.Forms.TextBox();
+    this.TabPageMG4 = new System.Windows.Forms.TabPage();
+    this.GroupMG4DynamicRange = new System.Windows.Forms.GroupBox();
+    this.ComboDynamicRange = new System.Windows.Forms.ComboBox();
+    this.TabPageJ2K = new System.Windows.Forms.TabPage();
+    this.BtnJ2KAdvanced = new System.Windows.Forms.Button();
+    this.TabPageLidar = new System.Windows.Forms.TabPage();
+    this.lidarElementHost = new System.Windows.Forms.Integration.ElementHost();
+    this.lidarPreferencesControl = new gxcommon_wpf.LidarPreferencesControl();
+    this.BtnOK = new System.Windows.Forms.Button();
+    this.BtnCancel = new System.Windows.Forms.Button();
+    ((System.ComponentModel.ISupportInitialize)(this.SpinnerNumConcurrentJobs)).BeginInit();
+    ((System.ComponentModel.ISupportInitialize)(this.SpinnerThreadsTotal)).BeginInit();
+    this.SuspendLayout();
+    //
+    // General
+    //
+    this.label1.Location = new System.Drawing.Point(10, 12);
+    this.label1.Size = new System.Drawing.Size(110, 20);
+    this.label1.Text = "Temporary folder:";
+    this.EditTempDir.Location = new System.Drawing.Point(120, 12);
+    this.EditTempDir.Size = new System.Drawing.Size(250, 20);
+    this.BtnBrowseTempDir.Location = new System.Drawing.Point(376, 11);
+    this.BtnBrowseTempDir.Size = new System.Drawing.Size(75, 22);
+    this.BtnBrowseTempDir.Text = "Browse...";
+    this.BtnBrowseTempDir.Click += new System.EventHandler(this.BtnBrowseTempDir_Click);
+    this.label2.Location = new System.Drawing.Point(10, 40);
+    this.label2.Size = new System.Drawing.Size(110, 20);
+    this.label2.Text = "Output folder:";
+    this.EditOutputDir.Location = new System.Drawing.Point(120, 40);
+    this.EditOutputDir.Size = new System.Drawing.Size(250, 20);
+    this.BtnBrowseOutputDir.Location = new System.Drawing.Point(376, 39);
+    this.BtnBrowseOutputDir.Size = new System.Drawing.Size(75, 22);
+    this.BtnBrowseOutputDir.Text = "Browse...";
+    this.BtnBrowseOutputDir.Click += new System.EventHandler(this.BtnBrowseOutputDir_Click);
+    this.GroupWorldFiles.Controls.Add(this.ChkUseWorldFiles);
+    this.GroupWorldFiles.Controls.Add(this.ChkUseAuxXML);
+    this.GroupWorldFiles.Location = new System.Drawing.Point(10, 70);
+    this.GroupWorldFiles.Size = new System.Drawing.Size(441, 70);
+    this.GroupWorldFiles.Text = "Georeferencing";
+    this.ChkUseWorldFiles.Location = new System.Drawing.Point(10, 18);
+    this.ChkUseWorldFiles.Size = new System.Drawing.Size(400, 20);
+    this.ChkUseWorldFiles.Text = "Use world files of the inputs";
+    this.ChkUseAuxXML.Location = new System.Drawing.Point(10, 42);
+    this.ChkUseAuxXML.Size = new System.Drawing.Size(400, 20);
+    this.ChkUseAuxXML.Text = "Use .aux.xml files of the inputs";
+    this.groupBoxConcurrency.Controls.Add(this.LabelNumConcurrentJobs);
+    this.groupBoxConcurrency.Controls.Add(this.SpinnerNumConcurrentJobs);
+    this.groupBoxConcurrency.Controls.Add(this.LabelThreadsTotal);
+    this.groupBoxConcurrency.Controls.Add(this.SpinnerThreadsTotal);
+    this.groupBoxConcurrency.Location = new System.Drawing.Point(10, 146);
+    this.groupBoxConcurrency.Size = new System.Drawing.Size(441, 72);
+    this.groupBoxConcurrency.Text = "Concurrency";
+    this.LabelNumConcurrentJobs.Location = new System.Drawing.Point(10, 20);
+    this.LabelNumConcurrentJobs.Size = new System.Drawing.Size(200, 20);
+    this.LabelNumConcurrentJobs.Text = "Jobs running at once:";
+    this.SpinnerNumConcurrentJobs.Location = new System.Drawing.Point(220, 18);
+    this.SpinnerNumConcurrentJobs.Size = new System.Drawing.Size(60, 20);
+    this.SpinnerNumConcurrentJobs.Minimum = 1;
+    this.SpinnerNumConcurrentJobs.Maximum = 256;
+    this.LabelThreadsTotal.Location = new System.Drawing.Point(10, 44);
+    this.LabelThreadsTotal.Size = new System.Drawing.Size(200, 20);
+    this.LabelThreadsTotal.Text = "Threads for all jobs:";
+    this.SpinnerThreadsTotal.Location = new System.Drawing.Point(220, 42);
+    this.SpinnerThreadsTotal.Size = new System.Drawing.Size(60, 20);
+    this.SpinnerThreadsTotal.Minimum = 1;
+    this.SpinnerThreadsTotal.Maximum = 256;
+    this.groupBox5.Controls.Add(this.ComboOutputFormat);
+    this.groupBox5.Location = new System.Drawing.Point(10, 224);
+    this.groupBox5.Size = new System.Drawing.Size(441, 50);
+    this.groupBox5.Text = "Output format";
+    this.ComboOutputFormat.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+    this.ComboOutputFormat.Location = new System.Drawing.Point(10, 18);
+    this.ComboOutputFormat.Size = new System.Drawing.Size(250, 21);
+    this.BtnGeneralRestoreDefaults.Location = new System.Drawing.Point(331, 284);
+    this.BtnGeneralRestoreDefaults.Size = new System.Drawing.Size(120, 23);
+    this.BtnGeneralRestoreDefaults.Text = "Restore Defaults";
+    this.BtnGeneralRestoreDefaults.Click += new System.EventHandler(this.BtnGeneralRestoreDefaults_Click);
+    this.TabPageGeneral.Controls.Add(this.label1);
+    this.TabPageGeneral.Controls.Add(this.EditTempDir);
+    this.TabPageGeneral.Controls.Add(this.BtnBrowseTempDir);
+    this.TabPageGeneral.Controls.Add(this.label2);
+    this.TabPageGeneral.Controls.Add(this.EditOutputDir);
+    this.TabPageGeneral.Controls.Add(this.BtnBrowseOutputDir);
+    this.TabPageGeneral.Controls.Add(this.GroupWorldFiles);
+    this.TabPageGeneral.Controls.Add(this.groupBoxConcurrency);
+    this.TabPageGeneral.Controls.Add(this.groupBox5);
+    this.TabPageGeneral.Controls.Add(this.BtnGeneralRestoreDefaults);
+    this.TabPageGeneral.Text = "General";
+    //
+    // Appearance
+    //
+    this.GroupCropSettings.Controls.Add(this.LabelCropLineColor);
+    this.GroupCropSettings.Controls.Add(this.BtnCropLineColor);
+    this.GroupCropSettings.Controls.Add(this.LabelCropHighlightColor);
+    this.GroupCropSettings.Controls.Add(this.BtnCropHighlightColor);
+    this.GroupCropSettings.Location = new System.Drawing.Point(10, 10);
+    this.GroupCropSettings.Size = new System.Drawing.Size(441, 76);
+    this.GroupCropSettings.Text = "Cropping";
+    this.LabelCropLineColor.Location = new System.Drawing.Point(10, 20);
+    this.LabelCropLineColor.Size = new System.Drawing.Size(150, 20);
+    this.LabelCropLineColor.Text = "Outline color:";
+    this.BtnCropLineColor.Location = new System.Drawing.Point(170, 18);
+    this.BtnCropLineColor.Size = new System.Drawing.Size(40, 22);
+    this.BtnCropLineColor.Click += new System.EventHandler(this.BtnCropLineColor_Click);
+    this.LabelCropHighlightColor.Location = new System.Drawing.Point(10, 46);
+    this.LabelCropHighlightColor.Size = new System.Drawing.Size(150, 20);
+    this.LabelCropHighlightColor.Text = "Highlight color:";
+    this.BtnCropHighlightColor.Location = new System.Drawing.Point(170, 44);
+    this.BtnCropHighlightColor.Size = new System.Drawing.Size(40, 22);
+    this.BtnCropHighlightColor.Click += new System.EventHandler(this.BtnCropHighlightColor_Click);
+    this.GroupAOISettings.Controls.Add(this.LabelAOILineWidth);
+    this.GroupAOISettings.Controls.Add(this.EditAOILineWidth);
+    this.GroupAOISettings.Location = new System.Drawing.Point(10, 92);
+    this.GroupAOISettings.Size = new System.Drawing.Size(441, 50);
+    this.GroupAOISettings.Text = "Area of Interest";
+    this.LabelAOILineWidth.Location = new System.Drawing.Point(10, 20);
+    this.LabelAOILineWidth.Size = new System.Drawing.Size(150, 20);
+    this.LabelAOILineWidth.Text = "Line width:";
+    this.EditAOILineWidth.Location = new System.Drawing.Point(170, 18);
+    this.EditAOILineWidth.Size = new System.Drawing.Size(40, 20);
+    this.TabPageAppearance.Controls.Add(this.GroupCropSettings);
+    this.TabPageAppearance.Controls.Add(this.GroupAOISettings);
+    this.TabPageAppearance.Text = "Appearance";
+    //
+    // MrSID Generation 4
+    //
+    this.GroupMG4DynamicRange.Controls.Add(this.ComboDynamicRange);
+    this.GroupMG4DynamicRange.Location = new System.Drawing.Point(10, 10);
+    this.GroupMG4DynamicRange.Size = new System.Drawing.Size(441, 50);
+    this.GroupMG4DynamicRange.Text = "Dynamic Range";
+    this.ComboDynamicRange.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+    this.ComboDynamicRange.Location = new System.Drawing.Point(10, 18);
+    this.ComboDynamicRange.Size = new System.Drawing.Size(250, 21);
+    this.TabPageMG4.Controls.Add(this.GroupMG4DynamicRange);
+    this.TabPageMG4.Text = "MrSID Generation 4";
+    //
+    // JPEG 2000
+    //
+    this.BtnJ2KAdvanced.Location = new System.Drawing.Point(10, 10);
+    this.BtnJ2KAdvanced.Size = new System.Drawing.Size(150, 23);
+    this.BtnJ2KAdvanced.Text = "Advanced...";
+    this.BtnJ2KAdvanced.Click += new System.EventHandler(this.BtnJ2KAdvanced_Click);
+    this.TabPageJ2K.Controls.Add(this.BtnJ2KAdvanced);
+    this.TabPageJ2K.Text = "JPEG 2000";
+    //
+    // Lidar
+    //
+    this.lidarElementHost.Dock = System.Windows.Forms.DockStyle.Fill;
+    this.lidarElementHost.Child = this.lidarPreferencesControl;
+    this.TabPageLidar.Controls.Add(this.lidarElementHost);
+    this.TabPageLidar.Text = "LiDAR";
+    //
+    // Dialog
+    //
+    this.TabControlPreferences.Controls.Add(this.TabPageGeneral);
+    this.TabControlPreferences.Location = new System.Drawing.Point(8, 8);
+    this.TabControlPreferences.Size = new System.Drawing.Size(470, 345);
+    this.BtnOK.Location = new System.Drawing.Point(322, 362);
+    this.BtnOK.Size = new System.Drawing.Size(75, 23);
+    this.BtnOK.Text = "OK";
+    this.BtnOK.Click += new System.EventHandler(this.BtnOK_Click);
+    this.BtnCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+    this.BtnCancel.Location = new System.Drawing.Point(403, 362);
+    this.BtnCancel.Size = new System.Drawing.Size(75, 23);
+    this.BtnCancel.Text = "Cancel";
+    this.AcceptButton = this.BtnOK;
+    this.CancelButton = this.BtnCancel;
+    this.ClientSize = new System.Drawing.Size(486, 394);
+    this.Controls.Add(this.TabControlPreferences);
+    this.Controls.Add(this.BtnOK);
+    this.Controls.Add(this.BtnCancel);
+    this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
+    this.MaximizeBox = false;
+    this.MinimizeBox = false;
+    this.Name = "PrefsDlg";
+    this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
+    this.Text = "Preferences";
+    this.Load += new System.EventHandler(this.PrefsDlg_Load);
+    ((System.ComponentModel.ISupportInitialize)(this.SpinnerNumConcurrentJobs)).EndInit();
+    ((System.ComponentModel.ISupportInitialize)(this.SpinnerThreadsTotal)).EndInit();
+    this.ResumeLayout(false);
+  }
+  #endregion
+
+  /// <summary>
+  /// The pages in the order the dialog shows them.
+  /// </summary>
+  private void ReorderTabs()
+  {
+    TabControlPreferences.TabPages.Clear();
+    TabControlPreferences.TabPages.Add(TabPageGeneral);
+    TabControlPreferences.TabPages.Add(TabPageAppearance);
+    TabControlPreferences.TabPages.Add(TabPageMG4);
+    TabControlPreferences.TabPages.Add(TabPageJ2K);
+    TabControlPreferences.TabPages.Add(TabPageLidar);
+  }
+
+  /// <summary>
+  /// True when the user asked for the default preferences; the caller restores them.
+  /// </summary>
+  public bool GetRestoreDefaults()
+  {
+    return bRestoreDefaults;
+  }
+
+  private void PrefsDlg_Load(object sender, System.EventArgs e)
+  {
+    Preferences prefs = Globals.PREFS;
+    EditTempDir.Text = prefs.stTempDir;
+    EditOutputDir.Text = prefs.stOutputDir;
+    ChkUseWorldFiles.Checked = prefs.bUseWorldFiles;
+    ChkUseAuxXML.Checked = prefs.bUseAuxXML;
+    SpinnerNumConcurrentJobs.Value = System.Math.Max(SpinnerNumConcurrentJobs.Minimum, System.Math.Min(SpinnerNumConcurrentJobs.Maximum, prefs.getNumConcurrentJobs()));
+    SpinnerThreadsTotal.Value = System.Math.Max(SpinnerThreadsTotal.Minimum, System.Math.Min(SpinnerThreadsTotal.Maximum, prefs.getNumThreadsTotal()));
+    BtnCropLineColor.BackColor = System.Drawing.Color.FromArgb(prefs.iCropOutlineRed, prefs.iCropOutlineGreen, prefs.iCropOutlineBlue);
+    BtnCropHighlightColor.BackColor = System.Drawing.Color.FromArgb(prefs.iCropHighlightRed, prefs.iCropHighlightGreen, prefs.iCropHighlightBlue);
+    EditAOILineWidth.Text = System.Convert.ToString(prefs.iAOILineWidth);
+  }
+
+  private void BrowseFolder(System.Windows.Forms.TextBox edit)
+  {
+    using (System.Windows.Forms.FolderBrowserDialog dlg = new System.Windows.Forms.FolderBrowserDialog())
+    {
+      dlg.SelectedPath = edit.Text;
+      if (dlg.ShowDialog(this) == System.Windows.Forms.DialogResult.OK)
+        edit.Text = dlg.SelectedPath;
+    }
+  }
+
+  private void BtnBrowseTempDir_Click(object sender, System.EventArgs e)
+  {
+    BrowseFolder(EditTempDir);
+  }
+
+  private void BtnBrowseOutputDir_Click(object sender, System.EventArgs e)
+  {
+    BrowseFolder(EditOutputDir);
+  }
+
+  private void PickColor(System.Windows.Forms.Button button)
+  {
+    using (System.Windows.Forms.ColorDialog dlg = new System.Windows.Forms.ColorDialog())
+    {
+      dlg.Color = button.BackColor;
+      dlg.FullOpen = true;
+      if (dlg.ShowDialog(this) == System.Windows.Forms.DialogResult.OK)
+        button.BackColor = dlg.Color;
+    }
+  }
+
+  private void BtnCropLineColor_Click(object sender, System.EventArgs e)
+  {
+    PickColor(BtnCropLineColor);
+  }
+
+  private void BtnCropHighlightColor_Click(object sender, System.EventArgs e)
+  {
+    PickColor(BtnCropHighlightColor);
+  }
+
+  /// <summary>
+  /// The advanced JPEG 2000 preferences are edited on a copy, taken over on OK.
+  /// </summary>
+  private void BtnJ2KAdvanced_Click(object sender, System.EventArgs e)
+  {
+    if (m_pJ2KAdvancedDlg == null)
+    {
+      m_pJ2KAdvancedDlg = new PrefsJ2KAdvancedDlg(Globals.PREFS);
+      if (components == null)
+        components = new System.ComponentModel.Container();
+      components.Add(m_pJ2KAdvancedDlg);
+    }
+    m_pJ2KAdvancedDlg.ShowDialog(this);
+  }
+
+  private void BtnGeneralRestoreDefaults_Click(object sender, System.EventArgs e)
+  {
+    bRestoreDefaults = true;
+    bDirty = true;
+  }
+
+  /// <summary>
+  /// A temporary folder that is given must exist, and the area-of-interest line keeps the
+  /// widths the viewer draws.
+  /// </summary>
+  private bool ValidateData()
+  {
+    int iWidth;
+    string stTempDir = EditTempDir.Text.Trim();
+    if (stTempDir.Length > 0 && !System.IO.Directory.Exists(stTempDir))
+    {
+      TabControlPreferences.SelectedTab = TabPageGeneral;
+      Module1.ShowErrorAndFocus(string.Format(Strings.GetString("INVALID_TEMP_DIR"), stTempDir), Strings.GetString("VAL_INVALIDVALUE_LABEL"), EditTempDir);
+      return false;
+    }
+    if (!int.TryParse(EditAOILineWidth.Text.Trim(), out iWidth) || iWidth < EncodeSettings.iLINEWIDTH_MIN || iWidth > EncodeSettings.iLINEWIDTH_MAX)
+    {
+      TabControlPreferences.SelectedTab = TabPageAppearance;
+      Module1.ShowErrorAndFocus(string.Format(Strings.GetString("VAL_OUTOFRANGE_MSG"), EncodeSettings.iLINEWIDTH_MIN, EncodeSettings.iLINEWIDTH_MAX),
+        Strings.GetString("VAL_INVALIDVALUE_LABEL"), EditAOILineWidth);
+      return false;
+    }
+    return true;
+  }
+
+  private void BtnOK_Click(object sender, System.EventArgs e)
+  {
+    if (!ValidateData())
+      return;
+
+    Preferences prefs = Globals.PREFS;
+    if (m_pJ2KAdvancedDlg != null && m_pJ2KAdvancedDlg.IsDirty())
+      m_pJ2KAdvancedDlg.GetSettings().CopyTo(ref prefs);
+    prefs.stTempDir = EditTempDir.Text.Trim();
+    prefs.stOutputDir = EditOutputDir.Text.Trim();
+    prefs.bUseWorldFiles = ChkUseWorldFiles.Checked;
+    prefs.bUseAuxXML = ChkUseAuxXML.Checked;
+    prefs.setNumConcurrentJobs((int)SpinnerNumConcurrentJobs.Value);
+    prefs.setNumThreadsTotal((int)SpinnerThreadsTotal.Value);
+    prefs.iCropOutlineRed = BtnCropLineColor.BackColor.R;
+    prefs.iCropOutlineGreen = BtnCropLineColor.BackColor.G;
+    prefs.iCropOutlineBlue = BtnCropLineColor.BackColor.B;
+    prefs.iCropHighlightRed = BtnCropHighlightColor.BackColor.R;
+    prefs.iCropHighlightGreen = BtnCropHighlightColor.BackColor.G;
+    prefs.iCropHighlightBlue = BtnCropHighlightColor.BackColor.B;
+    prefs.iAOILineWidth = int.Parse(EditAOILineWidth.Text.Trim());
+
+    DialogResult = System.Windows.Forms.DialogResult.OK;
+    Close();
+  }
+
   /// <summary>
   /// These fields are declared after Dispose, but they are still designer fields set in
   /// InitializeComponent. Where a field sits in the class makes no difference to when it is set.

@@ -477,6 +477,99 @@ namespace Kepler
 			base.Close();
 		}
 
+		/// <summary>
+		/// The number in an enabled box, from iMin to iMax; the box is shown with the range and
+		/// false returned when it holds none.
+		/// </summary>
+		private bool ValidateEdit(TextBox edit, int iMin, int iMax)
+		{
+			int iValue;
+			if (edit.Enabled && (!int.TryParse(edit.Text.Trim(), out iValue) || iValue < iMin || iValue > iMax))
+			{
+				this.ShowValidationMessage(string.Format(Strings.GetString("VAL_OUTOFRANGE_MSG"), iMin, iMax), Strings.GetString("VAL_INVALIDVALUE_LABEL"), null, edit);
+				return false;
+			}
+			return true;
+		}
+
+		/// <summary>
+		/// Codeblock sides and precinct sides are powers of two; a codeblock holds at most 4096
+		/// samples.
+		/// </summary>
+		private bool ValidatePowerOfTwo(TextBox edit, int iMin, int iMax, int iOther)
+		{
+			if (!this.ValidateEdit(edit, iMin, iMax))
+			{
+				return false;
+			}
+			int iValue;
+			if (edit.Enabled && int.TryParse(edit.Text.Trim(), out iValue) && (((iValue & (iValue - 1)) != 0) || (iOther > 0 && iValue * iOther > 4096)))
+			{
+				this.ShowValidationMessage(Strings.GetString("VAL_INVALIDCODEBLOCK_MSG"), Strings.GetString("VAL_INVALIDVALUE_LABEL"), null, edit);
+				return false;
+			}
+			return true;
+		}
+
+		private bool ValidateData()
+		{
+			int iCodeblockHeight;
+			int.TryParse(this.EditJ2KCodeblockHeight.Text.Trim(), out iCodeblockHeight);
+			return this.ValidateEdit(this.EditJ2KStripHeight, 1, int.MaxValue) &&
+				this.ValidateEdit(this.EditJ2KQualityLayers, 1, 65535) &&
+				this.ValidateEdit(this.EditJ2KTileSizeWidth, 1, int.MaxValue) &&
+				this.ValidateEdit(this.EditJ2KTileSizeHeight, 1, int.MaxValue) &&
+				this.ValidateEdit(this.EditJ2KFlushPeriod, 1, int.MaxValue) &&
+				this.ValidatePowerOfTwo(this.EditJ2KCodeblockWidth, 4, 1024, iCodeblockHeight) &&
+				this.ValidatePowerOfTwo(this.EditJ2KCodeblockHeight, 4, 1024, 0) &&
+				this.ValidateEdit(this.EditJ2KTileLengthMarkers, 1, 255) &&
+				this.ValidatePowerOfTwo(this.EditJ2KPrecinctsWidth, 1, 32768, 0) &&
+				this.ValidatePowerOfTwo(this.EditJ2KPrecinctsHeight, 1, 32768, 0);
+		}
+
+		/// <summary>
+		/// Writes the controls into the copy; a disabled size keeps the copy's value.
+		/// </summary>
+		private void SaveDirtyData()
+		{
+			this.m_pPrefs.iJ2KStripHeight = int.Parse(this.EditJ2KStripHeight.Text.Trim());
+			this.m_pPrefs.iJ2KQualityLayers = int.Parse(this.EditJ2KQualityLayers.Text.Trim());
+			this.m_pPrefs.bJ2KUseTileSize = this.ChkJ2KUseTileSize.Checked;
+			if (this.EditJ2KTileSizeWidth.Enabled)
+			{
+				this.m_pPrefs.iJ2KTileWidth = int.Parse(this.EditJ2KTileSizeWidth.Text.Trim());
+				this.m_pPrefs.iJ2KTileHeight = int.Parse(this.EditJ2KTileSizeHeight.Text.Trim());
+			}
+			this.m_pPrefs.bJ2KUseFlushPeriod = this.ChkJ2KFlushPeriod.Checked;
+			if (this.EditJ2KFlushPeriod.Enabled)
+			{
+				this.m_pPrefs.iJ2KFlushPeriod = int.Parse(this.EditJ2KFlushPeriod.Text.Trim());
+			}
+			this.m_pPrefs.bJ2KMetadataGML = this.ChkJ2KMetadataGML.Checked;
+			this.m_pPrefs.eiJ2KProgressionOrder = Module1.GetProgressionOrder(this.ComboJ2KProgressionOrder);
+			this.m_pPrefs.iJ2KCodeblockWidth = int.Parse(this.EditJ2KCodeblockWidth.Text.Trim());
+			this.m_pPrefs.iJ2KCodeblockHeight = int.Parse(this.EditJ2KCodeblockHeight.Text.Trim());
+			// Packed as Load reads them: bit 0 R, bit 1 L, bit 2 C.
+			int tileParts = (this.ChkJ2KTilePartsR.Checked ? 1 : 0) | (this.ChkJ2KTilePartsL.Checked ? 2 : 0) | (this.ChkJ2KTilePartsC.Checked ? 4 : 0);
+			this.m_pPrefs.eiJ2KTileParts = (TelveLix.J2KTilePartFlags)tileParts;
+			this.m_pPrefs.bJ2KUsePacketLengthMarkers = this.ChkJ2KUsePLTMarkers.Checked;
+			if (this.ChkJ2KUse97Wavelet.Enabled)
+			{
+				this.m_pPrefs.bJ2KUse97Wavelet = this.ChkJ2KUse97Wavelet.Checked;
+			}
+			this.m_pPrefs.bJ2KUseTileLengthMarkers = this.ChkJ2KTileLengthMarkers.Checked;
+			if (this.EditJ2KTileLengthMarkers.Enabled)
+			{
+				this.m_pPrefs.iJ2KTileLengthMarkers = int.Parse(this.EditJ2KTileLengthMarkers.Text.Trim());
+			}
+			this.m_pPrefs.bJ2KUsePrecincts = this.ChkJ2KUsePrecincts.Checked;
+			if (this.EditJ2KPrecinctsWidth.Enabled)
+			{
+				this.m_pPrefs.iJ2KPrecinctsWidth = int.Parse(this.EditJ2KPrecinctsWidth.Text.Trim());
+				this.m_pPrefs.iJ2KPrecinctsHeight = int.Parse(this.EditJ2KPrecinctsHeight.Text.Trim());
+			}
+		}
+
 		private void BtnCancel_Click(object sender, EventArgs e)
 		{
 			base.DialogResult = DialogResult.Cancel;

@@ -3,7 +3,7 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Text;
-using TelveLix.EncodeProps;
+using static TelveLix.EncodeProps;
 
 namespace Kepler
 {
@@ -72,7 +72,7 @@ namespace Kepler
             unsafe
             {
                 EncodeSettings settings2;
-                OutputFormatENUM outputFormat;
+                TelveLix.EncodeProps.OutputFormatENUM outputFormat;
                 this.m_selProfile = null;
                 // Held up until the initial list and selection are in place; cleared again at the
                 // end of the constructor.
@@ -82,17 +82,17 @@ namespace Kepler
                 settings2 = this.m_settings;
                 // A format filter applies only when every selected item has the same output
                 // format; otherwise the list offers just the "(none)" entry.
-                if (((settings2 != null) && (selection != null)) && (selection.eiMSOutputFormat == MultiStateENUM.MS_SAME))
+                if (((settings2 != null) && (selection != null)) && (selection.eiMSOutputFormat == MultiStateENUM.MST_SAME))
                 {
                     outputFormat = settings2.getOutputFormat();
                     this.m_eiOutputFormat = outputFormat;
                     // MrSID 3 and MrSID 4 outputs are offered the JPEG2000 profiles, so the filter
                     // and the group title both use JPEG2000.
-                    if ((outputFormat == OutputFormatENUM.OUTPUT_MRSID4) || (outputFormat == OutputFormatENUM.OUTPUT_MRSID3))
+                    if ((outputFormat == TelveLix.EncodeProps.OutputFormatENUM.OutputFormat_MG4R) || (outputFormat == TelveLix.EncodeProps.OutputFormatENUM.OutputFormat_MG3))
                     {
-                        this.m_eiOutputFormat = OutputFormatENUM.OUTPUT_JPEG2000;
+                        this.m_eiOutputFormat = TelveLix.EncodeProps.OutputFormatENUM.JPEG2000;
                     }
-                    if (this.m_eiOutputFormat == OutputFormatENUM.OUTPUT_JPEG2000)
+                    if (this.m_eiOutputFormat == TelveLix.EncodeProps.OutputFormatENUM.JPEG2000)
                     {
                         // Prefixes the format name to the existing group caption, e.g. "Profiles"
                         // becomes "JPEG2000 Profiles".
@@ -105,7 +105,7 @@ namespace Kepler
                 }
                 else
                 {
-                    this.m_eiOutputFormat = OutputFormatENUM.OUTPUT_NOTSET;
+                    this.m_eiOutputFormat = TelveLix.EncodeProps.OutputFormatENUM.OUTPUT_NOTSET;
                 }
                 // The list must be filled before SetInitialProfile, which searches the combo items
                 // by name.
@@ -131,7 +131,7 @@ namespace Kepler
         
         private unsafe void InitializeProfileList()
         {
-            OutputFormatENUM m_eiOutputFormat;
+            TelveLix.EncodeProps.OutputFormatENUM m_eiOutputFormat;
             ProfileObject profileObject;
             int num;
             int count;
@@ -151,7 +151,7 @@ namespace Kepler
             
             m_eiOutputFormat = this.m_eiOutputFormat;
             // With no common output format, only the placeholder is listed.
-            if (m_eiOutputFormat == OutputFormatENUM.OUTPUT_NOTSET)
+            if (m_eiOutputFormat == TelveLix.EncodeProps.OutputFormatENUM.OUTPUT_NOTSET)
             {
                 this.m_bIgnoreChange = false;
             }
@@ -188,20 +188,20 @@ namespace Kepler
             int num3;
             string stJ2KProfileName;
             string strB;
-            OutputFormatENUM format;
+            TelveLix.EncodeProps.OutputFormatENUM format;
             bool bJ2KFormat;
             this.m_bIgnoreChange = true;
             format = this.m_eiOutputFormat;
             // MRSID3 is tested here, but the constructor has already mapped MRSID3 to JPEG2000, so
             // in practice this is true only for JPEG2000.
-            bJ2KFormat = (format == OutputFormatENUM.OUTPUT_JPEG2000) || (format == OutputFormatENUM.OUTPUT_MRSID3);
+            bJ2KFormat = (format == TelveLix.EncodeProps.OutputFormatENUM.JPEG2000) || (format == TelveLix.EncodeProps.OutputFormatENUM.OutputFormat_MG3);
             // Leaves the combo with no selection when there is no common format, when the selected
             // items disagree on the profile name, or, for JPEG2000 and MRSID4, when they disagree
             // on or lack the pure-profile flag.
-            if ((format == OutputFormatENUM.OUTPUT_NOTSET)
-                || (bJ2KFormat && (this.m_selection.eiMSJ2KProfileName != MultiStateENUM.MS_SAME))
-                || ((format == OutputFormatENUM.OUTPUT_MRSIDC) && (this.m_selection.eiMSJ2KProfileName != MultiStateENUM.MS_SAME))
-                || ((bJ2KFormat || (format == OutputFormatENUM.OUTPUT_MRSID4)) && ((this.m_selection.eiMSJ2KPureProfile != MultiStateENUM.MS_SAME) || !this.m_settings.bJ2KPureProfile)))
+            if ((format == TelveLix.EncodeProps.OutputFormatENUM.OUTPUT_NOTSET)
+                || (bJ2KFormat && (this.m_selection.eiMSJ2KProfileName != MultiStateENUM.MST_SAME))
+                || ((format == TelveLix.EncodeProps.OutputFormatENUM.OutputFormat_MG2) && (this.m_selection.eiMSJ2KProfileName != MultiStateENUM.MST_SAME))
+                || ((bJ2KFormat || (format == TelveLix.EncodeProps.OutputFormatENUM.OutputFormat_MG4R)) && ((this.m_selection.eiMSJ2KPureProfile != MultiStateENUM.MST_SAME) || !this.m_settings.bJ2KPureProfile)))
             {
                 this.ComboProfiles.SelectedIndex = -1;
             }
@@ -439,6 +439,49 @@ namespace Kepler
             // programmatic path that raises it.
             if (!this.m_bIgnoreChange)
             {
+                this.m_bDirty = true;
+            }
+        }
+        // ------------------------------------------------------------------------------
+        // UpdateDescription
+        // ------------------------------------------------------------------------------
+        private unsafe void UpdateDescription()
+        {
+            ProfileObject profile = this.GetCurrentProfile();
+            this.EditDescription.Text = ((profile != null) && (profile.pProfile != null)) ? profile.pProfile->getProfile().Description : "";
+        }
+        // ------------------------------------------------------------------------------
+        // BtnLoadProfile_Click
+        // ------------------------------------------------------------------------------
+        private unsafe void BtnLoadProfile_Click(System.Object sender, System.EventArgs e)
+        {
+            using (OpenFileDialog dlg = new OpenFileDialog())
+            {
+                dlg.CheckFileExists = true;
+                dlg.DefaultExt = Profiles.stPROFILEEXT;
+                dlg.Filter = string.Concat(Strings.GetString("PROFILE_FILTER"), Strings.GetString("FILTER_SEPARATOR"), Strings.GetString("ALL_FILTER"));
+                dlg.InitialDirectory = Profiles.GetUserProfilesFolder();
+                if (dlg.ShowDialog(this) != DialogResult.OK)
+                {
+                    return;
+                }
+                // A custom profile joins the loaded ones for the session when it is for the
+                // selected jobs' output format.
+                ProfileObject profile = Globals.PROFILES.LoadProfileFile(dlg.FileName);
+                if ((profile == null) || (global::Module1.GetProfileOutputFormat(profile.pProfile) != this.m_eiOutputFormat))
+                {
+                    if (profile != null)
+                    {
+                        profile.Dispose();
+                    }
+                    MessageBox.Show(this, Strings.GetString("VAL_INVALIDPROFILE_MSG"), Strings.GetString("MSGBOX_TITLE"));
+                    return;
+                }
+                Globals.PROFILES.arrProfiles.Add(profile);
+                Globals.PROFILES.SortProfileList();
+                this.InitializeProfileList();
+                this.ComboProfiles.SelectedItem = profile;
+                this.UpdateDescription();
                 this.m_bDirty = true;
             }
         }

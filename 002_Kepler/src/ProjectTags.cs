@@ -46,5 +46,21 @@ namespace Kepler
 
         //XML Project specific tags
         public static String XML_FILEHEADER = "<?xml version='1.0' encoding='utf-8'?>";
+        public static String XMLTAG_PROJECT = "KeplerProject";
+        public static String XMLTAG_VERSION = "Version";
+        public static String XMLTAG_JOB = "Job";
+        public static String XMLTAG_SETTINGS = "Settings";
+        public static String XMLTAG_SOURCE = "Source";
+        public static String XMLTAG_SINK = "Sink";
+        public static String XMLTAG_PROPERTY = "Property";
+        public static String XMLTAG_OBJECT = "Object";
+        public static String XMLTAG_NAME = "Name";
+        public static String XMLTAG_VALUE = "Value";
+        public static String XMLTAG_TYPE = "Type";
+        public static String XMLTAG_FORMAT = "Format";
+        public static String XMLTAG_PATH = "Path";
+        public static String XMLTAG_OUTPUT = "Output";
+        public static String XMLTAG_WKT = "WKT";
+        public static String XMLTAG_CRSNAME = "CRSName";
     }
 }

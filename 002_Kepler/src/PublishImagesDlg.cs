@@ -761,7 +761,7 @@ namespace Kepler
                         *hasLidarMG4s = false;
                         *hasLASorLAZs = false;
                         foreach (ListViewItem item in this.ListViewImages.Items) {
-                                GeoEngineCLR.MDataSource const_src = GeoEngineCLR.MDataSource.create(item.Text, GeoEngineCLR.MDataSource.FileFormat.SNITCH_FORMAT);
+                                GeoEngineCLR.MDataSource const_src = GeoEngineCLR.MDataSource.create(item.Text, GeoEngineCLR.MDataSource.FileFormat.Unknown);
                                 GeoEngineCLR.MDataSource.FileFormat format = const_src.Format;
                                 if (const_src.IsLidarInput) {
                                         if (format == GeoEngineCLR.MDataSource.FileFormat.MG4_LIDAR) {
@@ -777,7 +777,7 @@ namespace Kepler
                                                 = const_src as GeoEngineCLR.MMrSIDRasterSource;
                                         if (rasterSrc != null) {
                                                 GeoEngineCLR.MMrSIDRasterSource.SubFormatType subformat = rasterSrc.SubFormat;
-                                                if (subformat == GeoEngineCLR.MMrSIDRasterSource.SubFormatType.RASTER_MG4) {
+                                                if (subformat == GeoEngineCLR.MMrSIDRasterSource.SubFormatType.MG4) {
                                                         *hasRasterMG4s = true;
                                                 }
                                         }
@@ -786,19 +786,86 @@ namespace Kepler
                         return *hasRasterMG4s || *hasLidarMG4s || *hasLASorLAZs;
                 }
 
+		/// <summary>
+		/// Asks where to publish, then publishes the listed images there on a separate thread
+		/// while the dialog shows the progress. Every image is checked again first.
+		/// </summary>
+		private unsafe void BtnPublishToExpressServer_Click(object sender, System.EventArgs e) {
+			System.Collections.ArrayList arrFiles = new System.Collections.ArrayList();
+			foreach (ListViewItem item in this.ListViewImages.Items) {
+				if (ValidateImageFile(item.Text, ContextENUM.ExpressServer) != StatusENUM.GX_OK) {
+					return;
+				}
+				arrFiles.Add(item.Text);
+			}
+			using (ExpressServerBrowser browser = new ExpressServerBrowser(new SelectionProperties(), null, true, false)) {
+				if (browser.ShowDialog(this) != DialogResult.OK) {
+					return;
+				}
+				ExpressServerCredentials credentials = new ExpressServerCredentials();
+				browser.GetCredentials(ref credentials);
+				// The catalog's SRS reads "EPSG:n"; any other SRS gives 0, which the server does
+				// not compare.
+				int iSRID = 0;
+				string stSRS = browser.GetSRS();
+				if (stSRS != null && stSRS.StartsWith("EPSG:", StringComparison.OrdinalIgnoreCase)) {
+					int.TryParse(stSRS.Substring(5), out iSRID);
+				}
+				PublishImagesDlg.bCANCELALLJOBS = false;
+				PublishImagesDlg.bCANCELCURRENTJOB = false;
+				SetCurrentContext(ContextENUM.Process);
+				// The thread object copies the server settings, so the browser can go.
+				ExpressServerPublishThread publisher = new ExpressServerPublishThread(browser.GetExpressServerParams(),
+					credentials, iSRID, browser.GetUploadLimit(), arrFiles, this);
+				m_pPublishThread = new Thread(() => { using (publisher) { publisher.Run(); } });
+				m_pPublishThread.Start();
+			}
+		}
+
+		/// <summary>
+		/// An image can be published when it exists and is a MrSID image or point cloud, or a LAS
+		/// or LAZ file. While adding, an image already listed is skipped without a message. A
+		/// rejected image is reported; cancelling that message gives BAIL, which stops the batch.
+		/// </summary>
+		private StatusENUM ValidateImageFile(string stImage, ContextENUM eiContext) {
+			if (eiContext == ContextENUM.None) {
+				foreach (ListViewItem item in this.ListViewImages.Items) {
+					if (string.Compare(item.Text, stImage, true) == 0) {
+						return StatusENUM.NOMSG;
+					}
+				}
+			}
+			string stError = null;
+			GeoEngineCLR.MDataSource.FileFormat format = GeoEngineCLR.MDataSource.GuessFormat(stImage);
+			if (!File.Exists(stImage)) {
+				stError = Strings.GetString("ERROR_FILE_DOESNT_EXIST");
+			} else if (format != GeoEngineCLR.MDataSource.FileFormat.MRSID && format != GeoEngineCLR.MDataSource.FileFormat.MG4_LIDAR
+				&& format != GeoEngineCLR.MDataSource.FileFormat.LAS && format != GeoEngineCLR.MDataSource.FileFormat.LAZ) {
+				stError = Strings.GetString("ERROR_PUBLISH_UNSUPPORTED_FILE");
+			}
+			if (stError == null) {
+				return StatusENUM.GX_OK;
+			}
+			if (System.Windows.Forms.MessageBox.Show(this, string.Format("{0}\n\n{1}", stError, stImage), Strings.GetString("MSGBOX_TITLE"),
+				System.Windows.Forms.MessageBoxButtons.OKCancel, System.Windows.Forms.MessageBoxIcon.Hand) == System.Windows.Forms.DialogResult.Cancel) {
+				return StatusENUM.BAIL;
+			}
+			return StatusENUM.NOMSG;
+		}
+
 		private StatusENUM AddImageToPublish(string stImage) {
 			// Null or empty paths return NOMSG and are not added. Other paths are added only when
 			// validation returns NP; any other status goes back to the caller, where BAIL ends the
 			// batch.
 			if (stImage != null && stImage.Length > 0) {
 				StatusENUM statusENUM;
-                                if ((statusENUM = ValidateImageFile(stImage,ContextENUM.None)) != StatusENUM.NP) {
+                                if ((statusENUM = ValidateImageFile(stImage,ContextENUM.None)) != StatusENUM.GX_OK) {
                                         return statusENUM;
                                 }
                                 // No duplicate check is made here, so the same path can be listed
                                 // twice unless validation rejects it.
                                 this.ListViewImages.Items.Add(stImage);
-				return StatusENUM.NP;
+				return StatusENUM.GX_OK;
 			}
 			return StatusENUM.NOMSG;
 		}

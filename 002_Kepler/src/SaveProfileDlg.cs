@@ -39,6 +39,27 @@ namespace Kepler
 
         private int m_iOverwriteIndex;
 
+        /// <summary>
+        /// Saves profile (its values and output format set by the caller) under the name and file
+        /// the user gives. A base profile, the one the values came from, offers its name and
+        /// description.
+        /// </summary>
+        public unsafe SaveProfileDlg(ProfileObject profile, ProfileObject baseProfile)
+        {
+            this.InitializeComponent();
+            this.Icon = Globals.GetIcon();
+            this.m_profile = profile;
+            this.m_baseProfile = baseProfile;
+            this.m_bOverwrite = false;
+            this.m_iOverwriteIndex = -1;
+            if ((this.m_baseProfile != null) && (this.m_baseProfile.pProfile != null))
+            {
+                this.EditName.Text = this.m_baseProfile.stDisplayName;
+                this.EditDescription.Text = this.m_baseProfile.pProfile->getProfile().Description;
+            }
+            this.UpdateOKButton();
+        }
+
         #region Windows form management members
 
         // ------------------------------------------------------------------------------
@@ -234,6 +255,80 @@ namespace Kepler
         private void BtnCancel_Click(System.Object sender, System.EventArgs e)
         {
             this.DialogResult = DialogResult.Cancel;
+            this.Close();
+        }
+        // ------------------------------------------------------------------------------
+        // BtnOK_Click
+        // ------------------------------------------------------------------------------
+        private unsafe void BtnOK_Click(System.Object sender, System.EventArgs e)
+        {
+            string stName = this.EditName.Text.Trim();
+            string stFile = this.EditOutput.Text.Trim();
+            int i;
+
+            // A loaded profile of the same name is replaced, once the user agrees.
+            this.m_iOverwriteIndex = -1;
+            for (i = 0; i < Globals.PROFILES.arrProfiles.Count; i++)
+            {
+                ProfileObject p = (ProfileObject)Globals.PROFILES.arrProfiles[i];
+                if ((p != null) && (string.Compare(stName, p.stDisplayName) == 0))
+                {
+                    this.m_iOverwriteIndex = i;
+                    break;
+                }
+            }
+            this.m_bOverwrite = (this.m_iOverwriteIndex >= 0);
+            if (this.m_bOverwrite && (MessageBox.Show(this, string.Format(Strings.GetString("PROFILE_OVERWRITE_MSG"), stName),
+                Strings.GetString("MSGBOX_TITLE"), MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes))
+            {
+                return;
+            }
+
+            global::NativeEngine.ProfileState state = this.m_profile.pProfile->getProfile();
+            state.Name = stFile;
+            state.Description = this.EditDescription.Text;
+            this.m_profile.stDisplayName = stName;
+            try
+            {
+                using (System.Xml.XmlTextWriter writer = new System.Xml.XmlTextWriter(stFile, System.Text.Encoding.UTF8))
+                {
+                    writer.Formatting = System.Xml.Formatting.Indented;
+                    writer.WriteStartDocument();
+                    writer.WriteStartElement("Profile");
+                    writer.WriteElementString("Name", stName);
+                    writer.WriteElementString("Description", state.Description);
+                    writer.WriteElementString("OutputFormat", state.OutputFormat.ToString());
+                    foreach (System.Collections.Generic.KeyValuePair<string, string> kv in state.Values)
+                    {
+                        writer.WriteStartElement("Setting");
+                        writer.WriteAttributeString("Name", kv.Key);
+                        writer.WriteString(kv.Value);
+                        writer.WriteEndElement();
+                    }
+                    writer.WriteEndElement();
+                    writer.WriteEndDocument();
+                }
+            }
+            catch (Exception ex) when ((ex is System.IO.IOException) || (ex is UnauthorizedAccessException) || (ex is ArgumentException))
+            {
+                MessageBox.Show(this, ex.Message, Strings.GetString("MSGBOX_TITLE"));
+                return;
+            }
+
+            ProfileObject pNew = new ProfileObject();
+            this.m_profile.CopyTo(ref pNew);
+            if (this.m_bOverwrite)
+            {
+                ((IDisposable)Globals.PROFILES.arrProfiles[this.m_iOverwriteIndex]).Dispose();
+                Globals.PROFILES.arrProfiles[this.m_iOverwriteIndex] = pNew;
+            }
+            else
+            {
+                Globals.PROFILES.arrProfiles.Add(pNew);
+            }
+            Globals.PROFILES.SortProfileList();
+
+            this.DialogResult = DialogResult.OK;
             this.Close();
         }
         // ------------------------------------------------------------------------------

@@ -17,14 +17,14 @@ namespace Kepler
         /// </summary>
         public UserMetadataSelectionProps() 
         { 
-            SetMultiState(MultiStateENUM.Initial); 
+            SetMultiState(MultiStateENUM.MS_DIRTY); 
             ResetDirty(); 
         }
         /// <summary>
         /// This function calls setMultiState(Multistate.Initial);
         /// calls ReseDirty()
         /// </summary>
-        public void Reset() { SetMultiState(MultiStateENUM.Initial); ResetDirty(); }
+        public void Reset() { SetMultiState(MultiStateENUM.MS_DIRTY); ResetDirty(); }
         
         /// <summary>
         /// This function sets all properties to false
@@ -87,7 +87,7 @@ namespace Kepler
             {
                 return eiTemp;
             }
-            return MultiStateENUM.Undefined;
+            return MultiStateENUM.MULTI_VARY;
         }
 
         public MultiStateENUM eiMSUserMetadata;

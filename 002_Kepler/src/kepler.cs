@@ -130,11 +130,6 @@ namespace Kepler
 
 namespace Kepler
 {
-    public delegate void BrightnessSliderChangedHandler();
-}
-
-namespace Kepler
-{
     public delegate void BrightnessChangedHandler(int iDelta);
 }
 
@@ -146,4 +141,171 @@ namespace Kepler
 namespace Kepler
 {
     public delegate void HistogramChangedHandler(SliderSelectionENUM eiSlider);
+}
+
+namespace Kepler
+{
+    /// <summary>
+    /// The colour space chosen for a job's output; INVALID marks no selection.
+    /// </summary>
+    public enum TargetColorSpaceENUM
+    {
+        INVALID = -1,
+        SAMEASSOURCE = 0,
+        GRAYSCALE = 1,
+        RGB = 2,
+        CMYK = 3,
+        MULTISPECTRAL = 4
+    }
+}
+
+namespace Kepler
+{
+    public enum ColorSpaceModifierENUM
+    {
+        NONE = 0
+    }
+}
+
+namespace Kepler
+{
+    /// <summary>
+    /// How colour balancing matches histograms: to each other over the entire image, to a tile, to
+    /// a file, to another job or over an area; the choice made in ColorBalanceDlg is stored in the
+    /// job and logged by name.
+    /// </summary>
+    public enum HistogramMatchENUM
+    {
+        UNDEFINED = -1,
+        NONE = 0,
+        HISTOGRAMMATCH_EACHOTHER = 1,
+        HISTOGRAMMATCH_TOTILE = 2,
+        HISTOGRAMMATCH_TOFILE = 3,
+        HISTOGRAMMATCH_PREMODE = 4,
+        HISTOGRAMMATCH_TILT = 5,
+        HISTOGRAM_MATCH_JOB = 6,
+        HISTOGRAM_MATCH_AREA = 7
+    }
+}
+
+namespace Kepler
+{
+    /// <summary>
+    /// The band whose histogram is shown; HISTOGRAM_BAND_NONE when no band is selected.
+    /// </summary>
+    public enum HistogramSelectENUM
+    {
+        HISTOGRAM_BAND_NONE = -1
+    }
+}
+
+namespace Kepler
+{
+    /// <summary>
+    /// The slider of a histogram control being dragged, if any.
+    /// </summary>
+    public enum SliderSelectionENUM
+    {
+        None = 0,
+        Min = 1,
+        Mid = 2,
+        Max = 3
+    }
+}
+
+namespace Kepler
+{
+    public enum LogTypeENUM
+    {
+        Encode = 0,
+        Publish = 1
+    }
+}
+
+namespace Kepler
+{
+    public enum PreviewStateENUM
+    {
+        None = 0
+    }
+}
+
+namespace Kepler
+{
+    public enum MetadataTemplateBrowserModeENUM
+    {
+        Load = 0,
+        Save = 1,
+        Delete = 2
+    }
+}
+
+namespace Kepler
+{
+    /// <summary>
+    /// The main toolbar's buttons. Each button's Tag holds its value as text, and untagged items
+    /// read as 0, so no button has 0.
+    /// </summary>
+    public enum ButtonE
+    {
+        BUTTON_OPEN_PROJECT = 1,
+        BUTTON_SAVE_PROJECT = 2,
+        BUTTON_ADDIMAGE = 3,
+        BUTTON_ADDMOSAIC = 4,
+        BUTTON_ADDUPDATE = 5,
+        BUTTON_ADDOPTIMIZE = 6,
+        BUTTON_CROP = 7,
+        BUTTON_AOI = 8,
+        BUTTON_COLORBALANCE = 9,
+        BUTTON_REPROJECT = 10,
+        BUTTON_EDIT = 11,
+        BUTTON_DESPECKLE = 12
+    }
+}
+
+namespace Kepler
+{
+    /// <summary>
+    /// What an encode does when its output file exists: not set, pick a unique name, overwrite
+    /// or ask.
+    /// </summary>
+    public enum FileGenerationENUM
+    {
+        SID_FILE_GEN_ILLEGAL = 0,
+        SID_FILE_GEN_UNIQUE_FILE_NAME = 1,
+        SID_FILE_GEN_OVERWRITE = 2,
+        SID_FILE_GEN_PROMPT = 3
+    }
+}
+
+namespace Kepler
+{
+    public enum StreamModelENUM
+    {
+        SM_NOT_REQ = 0,
+        SM_32_BIT = 1,
+        SM_64_BIT = 2,
+        SM_BESTGUESS = 3
+    }
+}
+
+namespace Kepler
+{
+    public enum PipeFilterENUM
+    {
+        PF_NOT_REQ = 0,
+        PF_ONEPASS = 1,
+        PF_TWOPASS = 2
+    }
+}
+
+namespace Kepler
+{
+    /// <summary>
+    /// The product edition the program runs as.
+    /// </summary>
+    public enum SKU
+    {
+        Trial = 0
+    }
 }

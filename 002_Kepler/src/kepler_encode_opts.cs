@@ -183,8 +183,34 @@ namespace Kepler
 			return m_bEnableLogging;
 		}
 
+		/// <summary>
+		/// Prints the session log from the line m_fLineCounter on, as many lines as fit the page,
+		/// and asks for another page while lines are left.
+		/// </summary>
 		private void PrintPage(object sender, PrintPageEventArgs e)
 		{
+			string[] arrLines = new string[0];
+			if (logFile != null && File.Exists(logFile.GetSessionLogFilePath()))
+			{
+				// The log stays open for writing while it is printed.
+				using (FileStream fs = new FileStream(logFile.GetSessionLogFilePath(), FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+				using (StreamReader reader = new StreamReader(fs))
+				{
+					arrLines = reader.ReadToEnd().Replace("\r\n", "\n").Split('\n');
+				}
+			}
+			using (System.Drawing.Font font = new System.Drawing.Font(LogFileText.stDEFAULTTYPEFACE, 8f))
+			{
+				float fLineHeight = font.GetHeight(e.Graphics);
+				float fTop = e.MarginBounds.Top;
+				while ((int)m_fLineCounter < arrLines.Length && fTop + fLineHeight <= e.MarginBounds.Bottom)
+				{
+					e.Graphics.DrawString(arrLines[(int)m_fLineCounter].Replace("\t", "  "), font, System.Drawing.Brushes.Black, e.MarginBounds.Left, fTop);
+					fTop += fLineHeight;
+					m_fLineCounter += 1f;
+				}
+			}
+			e.HasMorePages = (int)m_fLineCounter < arrLines.Length;
 		}
 
 		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)

@@ -19,7 +19,7 @@ namespace Kepler {
 	public partial class Profiles {
 		public global::System.Collections.ArrayList arrProfiles;
 		public static global::System.String stPROFILEEXT = ".xml";
-		private static global::System.String LTI_PROFILES_FOLDER = "etc\\profiles";
+		private static global::System.String LTI_PROFILES_FOLDER = global::System.IO.Path.Combine("etc", "profiles");
 		private static global::System.String USER_PROFILES_FOLDER = "profiles";
 		private static global::System.String NPJE_PROFILE = "lti_npje.xml";
 		/// <summary>
@@ -49,8 +49,8 @@ namespace Kepler {
 			this.SortProfileList();
 			// LOAD_WARN is returned if either folder fails, while the profiles that did load are
 			// kept.
-			if ((val2 == StatusENUM.LOAD_OK) && (val == StatusENUM.LOAD_OK)) {
-				return StatusENUM.LOAD_OK;
+			if ((val2 == StatusENUM.GX_OK) && (val == StatusENUM.GX_OK)) {
+				return StatusENUM.GX_OK;
 			}
 			return StatusENUM.LOAD_WARN;
 		}
@@ -150,6 +150,87 @@ namespace Kepler {
 				}
 			}
 			return pfolder;
+		}
+		/// <summary>
+		/// LoadProfilesFromFolder [inst_method: public]
+		/// </summary>
+		public unsafe StatusENUM LoadProfilesFromFolder(global::System.String stFolder) {
+			StatusENUM val;
+			ProfileObject p;
+			// A file that is no profile makes the load a warning; the others still load.
+			val = StatusENUM.GX_OK;
+			if (!global::System.IO.Directory.Exists(stFolder)) {
+				return StatusENUM.LOAD_WARN;
+			}
+			foreach (global::System.String stFile in global::System.IO.Directory.GetFiles(stFolder, "*" + stPROFILEEXT)) {
+				p = this.LoadProfileFile(stFile);
+				if (p == null) {
+					val = StatusENUM.LOAD_WARN;
+				}
+				else {
+					this.arrProfiles.Add(p);
+				}
+			}
+			return val;
+		}
+		/// <summary>
+		/// Reads one profile file as SaveProfileDlg writes it: a Profile element holding Name,
+		/// Description, OutputFormat and one Setting (with its Name attribute) per value. The
+		/// profile keeps the file's path as its name. Null when the file holds no profile.
+		/// </summary>
+		public unsafe ProfileObject LoadProfileFile(global::System.String stFile) {
+			ProfileObject p;
+			global::NativeEngine.ProfileState state;
+			global::System.Xml.XmlTextReader reader;
+			global::System.String stElement;
+			global::System.String stValue;
+			p = new ProfileObject();
+			state = p.pProfile->getProfile();
+			state.Name = stFile;
+			reader = null;
+			try {
+				reader = new global::System.Xml.XmlTextReader(stFile);
+				reader.MoveToContent();
+				if (reader.Name != "Profile") {
+					p.Dispose();
+					return null;
+				}
+				while (reader.Read()) {
+					if ((reader.NodeType != global::System.Xml.XmlNodeType.Element) || reader.IsEmptyElement) {
+						continue;
+					}
+					stElement = reader.Name;
+					global::System.String stSetting = reader.GetAttribute("Name");
+					stValue = Module1.ReadXmlTextValue(ref reader);
+					if (stElement == "Name") {
+						p.stDisplayName = stValue;
+					}
+					else if (stElement == "Description") {
+						state.Description = stValue;
+					}
+					else if (stElement == "OutputFormat") {
+						state.OutputFormat = (global::TelveLix.EncodeProps.OutputFormatENUM)global::System.Enum.Parse(typeof(global::TelveLix.EncodeProps.OutputFormatENUM), stValue, true);
+					}
+					else if ((stElement == "Setting") && (stSetting != null)) {
+						state.Values[stSetting] = stValue;
+					}
+				}
+			}
+			catch (global::System.Exception ex) when ((ex is global::System.Xml.XmlException) || (ex is global::System.IO.IOException) ||
+				(ex is global::System.ArgumentException) || (ex is global::System.UnauthorizedAccessException)) {
+				Globals.ERROR_MESSAGE = ex.Message;
+				p.Dispose();
+				return null;
+			}
+			finally {
+				if (reader != null) {
+					reader.Close();
+				}
+			}
+			if (p.stDisplayName.Length == 0) {
+				p.stDisplayName = global::System.IO.Path.GetFileNameWithoutExtension(stFile);
+			}
+			return p;
 		}
 		/// <summary>
 		/// LoadLTIProfiles [meth: private]

@@ -43,6 +43,8 @@ namespace gxcommon_wpf
         void MosaicTileSelectionChanged();
         bool IsSingleMultiSegmentImageSelected();
 
+        bool ShowEncodeOptionsDialog(JobCollection jobs, StartTab tab);
+        bool ShowPerBandCompressionDialog(JobCollection jobs);
         StatusENUM ShowLidarEncodeOptionsDialog(ILidarEncodeMultiState lidarMultiState, ILidarTextMultiState textMultiState);
 
         string LastImageFolder { get; set; }

@@ -164,7 +164,7 @@ namespace UnitTests
             Assert.AreEqual(StatusENUM.GX_ERROR, DataCartridge.QueryLocalECM(ref remaining, ref total, ref error));
             Assert.IsNotNull(error);
             string feature, featureString;
-            Assert.IsFalse(StaticMethods.decodeLicenseString("ANY-CODE", out feature, out featureString));
+            Assert.IsFalse(GeoEngineCLR.StaticMethods.decodeLicenseString("ANY-CODE", out feature, out featureString));
             using (DataCartridge cartridge = new DataCartridge())
                 Assert.IsFalse(cartridge.IsInitialized());
         }

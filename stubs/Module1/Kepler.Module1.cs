@@ -102,7 +102,13 @@ internal partial class Module1
 
     internal static unsafe TelveLix.AOIParams* ajk(TelveLix.AOIParams* a)
     {
-        return (TelveLix.AOIParams*)NativeHeap.Attach(a, new NativeState("AOIParams"));
+        NativeState state = new NativeState("AOIParams");
+        state.Set("Method", (int)TelveLix.AOIParams.MethodType.Weight);
+        state.Set("Weight", 2.0f);
+        state.Set("Shift", 1);
+        state.Set("NumLevels", 1);
+        state.Set("CompressionRatio", 20.0f);
+        return (TelveLix.AOIParams*)NativeHeap.Attach(a, state);
     }
 
     internal static unsafe TelveLix.AOIParams* ajk(TelveLix.AOIParams* a, TelveLix.AOIParams* src)
@@ -250,6 +256,32 @@ internal partial class Module1
         return res;
     }
 
+    /// <summary>Counts the samples of the band of the image into the histogram's bins (8-bit samples).</summary>
+    internal static unsafe bool ComputeGraphingHistogram(Kepler.GraphingHistogram* hist, TelveLix.LTIImageStage* image, int band)
+    {
+        ImageStageState s = NativeHeap.State<ImageStageState>(image);
+        if (hist == null || s == null || band < 0 || band >= s.NumBands)
+            return false;
+        long[] bins = new long[GetHistogramBinCount()];
+        using (Bitmap bmp = s.Read())
+        {
+            for (int y = 0; y < bmp.Height; y++)
+                for (int x = 0; x < bmp.Width; x++)
+                {
+                    Color c = bmp.GetPixel(x, y);
+                    bins[band == 0 ? c.R : band == 1 ? c.G : c.B]++;
+                }
+        }
+        NativeHeap.Attach(hist, bins);
+        return true;
+    }
+
+    internal static unsafe long GetHistogramBin(Kepler.GraphingHistogram* hist, int bin)
+    {
+        long[] bins = NativeHeap.State<long[]>(hist);
+        return (bins == null || bin < 0 || bin >= bins.Length) ? 0L : bins[bin];
+    }
+
     // ---- pixels ----
 
     internal static unsafe TelveLix.LTISample* GetPixelSample(TelveLix.LTIPixel* pixel, ushort band)
@@ -374,6 +406,34 @@ internal partial class Module1
     }
 
     // ---- encode settings ----
+
+    // ---- encode settings the program sets by name on a job's EncodeProps ----
+
+    private const string EncodeValuePrefix = "Value:";
+
+    internal static unsafe T GetEncodeValue<T>(TelveLix.EncodeProps* props, string name, T dflt)
+    {
+        NativeState s = props == null ? null : NativeHeap.State(props) as NativeState;
+        return s == null ? dflt : s.Get(EncodeValuePrefix + name, dflt);
+    }
+
+    internal static unsafe void SetEncodeValue(TelveLix.EncodeProps* props, string name, object value)
+    {
+        NativeState s = props == null ? null : NativeHeap.State(props) as NativeState;
+        if (s != null)
+            s.Set(EncodeValuePrefix + name, value);
+    }
+
+    internal static unsafe IEnumerable<string> GetEncodeValueNames(TelveLix.EncodeProps* props)
+    {
+        NativeState s = props == null ? null : NativeHeap.State(props) as NativeState;
+        var names = new List<string>();
+        if (s != null)
+            foreach (string key in s.Names)
+                if (key.StartsWith(EncodeValuePrefix))
+                    names.Add(key.Substring(EncodeValuePrefix.Length));
+        return names;
+    }
 
     internal static unsafe TelveLix.EncodeProps* GetEncodeProps(MEncodeJob job)
     {

@@ -25,7 +25,7 @@ namespace TelveLix
     {
         public System.IntPtr handle;
         public enum OutputFormatENUM { OUTPUT_NOTSET, OutputFormat_MG2, OutputFormat_MG3, OutputFormat_MG4R, OutputFormat_MG4L, JPEG2000, OutputFormat_GMLJP2, OutputFormat_GeoTIFF, OutputFormat_NITF, OutputFormat_NITFJP2, OutputFormat_LAS, OutputFormat_LAZ, OutputFormat_BPF }
-        public enum EncodeOperationENUM { ENCODE_OP_ENCODE, Encode_ImageMosaic, ENCODE_OP_COMPOSITE, Encode_FlattenMosaic, Encode_UpdateBaseTile, ENCODE_OPERATION_APPEND, OPTIMIZE = 6, METADATA = 7, DESPECKLE = 8, SIMPLEIMAGEMOSAIC = 9 }
+        public enum EncodeOperationENUM { ENCODE_OP_ENCODE = 1, Encode_ImageMosaic = 2, ENCODE_OP_COMPOSITE = 3, Encode_UpdateBaseTile = 4, Encode_FlattenMosaic = 5, ENCODE_OPERATION_APPEND = 10, OPTIMIZE = 6, METADATA = 7, DESPECKLE = 8, SIMPLEIMAGEMOSAIC = 9 }
         public enum ZoomLevelENUM { }
     }
     public struct LASLidarSink

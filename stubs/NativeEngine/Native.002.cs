@@ -269,7 +269,15 @@ public struct ImageDims { public int width; public int height; public int numBan
 public struct IntSize { public int width; public int height; }
 public struct GeoPoint { public double x; public double y; }
 public struct GeoRect { public double xMin; public double yMin; public double xMax; public double yMax; }
-public struct ThresholdObserver { public IntPtr handle; }
+public class ThresholdObserverState { public IntPtr Image; public double Threshold; public bool Enabled; }
+public unsafe struct ThresholdObserver
+{
+    public IntPtr handle;
+    public static ThresholdObserver* create(TelveLix.LTIImageStage* image) { return (ThresholdObserver*)NativeHeap.Attach(NativeHeap.Allocate(8), new ThresholdObserverState { Image = (IntPtr)image }); }
+    private ThresholdObserverState S { get { fixed (ThresholdObserver* p = &this) return NativeHeap.Get<ThresholdObserverState>(p); } }
+    public void setThreshold(double threshold) { S.Threshold = threshold; }
+    public void setEnabled(bool enabled) { S.Enabled = enabled; }
+}
 public struct NonUniformCBInterrupt { }
 public struct d { public struct __l2 { public struct fs { } } }
 public struct GcHandleHolder { }

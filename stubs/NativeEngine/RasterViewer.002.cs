@@ -14,6 +14,7 @@ namespace NativeEngine
     public class ImageStageViewerState : ViewerState
     {
         public IntPtr Image, LookupTable, Manager, Tree;
+        public int[] BandMap;
     }
 
     public class CroppingOverlayState
@@ -46,7 +47,7 @@ namespace NativeEngine
         public int Layer;
         public int[] Color = { 255, 0, 0 }, Highlight = { 0, 192, 0 };
         public int LineWidth = 1;
-        public bool Fill;
+        public bool Fill, Visible = true;
         public ShapeFileDrawDelegate.DrawFillENUM FillMode;
     }
 
@@ -253,5 +254,62 @@ namespace TelveLix.RasterViewer
         public static void bdf(ShapeFileOverlay* overlay, bool fill) { S(overlay).Fill = fill; }
         public static void bdg(ShapeFileOverlay* overlay, ShapeFileDrawDelegate.DrawFillENUM mode) { S(overlay).FillMode = mode; }
         public static ShapeFileDrawDelegate.DrawFillENUM bdh(ShapeFileOverlay* overlay) { return S(overlay).FillMode; }
+
+        /// <summary>
+        /// Draws the viewer's image (a single stage, or the tiles of its stage manager) into g: the
+        /// image point (centerX, centerY) at the middle of a width x height area, at the magnification.
+        /// </summary>
+        public static void paint(LTIViewer* viewer, System.Drawing.Graphics g, int width, int height, double centerX, double centerY, double mag)
+        {
+            ImageStageViewerState s = NativeHeap.State<ImageStageViewerState>(viewer);
+            if (s == null || mag <= 0)
+                return;
+            List<System.Drawing.Bitmap> images = new List<System.Drawing.Bitmap>();
+            if (s.Image != IntPtr.Zero)
+                images.Add(((LTIImageStage*)s.Image)->read());
+            else if (s.Manager != IntPtr.Zero)
+            {
+                NativeState manager = NativeHeap.State<NativeState>((void*)s.Manager);
+                foreach (string path in manager != null ? manager.Get<string[]>("TilePaths", new string[0]) : new string[0])
+                {
+                    try { images.Add(new System.Drawing.Bitmap(path)); }
+                    catch (ArgumentException) { }
+                }
+            }
+            foreach (System.Drawing.Bitmap image in images)
+            {
+                using (image)
+                {
+                    float x = (float)(width / 2.0 - centerX * mag);
+                    float y = (float)(height / 2.0 - centerY * mag);
+                    g.DrawImage(image, x, y, (float)(image.Width * mag), (float)(image.Height * mag));
+                }
+            }
+        }
+
+        public static void clearCropRect(CroppingOverlay* overlay) { C(overlay).HasCrop = false; }
+        public static void showShapeFileOverlay(ShapeFileOverlay* overlay, bool show) { S(overlay).Visible = show; }
+
+        /// <summary>True when the shape file holds polygons (shape type 5, 15, 25 or 31 at byte 32 of the .shp header).</summary>
+        public static bool isShapeFileMaskable(ShapeFileOverlay* overlay)
+        {
+            string path = S(overlay).Path;
+            if (string.IsNullOrEmpty(path) || !File.Exists(path))
+                return false;
+            using (BinaryReader reader = new BinaryReader(File.OpenRead(path)))
+            {
+                if (reader.BaseStream.Length < 36)
+                    return false;
+                reader.BaseStream.Seek(32, SeekOrigin.Begin);
+                int type = reader.ReadInt32();
+                return type == 5 || type == 15 || type == 25 || type == 31;
+            }
+        }
+
+        public static uint setBandMap(LTIMultiImageStageViewer* viewer, int displayCS, int red, int green, int blue, int gray)
+        {
+            NativeHeap.Get<ImageStageViewerState>(viewer).BandMap = new[] { displayCS, red, green, blue, gray };
+            return StatusCodes.Success;
+        }
     }
 }

@@ -89,6 +89,11 @@ namespace NativeEngine
             m_values.Remove(name);
         }
 
+        public IEnumerable<string> Names
+        {
+            get { return new List<string>(m_values.Keys); }
+        }
+
         public object Clone()
         {
             NativeState copy = (NativeState)MemberwiseClone();

@@ -6,11 +6,11 @@ namespace GeoEngineCLR
     /// </summary>
     public enum EncodeOperationENUM
     {
-        ENCODE_OP_ENCODE = 0,
-        Encode_ImageMosaic,
-        ENCODE_OP_COMPOSITE,
-        Encode_FlattenMosaic,
-        Encode_UpdateBaseTile,
-        ENCODE_OPERATION_APPEND
+        ENCODE_OP_ENCODE = 1,
+        Encode_ImageMosaic = 2,
+        ENCODE_OP_COMPOSITE = 3,
+        Encode_UpdateBaseTile = 4,
+        Encode_FlattenMosaic = 5,
+        ENCODE_OPERATION_APPEND = 10
     }
 }

@@ -25,7 +25,7 @@ namespace GeoEngineCLR
 
         public unsafe EncodeOperationENUM EncodeOperation
         {
-            get { return (EncodeOperationENUM)Module1.GetNativeValue<int>(this.getImp(), "EncodeOperation"); }
+            get { return (EncodeOperationENUM)Module1.GetNativeValue<int>(this.getImp(), "EncodeOperation", (int)EncodeOperationENUM.ENCODE_OP_ENCODE); }
             set { Module1.SetNativeValue(this.getImp(), "EncodeOperation", (int)value); }
         }
 

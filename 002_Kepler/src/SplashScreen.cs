@@ -1,0 +1,10 @@
+namespace Kepler
+{
+    /// <summary>
+    /// Holds the splash image (PictureBoxSplash.Image in SplashScreen.resx), which the About box
+    /// shows.
+    /// </summary>
+    public class SplashScreen
+    {
+    }
+}
