@@ -131,6 +131,41 @@ namespace UnitTests
             Assert.ThrowsException<Error>(() => MMosaicRasterSource.create().load(fake));
         }
 
+        /// <summary>
+        /// A name that tells no type goes to the handler the program registers (the identify-type
+        /// dialog); cancelling it refuses the file, a type picked there is taken.
+        /// </summary>
+        [TestMethod]
+        public void UnknownFileTypeIsAskedForAndRefusedOnCancel()
+        {
+            var format = MDataSource.FileFormat.Unknown;
+            Assert.AreEqual(StatusENUM.GX_OK, GxUtils.GetFileTypeFromName("tile.png", false, false, ref format));
+            Assert.AreEqual(MDataSource.FileFormat.PNG, format);
+
+            GetFileTypeDelegate cancel = (string name, bool multiple, ref MDataSource.FileFormat f) => System.Windows.Forms.DialogResult.Cancel;
+            GetFileTypeDelegate pickPng = (string name, bool multiple, ref MDataSource.FileFormat f) => { f = MDataSource.FileFormat.PNG; return System.Windows.Forms.DialogResult.OK; };
+            GxUtils.OnUnknownFileType += cancel;
+            try
+            {
+                Assert.AreEqual(StatusENUM.GX_CANCELED, GxUtils.GetFileTypeFromName("scan.xyz123", false, false, ref format));
+                Assert.AreEqual(MDataSource.FileFormat.Unknown, format);
+            }
+            finally
+            {
+                GxUtils.OnUnknownFileType -= cancel;
+            }
+            GxUtils.OnUnknownFileType += pickPng;
+            try
+            {
+                Assert.AreEqual(StatusENUM.GX_OK, GxUtils.GetFileTypeFromName("scan.xyz123", false, false, ref format));
+                Assert.AreEqual(MDataSource.FileFormat.PNG, format);
+            }
+            finally
+            {
+                GxUtils.OnUnknownFileType -= pickPng;
+            }
+        }
+
         [TestMethod]
         public void EncodeWritesTheOutputFileAndReportsFailure()
         {

@@ -32,6 +32,22 @@ namespace UnitTests
                 Directory.Delete(m_stConfigHome, true);
         }
 
+        /// <summary>
+        /// The start loads the vendor profiles shipped in etc/profiles beside the program's folder
+        /// (under the test host, the program's folder is not this one, so the folder is named).
+        /// </summary>
+        [TestMethod]
+        public void StartLoadsTheVendorProfiles()
+        {
+            var profiles = new Profiles();
+            string folder = Path.Combine(Path.GetDirectoryName(typeof(Profiles).Assembly.Location), "..", "etc", "profiles");
+            Assert.AreEqual(StatusENUM.GX_OK, profiles.LoadProfilesFromFolder(folder));
+            bool found = false;
+            foreach (ProfileObject profile in profiles.arrProfiles)
+                found |= profile.stDisplayName == "NPJE";
+            Assert.IsTrue(found, "lti_npje.xml");
+        }
+
         [TestMethod]
         public void SavedPreferencesAreReadBackAtStart()
         {
