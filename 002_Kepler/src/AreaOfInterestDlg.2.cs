@@ -8,8 +8,6 @@ namespace Kepler
 {
     public unsafe partial class AreaOfInterestDlg
     {
-        // The job's preview model while the image is shown; the viewer draws from it.
-        private MPreviewerImageStageManager m_previewImage = null;
         private TelveLix.RasterViewer.Pipeline m_previewPipeline = null;
 
         // Builds the controls, the viewer and the list of areas from the job's area of interest.
@@ -172,7 +170,6 @@ namespace Kepler
                 m_imageManager = null;
             }
 
-            m_previewImage = null;
             if (m_previewPipeline != null)
             {
                 m_previewPipeline.Dispose();
@@ -228,7 +225,6 @@ namespace Kepler
                 }
 
                 m_croppingViewer.SetNullImage(false);
-                m_previewImage = preview;
                 m_imageManager->setImage(CroppingDlgCommon.OpenFirstTile(preview, ref m_previewPipeline));
                 m_croppingViewer.SetImage(preview);
                 m_bShowImage = true;

@@ -11,8 +11,6 @@ namespace Kepler {
     private const int iMIN_POINT_DENSITY = 1;
     private const int iMAX_POINT_DENSITY = 64;
 
-    // The job's preview model while its image is shown.
-    private MPreviewerImageStageManager m_preview = null;
     private TelveLix.RasterViewer.Pipeline m_pipeline = null;
 
     /// <summary>
@@ -151,7 +149,6 @@ namespace Kepler {
         return;
       }
 
-      m_preview = preview;
       m_pImageStage = image;
 
       DeleteObserver();

@@ -3,7 +3,6 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using GeoEngineCLR;
 using TelveLix;
-using static TelveLix.EncodeProps;
 using EncodeOpENUM = TelveLix.EncodeProps.EncodeOperationENUM;
 using TelveLix.LidarAppSupport;
 

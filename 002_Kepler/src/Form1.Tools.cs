@@ -12,9 +12,6 @@ namespace Kepler
     /// </summary>
     public partial class Form1
     {
-        // The encode preview (the selected job encoded with its options) while it is shown.
-        private MPreviewerImageStageManager m_encodePreviewImage;
-
         public virtual unsafe void MenuAreaOfInterest_Click(object sender, System.EventArgs e)
         {
             bool bDirty = false;
@@ -143,7 +140,6 @@ namespace Kepler
             }
             else if (m_previewImage != null)
             {
-                m_encodePreviewImage = null;
                 m_pPreviewer.SetImage(m_previewImage);
                 m_pPreviewer.UpdateViewer();
             }
@@ -252,7 +248,6 @@ namespace Kepler
                     status = m_pPreviewer.SetImage(preview);
                     if (status == 0)
                     {
-                        m_encodePreviewImage = preview;
                         SetPreviewDisplayBandMap(job.GetPreviewDisplayProps(), false);
                         m_pPreviewer.UpdateViewer();
                     }
@@ -274,7 +269,6 @@ namespace Kepler
                 m_pPreviewer.SetNullImage(bUpdate);
 
             m_previewImage = null;
-            m_encodePreviewImage = null;
             if (m_pEncodePreviewImage != null)
             {
                 Module1.delete(m_pEncodePreviewImage, 8uL);
