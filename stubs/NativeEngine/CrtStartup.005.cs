@@ -5,9 +5,9 @@ using System.Collections.Generic;
 
 namespace CrtImplementationDetails
 {
-    public enum Progress { NotStarted, Started, Finished }
+    public enum Progress { NotStarted }
 
-    public enum __scrt_native_startup_state { uninitialized, initializing, initialized }
+    public enum __scrt_native_startup_state { uninitialized }
 
     public class ModuleLoadException : Exception
     {
@@ -15,15 +15,12 @@ namespace CrtImplementationDetails
         public ModuleLoadException(string message, Exception innerException) : base(message, innerException) { }
     }
 
-    /// <summary>A failure while cleaning up after a failed load: keeps both exceptions.</summary>
+    /// <summary>A failure while cleaning up after a failed load.</summary>
     public class ModuleLoadExceptionHandlerException : ModuleLoadException
     {
-        public Exception NestedException { get; }
-
         public ModuleLoadExceptionHandlerException(string message, Exception innerException, Exception nestedException)
             : base(message, innerException)
         {
-            NestedException = nestedException;
         }
     }
 

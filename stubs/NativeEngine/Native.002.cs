@@ -114,7 +114,6 @@ namespace TelveLix
 
         private FileSpecState S { get { fixed (LTFileSpec* p = &this) return NativeHeap.Get<FileSpecState>(p); } }
         public string getPath() { return S.Path; }
-        public void setPath(string path) { S.Path = path ?? ""; }
     }
 
     public unsafe partial struct ExpressServerParams
@@ -266,7 +265,7 @@ public unsafe struct MetadataProps
 public struct LTUtilCriticalSection { public IntPtr handle; }
 public struct MosaicTileDescriptor { public IntPtr handle; }
 public struct ImageDims { public int width; public int height; public int numBands; public LTIDataType dataType; }
-public struct IntSize { public int width; public int height; }
+public struct IntSize { }
 public struct GeoPoint { public double x; public double y; }
 public struct GeoRect { public double xMin; public double yMin; public double xMax; public double yMax; }
 public class ThresholdObserverState { public IntPtr Image; public double Threshold; public bool Enabled; }

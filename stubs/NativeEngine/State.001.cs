@@ -60,11 +60,6 @@ namespace NativeEngine
             Kind = kind;
         }
 
-        public bool Has(string name)
-        {
-            return m_values.ContainsKey(name);
-        }
-
         public T Get<T>(string name, T dflt = default(T))
         {
             object value;
@@ -82,11 +77,6 @@ namespace NativeEngine
             bool had = m_values.TryGetValue(name, out old);
             m_values[name] = value;
             return !had || !Same(old, value);
-        }
-
-        public void Remove(string name)
-        {
-            m_values.Remove(name);
         }
 
         public IEnumerable<string> Names

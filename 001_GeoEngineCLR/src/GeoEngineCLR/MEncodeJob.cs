@@ -73,11 +73,6 @@ namespace GeoEngineCLR
             }
         }
 
-        public static unsafe MEncodeJob wrap(TelveLix.EncodeJob* imp, [MarshalAs(UnmanagedType.U1)] bool ownimp)
-        {
-            return imp == null ? null : new MEncodeJob(imp, ownimp);
-        }
-
         /// <summary>
         /// An owned copy with its own copies of the input and the output settings.
         /// </summary>

@@ -49,10 +49,5 @@ namespace GeoEngineCLR
                     Module1.delete((void*)memory, 120UL);
             }
         }
-
-        public static unsafe MLASLidarSource wrap(TelveLix.LASLidarSource* imp, [MarshalAs(UnmanagedType.U1)] bool ownimp)
-        {
-            return new MLASLidarSource(imp, ownimp);
-        }
     }
 }

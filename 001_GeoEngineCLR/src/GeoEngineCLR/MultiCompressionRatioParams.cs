@@ -45,11 +45,6 @@ namespace GeoEngineCLR
             set { Apply(m_multiCompressionRatio, "CompressionRatio", value, (p, v) => p.CompressionRatio = v); }
         }
 
-        public MultiStateSet<float> MultiCompressionRatio
-        {
-            get { return m_multiCompressionRatio; }
-        }
-
         public long TargetFilesize
         {
             get { return m_multiTargetFilesize.FirstValue; }

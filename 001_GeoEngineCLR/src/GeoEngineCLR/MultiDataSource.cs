@@ -30,10 +30,5 @@ namespace GeoEngineCLR
             get { return m_multiTargetCRS.FirstValue; }
             set { Apply(m_multiTargetCRS, "TargetCRS", value, (p, v) => p.TargetCRS = v); }
         }
-
-        public MultiStateSet<CoordinateReferenceSystem> MultiTargetCRS
-        {
-            get { return m_multiTargetCRS; }
-        }
     }
 }

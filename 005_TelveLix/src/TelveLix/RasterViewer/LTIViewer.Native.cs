@@ -7,15 +7,6 @@ namespace TelveLix.RasterViewer
     {
         public partial class Observer
         {
-            /// <summary>
-            /// The native observer is a slot holding a GCHandle to this object, through which the
-            /// engine calls back. The handle lives until Dispose.
-            /// </summary>
-            public Observer()
-            {
-                m_imp = (TelveLix.LTIViewer.Observer*)Module1.ConstructObserverHandle((nw*)NativeHeap.Allocate(8), this);
-            }
-
             private void OnDispose()
             {
                 if (m_imp != null)
@@ -34,11 +25,6 @@ namespace TelveLix.RasterViewer
 
         public partial class Overlay
         {
-            public Overlay()
-            {
-                m_imp = (TelveLix.LTIViewer.Overlay*)Module1.ConstructOverlayHandle((nx*)NativeHeap.Allocate(8), this);
-            }
-
             private void OnDispose()
             {
                 if (m_imp != null)
