@@ -4,6 +4,7 @@ using System.Collections;
 using System.IO;
 using System.Net;
 using System.Runtime.InteropServices;
+using System.Text;
 using System.Xml;
 using System.Xml.XPath;
 
@@ -205,6 +206,67 @@ namespace Kepler
 				result = false;
 			}
 			return result;
+		}
+
+		/// <summary>
+		/// Sends the form arguments and the source file as one multipart/form-data POST to the URL
+		/// and returns the Status of the server's XML reply, an error reply's too. progress gets the
+		/// percentage of the file sent; when isInterrupted answers true the upload stops and null is
+		/// returned.
+		/// </summary>
+		public unsafe string Post(ManagedPublishProgress progress, Func<bool> isInterrupted)
+		{
+			HttpWebRequest request = (HttpWebRequest)WebRequest.Create(this.m_stURL);
+			request.Method = "POST";
+			request.ContentType = "multipart/form-data; boundary=" + this.m_stBoundary;
+			request.AllowWriteStreamBuffering = false;
+			if (this.m_stUser.Length > 0)
+			{
+				request.Headers[HttpRequestHeader.Authorization] = "Basic " + Convert.ToBase64String(Encoding.UTF8.GetBytes(this.m_stUser + ":" + this.m_stPassword));
+			}
+			string stFile = (this.m_fsSource != null) ? this.m_fsSource->getPath() : "";
+			StringBuilder head = new StringBuilder();
+			foreach (FormDataObject formDataObject in this.m_arrFormArgs)
+			{
+				head.AppendFormat("--{0}\r\nContent-Disposition: form-data; name=\"{1}\"\r\n\r\n{2}\r\n", this.m_stBoundary, formDataObject.stName, formDataObject.stValue);
+			}
+			head.AppendFormat("--{0}\r\nContent-Disposition: form-data; name=\"file\"; filename=\"{1}\"\r\nContent-Type: {2}\r\n\r\n", this.m_stBoundary, Path.GetFileName(stFile), this.m_stMIMEType);
+			byte[] headBytes = Encoding.UTF8.GetBytes(head.ToString());
+			byte[] tailBytes = Encoding.UTF8.GetBytes(string.Format("\r\n--{0}--\r\n", this.m_stBoundary));
+			try
+			{
+				using (FileStream file = File.OpenRead(stFile))
+				{
+					request.ContentLength = headBytes.Length + file.Length + tailBytes.Length;
+					using (Stream body = request.GetRequestStream())
+					{
+						body.Write(headBytes, 0, headBytes.Length);
+						byte[] buffer = new byte[65536];
+						long sent = 0;
+						int n;
+						while ((n = file.Read(buffer, 0, buffer.Length)) > 0)
+						{
+							if (isInterrupted != null && isInterrupted())
+							{
+								request.Abort();
+								return null;
+							}
+							body.Write(buffer, 0, n);
+							sent += n;
+							if (progress != null)
+							{
+								progress((float)(sent * 100.0 / file.Length));
+							}
+						}
+						body.Write(tailBytes, 0, tailBytes.Length);
+					}
+				}
+				return this.ParseResponse(request.GetResponse());
+			}
+			catch (WebException ex) when (ex.Response != null)
+			{
+				return this.ParseResponse(ex.Response);
+			}
 		}
 
 		/// <summary>

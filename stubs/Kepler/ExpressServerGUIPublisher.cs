@@ -1,15 +1,14 @@
 // Stand-in for the engine's native image-server publisher (ExpressServerGUIPublisher), which Kepler's
 // publish thread drives: it uploads one image file at a time to the image server named in the
-// ExpressServerParams by an HTTP multipart POST to http://<server>/telvelix/iserv/publish (fields cat,
-// folder, replace, srid and the file), reports upload progress, and reads the Status of the XML reply
-// (<ImageServer><Response><Status>OK</Status></Response></ImageServer>, as MultipartPostRequest reads it).
+// ExpressServerParams, through Kepler's own MultipartPostRequest (a multipart POST to
+// http://<server>/telvelix/iserv/publish with the fields cat, folder, replace, srid and the file), and
+// maps the Status of the server's reply to its status codes. Compiled into Kepler.exe, beside the
+// program's other engine stand-in functions, because it calls MultipartPostRequest.
 using System;
 using System.IO;
 using System.Net;
 using System.Runtime.InteropServices;
-using System.Text;
-using System.Xml;
-using System.Xml.XPath;
+using Kepler;
 using NativeEngine;
 
 public unsafe class ExpressServerGUIPublisher : IDisposable
@@ -72,53 +71,35 @@ public unsafe class ExpressServerGUIPublisher : IDisposable
         if (m_uploadLimit > 0 && m_uploaded >= m_uploadLimit)
             return ExpressServerPublisherStatusENUM.CatalogUploadLimitExceeded;
 
-        string boundary = "#$%^" + DateTime.Now.Ticks.ToString("x");
-        HttpWebRequest request = (HttpWebRequest)WebRequest.Create(string.Format("http://{0}/telvelix/iserv/publish", m_props.Server));
-        request.Method = "POST";
-        request.ContentType = "multipart/form-data; boundary=" + boundary;
-        request.AllowWriteStreamBuffering = false;
-        if (!string.IsNullOrEmpty(m_user))
-            request.Headers[HttpRequestHeader.Authorization] = "Basic " + Convert.ToBase64String(Encoding.UTF8.GetBytes(m_user + ":" + m_password));
-
         try
         {
-            MemoryStream head = new MemoryStream();
-            WriteField(head, boundary, "cat", m_props.Catalog);
-            WriteField(head, boundary, "folder", m_props.Folder);
-            WriteField(head, boundary, "replace", m_props.Replace ? "true" : "false");
-            WriteField(head, boundary, "srid", m_targetSRID.ToString());
-            WriteText(head, string.Format("--{0}\r\nContent-Disposition: form-data; name=\"file\"; filename=\"{1}\"\r\nContent-Type: {2}\r\n\r\n",
-                boundary, Path.GetFileName(sourceFile), MimeType(sourceFile)));
-            byte[] tail = Encoding.UTF8.GetBytes(string.Format("\r\n--{0}--\r\n", boundary));
-            using (FileStream file = File.OpenRead(sourceFile))
-            {
-                request.ContentLength = head.Length + file.Length + tail.Length;
-                using (Stream body = request.GetRequestStream())
-                {
-                    head.WriteTo(body);
-                    byte[] buffer = new byte[65536];
-                    long sent = 0;
-                    int n;
-                    while ((n = file.Read(buffer, 0, buffer.Length)) > 0)
-                    {
-                        if (isInterrupted != null && isInterrupted())
-                        {
-                            request.Abort();
-                            SetResponse("Publishing canceled");
-                            return ExpressServerPublisherStatusENUM.ServerFailure;
-                        }
-                        body.Write(buffer, 0, n);
-                        sent += n;
-                        if (progress != null)
-                            progress((float)(sent * 100.0 / file.Length));
-                    }
-                    body.Write(tail, 0, tail.Length);
-                }
-            }
-
             string status;
-            using (WebResponse response = request.GetResponse())
-                status = ReadStatus(response);
+            using (MultipartPostRequest post = new MultipartPostRequest())
+            {
+                post.SetURL(string.Format("http://{0}/telvelix/iserv/publish", m_props.Server));
+                post.AddPostArgs("cat", m_props.Catalog);
+                post.AddPostArgs("folder", m_props.Folder);
+                post.AddPostArgs("replace", m_props.Replace ? "true" : "false");
+                post.AddPostArgs("srid", m_targetSRID.ToString());
+                post.SetCredentials(m_user, m_password);
+                TelveLix.LTFileSpec* fsSource = TelveLix.LTFileSpec.create(sourceFile);
+                IntPtr szMIMEType = Marshal.StringToHGlobalAnsi(MimeType(sourceFile));
+                try
+                {
+                    post.AddPostData(fsSource, (sbyte*)szMIMEType);
+                }
+                finally
+                {
+                    Marshal.FreeHGlobal(szMIMEType);
+                    NativeHeap.Free(fsSource);
+                }
+                status = post.Post(progress, isInterrupted);
+            }
+            if (status == null)
+            {
+                SetResponse("Publishing canceled");
+                return ExpressServerPublisherStatusENUM.ServerFailure;
+            }
             SetResponse(status);
             if (status == "OK")
             {
@@ -133,17 +114,7 @@ public unsafe class ExpressServerGUIPublisher : IDisposable
         }
         catch (WebException ex)
         {
-            string text = ex.Message;
-            if (ex.Response != null)
-            {
-                using (ex.Response)
-                {
-                    string status = ReadStatus(ex.Response);
-                    if (!string.IsNullOrEmpty(status))
-                        text = status;
-                }
-            }
-            SetResponse(text);
+            SetResponse(ex.Message);
             return ExpressServerPublisherStatusENUM.ServerFailure;
         }
         catch (IOException ex)
@@ -151,17 +122,6 @@ public unsafe class ExpressServerGUIPublisher : IDisposable
             SetResponse(ex.Message);
             return ExpressServerPublisherStatusENUM.ServerFailure;
         }
-    }
-
-    private static void WriteField(Stream body, string boundary, string name, string value)
-    {
-        WriteText(body, string.Format("--{0}\r\nContent-Disposition: form-data; name=\"{1}\"\r\n\r\n{2}\r\n", boundary, name, value ?? ""));
-    }
-
-    private static void WriteText(Stream body, string text)
-    {
-        byte[] bytes = Encoding.UTF8.GetBytes(text);
-        body.Write(bytes, 0, bytes.Length);
     }
 
     private static string MimeType(string file)
@@ -175,26 +135,6 @@ public unsafe class ExpressServerGUIPublisher : IDisposable
             case ".las":
             case ".laz": return "application/vnd.las";
             default: return "application/octet-stream";
-        }
-    }
-
-    /// <summary>The text of the first Status element of the reply; the body itself when it is not XML.</summary>
-    private static string ReadStatus(WebResponse response)
-    {
-        string text;
-        using (StreamReader reader = new StreamReader(response.GetResponseStream()))
-            text = reader.ReadToEnd();
-        try
-        {
-            XmlDocument doc = new XmlDocument();
-            doc.XmlResolver = null;
-            doc.LoadXml(text);
-            XPathNavigator nav = doc.CreateNavigator();
-            return nav.MoveToFollowing("Status", "") ? nav.Value : "";
-        }
-        catch (XmlException)
-        {
-            return text;
         }
     }
 
