@@ -24,5 +24,7 @@ namespace GeoEngineCLR
         ulong GetEncodeMemoryUsage(MEncodeJob job);
 
         ulong GetOutputFilesize(MEncodeJob job);
+
+        IGxEncodeSettings Copy(MEncodeJob usethismjob);
     }
 }

@@ -74,11 +74,15 @@ namespace GeoEngineCLR
         }
 
         /// <summary>
-        /// An owned copy with its own copies of the input and the output settings.
+        /// An owned copy with its own copies of the input, the output settings and the program's
+        /// settings object, which is linked to the copy.
         /// </summary>
         public unsafe MEncodeJob copy()
         {
-            return new MEncodeJob(Module1.CopyEncodeJob(m_imp), true);
+            MEncodeJob job = new MEncodeJob(Module1.CopyEncodeJob(m_imp), true);
+            if (EncodeSettings != null)
+                EncodeSettings.Copy(job);
+            return job;
         }
 
         public unsafe MDataSource DataSource
