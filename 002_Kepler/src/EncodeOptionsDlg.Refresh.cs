@@ -359,8 +359,8 @@ namespace Kepler
                 switch (eiOutputFormat)
                 {
                     case OutputFormatENUM.JPEG2000:
-                    case OutputFormatENUM.ENC_J2K:
-                    case OutputFormatENUM.ENC_J2PC:
+                    case OutputFormatENUM.OutputFormat_GMLJP2:
+                    case OutputFormatENUM.OutputFormat_NITFJP2:
                         GroupProfiles.Enabled = true;
 
                         SelectionProperties properties = m_selection;
@@ -898,8 +898,8 @@ namespace Kepler
             switch (eiOutputFormat)
             {
                 case OutputFormatENUM.JPEG2000:
-                case OutputFormatENUM.ENC_J2K:
-                case OutputFormatENUM.ENC_J2PC:
+                case OutputFormatENUM.OutputFormat_GMLJP2:
+                case OutputFormatENUM.OutputFormat_NITFJP2:
                     BtnSaveProfile.Enabled = EnableSaveProfile(eiOutputFormat);
                     break;
             }
@@ -911,8 +911,8 @@ namespace Kepler
             switch (eiOutputFormat)
             {
                 case OutputFormatENUM.JPEG2000:
-                case OutputFormatENUM.ENC_J2K:
-                case OutputFormatENUM.ENC_J2PC:
+                case OutputFormatENUM.OutputFormat_GMLJP2:
+                case OutputFormatENUM.OutputFormat_NITFJP2:
                     // Setting purity here makes it agreed across the whole selection and marks it
                     // dirty before the group is redrawn.
                     m_settings.bJ2KPureProfile = bPure;

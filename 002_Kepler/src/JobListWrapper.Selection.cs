@@ -91,9 +91,7 @@ namespace Kepler
                     case OutputFormatENUM.OutputFormat_MG3: selection.bHasMG3Jobs = true; break;
                     case OutputFormatENUM.OutputFormat_MG4R:
                     case OutputFormatENUM.OutputFormat_MG4L: selection.bHasMG4Jobs = true; break;
-                    case OutputFormatENUM.JPEG2000:
-                    case OutputFormatENUM.ENC_J2K:
-                    case OutputFormatENUM.ENC_J2PC: selection.bHasJP2Jobs = true; break;
+                    case OutputFormatENUM.JPEG2000: selection.bHasJP2Jobs = true; break;
                     case OutputFormatENUM.OutputFormat_GMLJP2: selection.bHasGMLJP2Jobs = true; break;
                     case OutputFormatENUM.OutputFormat_NITF: selection.bHasNITFJobs = true; break;
                     case OutputFormatENUM.OutputFormat_NITFJP2: selection.bHasNITFJP2Jobs = true; break;

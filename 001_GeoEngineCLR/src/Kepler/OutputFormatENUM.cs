@@ -1,7 +1,7 @@
 namespace Kepler
 {
     /// <summary>
-    /// Output formats. The first thirteen values equal those of the native
+    /// Output formats. The values equal those of the native
     /// TelveLix.EncodeProps.OutputFormatENUM, which is converted to and from this enum by number;
     /// JobCollection.HasEncodeJobs/HasDecodeJobs classify formats by these numbers.
     /// </summary>
@@ -19,16 +19,6 @@ namespace Kepler
         OutputFormat_NITFJP2 = 9,
         OutputFormat_LAS = 10,
         OutputFormat_LAZ = 11,
-        OutputFormat_BPF = 12,
-        ENC_J2K,
-        ENC_J2PC,
-        GeoPDF,
-        MrSID11,
-        MrSID2,
-        ecw,
-        ecww,
-        TXT,
-        e00,
-        aux
+        OutputFormat_BPF = 12
     }
 }
