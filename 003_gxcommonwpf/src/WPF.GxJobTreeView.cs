@@ -934,7 +934,7 @@ namespace gxcommon_wpf
                             }
                         }
                     }
-                    else if ((string) mi.Header == "Edit Mosaic...")
+                    else if ((string) mi.Header == "Tile Options...")
                     {
                         mi.IsEnabled = ((SelectedTiles.Count == 0) && (SelectedJobs.Count == 1) && !IsAnyJobRunning &&
                                         SelectedJobs[0].Settings.EncodeJob.IsMosaicJob);
@@ -975,7 +975,7 @@ namespace gxcommon_wpf
                     }
                     else
                     {
-                        // This covers Execute, Job Options, Metadata and Tile Options. It needs at
+                        // This covers Execute, Job Options and Metadata. It needs at
                         // least one job, no tiles, nothing running, and all selected jobs of one
                         // kind.
                         mi.IsEnabled = ((SelectedTiles.Count == 0) && (SelectedJobs.Count > 0) && !IsAnyJobRunning &&

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Collections.Specialized;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
@@ -153,7 +154,7 @@ namespace TelveLix.TreeControl
             Node target = NodeFrom(e.OriginalSource);
             if (e.Data.GetDataPresent(DataFormats.FileDrop))
                 e.Effects = DragDropEffects.Copy;
-            else if (e.Data.GetDataPresent(typeof(LtiTreeView)) && target != null && NodeManager.IsValidDragAndDrop(target))
+            else if (e.Data.GetDataPresent(typeof(LtiTreeView)) && CanDrop(target))
                 e.Effects = DragDropEffects.Move;
             else
                 e.Effects = DragDropEffects.None;
@@ -171,12 +172,21 @@ namespace TelveLix.TreeControl
                 files.AddRange((string[])e.Data.GetData(DataFormats.FileDrop));
                 NodeManager.OnCollectionNodesDropped(new CollectionNodesDroppedEventArgs(files, target, topHalf));
             }
-            else if (e.Data.GetDataPresent(typeof(LtiTreeView)) && target != null && NodeManager.IsValidDragAndDrop(target))
+            else if (e.Data.GetDataPresent(typeof(LtiTreeView)) && CanDrop(target))
             {
                 var moving = new List<Node>(NodeManager.GetSelectionSet());
                 NodeManager.MoveNodes(moving, target, topHalf);
             }
             e.Handled = true;
+        }
+
+        /// <summary>
+        /// A drop the collection allows and that each selected node's IsLegalMove allows.
+        /// </summary>
+        private bool CanDrop(Node target)
+        {
+            return target != null && NodeManager.IsValidDragAndDrop(target)
+                && NodeManager.GetSelectionSet().All(node => node.IsLegalMove == null || node.IsLegalMove(target));
         }
 
         private static bool InTopHalf(DragEventArgs e, object source)

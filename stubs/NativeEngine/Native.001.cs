@@ -310,7 +310,7 @@ public struct SIDEngDataCartridge { public System.IntPtr handle; }
 public struct NativeRasterSource { public System.IntPtr handle; }
 public struct PreviewerImageStageManager { public System.IntPtr handle; }
 public struct CollectionHandle { }
-public struct RunningJobHandle { }
+public struct RunningJobHandle { public System.IntPtr handle; }
 public struct g { public struct TransactionId { } }
 public enum LTIColorSpace { unknownColorSpace = 0, Grayscale = 1, RGB = 2, YIQ = 3, RGBK = 4, CMYK = 5, YIQK = 6, Multispectral = 7 }
 public enum LTIDataType { LTI_DATATYPE_INVALID = 0, LTI_DATATYPE_UINT8, LTI_DATATYPE_SINT8, LTI_DATATYPE_UINT16, LTI_DATATYPE_SINT16, LTI_DATATYPE_UINT32, LTI_DATATYPE_SINT32, LTI_DATATYPE_FLOAT32, LTI_DATATYPE_FLOAT64 }
