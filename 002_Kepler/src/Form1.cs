@@ -2550,7 +2550,11 @@ namespace Kepler
             {
                 var settingsModel =
                     Globals.PREFS.ReadLidarPreferences();
-                pTextMultiState = settingsModel.AdvancedOptions;
+                // The prompt edits a copy; the prompt puts its settings into the preferences, which
+                // are then saved, only when its "make these settings the default" box is ticked.
+                var textOptions = TelveLix.LidarSDK.Utils.XmlDeSerialize<AdvancedOptionsDataModel>(
+                    TelveLix.LidarSDK.Utils.XmlSerialize(settingsModel.AdvancedOptions));
+                pTextMultiState = textOptions;
                 ((ILidarTextSettings)pTextMultiState).PreviewFile = stFile;
 
                 if (settingsModel.AdvancedOptions.PromptOnTextImport)
@@ -2558,6 +2562,9 @@ namespace Kepler
                     // The prompt's result replaces the one from type detection, so cancelling it
                     // stops the add even after a successful detection.
                     eiResult = ShowLidarEncodeOptionsDialog(null, pTextMultiState);
+                    if (eiResult == StatusENUM.GX_OK && textOptions.MakeTextParsingSettingsDefault &&
+                        Globals.PREFS.SavePrefs() != StatusENUM.GX_OK)
+                        ShowErrorMessage(Strings.GetString("ERROR_COULDNT_SAVE_PREFS"));
                 }
             }
 

@@ -591,6 +591,10 @@ namespace Kepler
                 element.SetAttribute(ProjectTags.XMLTAG_PATH, source.FirstPath);
             }
             WriteMembers(element, source, 0);
+            // A text LiDAR file's column mapping, in the LiDAR SDK's XML form.
+            MTXTLidarSource text = source as MTXTLidarSource;
+            if (text != null && text.FieldInfo != null)
+                element.AppendChild(doc.CreateElement(ProjectTags.XMLTAG_FIELDINFO)).InnerText = TelveLix.LidarSDK.Utils.XmlSerialize(text.FieldInfo);
             if (sources != null)
             {
                 foreach (MDataSource child in (IEnumerable)sources.GetValue(source, null))
@@ -617,6 +621,9 @@ namespace Kepler
                 foreach (XmlElement child in element.SelectNodes(ProjectTags.XMLTAG_SOURCE))
                     push.Invoke(source, new object[] { ReadSource(child) });
             }
+            XmlElement fieldInfo = element[ProjectTags.XMLTAG_FIELDINFO];
+            if (fieldInfo != null)
+                ((MTXTLidarSource)source).FieldInfo = TelveLix.LidarSDK.Utils.XmlDeSerialize<TelveLix.LidarSDK.PointInfo>(fieldInfo.InnerText);
             ReadMembers(element, source);
             return source;
         }

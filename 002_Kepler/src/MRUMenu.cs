@@ -40,8 +40,7 @@ namespace Kepler
       ehProjects = new System.EventHandler(this.MenuRecentProjects_Click);
       ehFiles = new System.EventHandler(this.MenuRecentFiles_Click);
 
-      InitializeProjectsMenu();
-      InitializeFilesMenu();
+      InitializeFromPrefs();
     }
 
     //*************************************************************************
@@ -176,6 +175,13 @@ namespace Kepler
     //*************************************************************************
     private void InitializeFromPrefs()
     {
+      // The saved entries fill the first slots; from here on the preferences hold these lists, so
+      // saving the preferences (at exit) saves the entries as they are then.
+      Array.Copy(Globals.PREFS.stRecentProjects, stRecentProjects, Math.Min(iNUMMRUFILES, Globals.PREFS.stRecentProjects.Length));
+      Array.Copy(Globals.PREFS.stRecentFiles, stRecentFiles, Math.Min(iNUMMRUFILES, Globals.PREFS.stRecentFiles.Length));
+      Globals.PREFS.stRecentProjects = stRecentProjects;
+      Globals.PREFS.stRecentFiles = stRecentFiles;
+
       InitializeProjectsMenu();
       InitializeFilesMenu();
     }

@@ -14,8 +14,8 @@ namespace Kepler
     /// The user's preferences (Globals.PREFS). They are kept as XML in Preferences.xml in the
     /// application-data folder: LoadPrefs reads them back at start, SavePrefs writes them. Every
     /// field of a simple type (text, number, flag, enum) is stored under its own name; the recent
-    /// image servers, the user (licence) preferences and the LiDAR preferences are stored in their
-    /// own elements.
+    /// image servers, projects and files, the user (licence) preferences and the LiDAR preferences
+    /// are stored in their own elements.
     /// </summary>
     public class Preferences : IDisposable
     {
@@ -75,6 +75,13 @@ namespace Kepler
         /// </summary>
         public UserPreferences UserPreferences;
 
+        /// <summary>
+        /// The recent projects and files, most recent first. From the start on they are the
+        /// recent-files menu's own lists (MRUMenu), so saving the preferences saves the menu's.
+        /// </summary>
+        public string[] stRecentProjects;
+        public string[] stRecentFiles;
+
         private List<string> m_recentExpressServers;
         private SettingsModel m_lidarPreferences;
 
@@ -129,6 +136,8 @@ namespace Kepler
             iJ2KPrecinctsHeight = Module1.DefaultJ2KPrecinctSize;
 
             UserPreferences = new UserPreferences();
+            stRecentProjects = new string[0];
+            stRecentFiles = new string[0];
             m_recentExpressServers = new List<string>();
             m_lidarPreferences = new SettingsModel();
         }
@@ -170,6 +179,12 @@ namespace Kepler
                             m_recentExpressServers.Clear();
                             foreach (XmlNode server in element.SelectNodes("Server"))
                                 m_recentExpressServers.Add(server.InnerText);
+                            break;
+                        case "RecentProjects":
+                            stRecentProjects = ReadList(element, "Project");
+                            break;
+                        case "RecentFiles":
+                            stRecentFiles = ReadList(element, "File");
                             break;
                         case "UserPreferences":
                             UserPreferences = (UserPreferences)ReadObject(element, typeof(UserPreferences));
@@ -219,6 +234,9 @@ namespace Kepler
                     foreach (string stServer in m_recentExpressServers)
                         writer.WriteElementString("Server", stServer);
                     writer.WriteEndElement();
+
+                    WriteList(writer, "RecentProjects", "Project", stRecentProjects);
+                    WriteList(writer, "RecentFiles", "File", stRecentFiles);
 
                     WriteObject(writer, "UserPreferences", UserPreferences);
                     WriteObject(writer, "LidarPreferences", m_lidarPreferences);
@@ -273,6 +291,28 @@ namespace Kepler
             }
         }
 
+        /// <summary>
+        /// Writes the list's entries in order; empty ones (the menu's unused slots) are left out.
+        /// </summary>
+        private static void WriteList(XmlWriter writer, string stElement, string stItem, string[] items)
+        {
+            writer.WriteStartElement(stElement);
+            foreach (string stValue in items)
+            {
+                if (stValue.Length > 0)
+                    writer.WriteElementString(stItem, stValue);
+            }
+            writer.WriteEndElement();
+        }
+
+        private static string[] ReadList(XmlElement element, string stItem)
+        {
+            List<string> items = new List<string>();
+            foreach (XmlNode item in element.SelectNodes(stItem))
+                items.Add(item.InnerText);
+            return items.ToArray();
+        }
+
         private static void WriteObject(XmlWriter writer, string stElement, object value)
         {
             XmlSerializerNamespaces namespaces = new XmlSerializerNamespaces();
@@ -306,6 +346,17 @@ namespace Kepler
                 field.SetValue(prefs, field.GetValue(this));
 
             prefs.m_recentExpressServers = new List<string>(m_recentExpressServers);
+        }
+
+        /// <summary>
+        /// Sets every preference back to its default, the LiDAR preferences too; the recent
+        /// projects and files and the user (licence) preferences stay.
+        /// </summary>
+        public void RestoreDefaults()
+        {
+            Preferences prefs = this;
+            new Preferences().CopyTo(ref prefs);
+            m_lidarPreferences = new SettingsModel();
         }
 
         public void Dispose()

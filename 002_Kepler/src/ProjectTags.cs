@@ -59,6 +59,7 @@ namespace Kepler
         public static String XMLTAG_TYPE = "Type";
         public static String XMLTAG_FORMAT = "Format";
         public static String XMLTAG_PATH = "Path";
+        public static String XMLTAG_FIELDINFO = "FieldInfo";
         public static String XMLTAG_OUTPUT = "Output";
         public static String XMLTAG_WKT = "WKT";
         public static String XMLTAG_CRSNAME = "CRSName";

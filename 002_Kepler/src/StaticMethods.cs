@@ -55,6 +55,11 @@ namespace Kepler
             return Globals.PREFS.stOutputDir;
         }
 
+        public void Globals_PREFS_RestoreDefaults()
+        {
+            Globals.PREFS.RestoreDefaults();
+        }
+
         /// <summary>
         /// Adds a tile dropped on a mosaic job to the job's mosaic source; the job's image
         /// properties are then read again.

@@ -6,6 +6,7 @@ using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using gxcommon_wpf.Annotations;
+using Kepler;
 
 namespace gxcommon_wpf
 {
@@ -71,7 +72,14 @@ namespace gxcommon_wpf
                     break;
                 }
                 CurrentFile = Path.GetFileName(file);
-                form.AddFileToCurrentJobList(file);
+                // The form gives no message of its own for a file the engine cannot read (a
+                // missing file has had one); the other files are still added.
+                if (form.AddFileToCurrentJobList(file) == StatusENUM.GX_ERROR && File.Exists(file))
+                {
+                    form.GetStaticMethods().Globals_ShowMessageBox(string.Format(
+                        "Could not complete your request because the file is not a recognized image or point cloud format:\n{0}", file),
+                        Strings.GetString("MSGBOX_TITLE"), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
+                }
                 FilesDone++;
             }
             Finished?.Invoke(!_isCancelled);

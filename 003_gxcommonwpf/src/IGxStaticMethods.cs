@@ -13,6 +13,7 @@ namespace gxcommon_wpf
         IGxJobQueue Globals_GetJobQueue();
         bool Globals_IsJobInQueue(int iJobID);
         string Globals_PREFS_GetStOutputDir();
+        void Globals_PREFS_RestoreDefaults();
         void KU_AddTileToMosaic(IGxEncodeSettings settings, TileNode tile);
         void KU_ReplaceTilesInMosaic(IGxEncodeSettings settings, TileNode[] tiles);
     }

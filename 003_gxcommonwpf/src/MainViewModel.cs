@@ -114,10 +114,14 @@ namespace gxcommon_wpf
                 Strings.GetString("MSGBOX_TITLE"), MessageBoxButton.YesNoCancel, MessageBoxImage.Question);
         }
 
-        /// <summary>The recent projections are the preference this view model keeps.</summary>
+        /// <summary>
+        /// Sets the program's preferences back to their defaults and forgets the recent
+        /// projections, the preference this view model keeps; the caller saves them.
+        /// </summary>
         public void RestoreDefaultPreferences()
         {
             SavedProjections.Clear();
+            MainForm.GetStaticMethods().Globals_PREFS_RestoreDefaults();
         }
 
         /// <summary>

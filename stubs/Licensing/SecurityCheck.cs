@@ -70,10 +70,11 @@ namespace Kepler
         /// <summary>
         /// Reads the licence preferences (preferred server, serial number, local licence string)
         /// from the lic_pref file next to the program, when there is one, and asks the licence
-        /// server, recording its refusal.
+        /// server, recording its refusal. The errors are those of this read only.
         /// </summary>
         public void readRainbowPreferences()
         {
+            m_errors.Clear();
             string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "lic_pref");
             if (File.Exists(path))
             {
