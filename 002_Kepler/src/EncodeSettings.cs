@@ -60,10 +60,6 @@ namespace Kepler
         public int iExpressServerSRID;
         public int iExpressServerUploadLimit;
         /// <summary>
-        /// The job's metadata (user and image tags) set in Tools > Metadata; null when it has none.
-        /// </summary>
-        public MetadataTemplate pMetadata;
-        /// <summary>
         /// Line-width bounds shared by every instance. They are static and writable, so a change
         /// applies everywhere at once.
         /// </summary>
@@ -327,9 +323,6 @@ namespace Kepler
         }
         private void ReleaseResources()
         {
-            if (pMetadata != null)
-                pMetadata.Dispose();
-            pMetadata = null;
         }
         /// <summary>
         /// Restores per-job defaults. The encode job itself, thread count, GeoUnits, selection,
@@ -385,7 +378,6 @@ namespace Kepler
             pExpressServerCredentials.Reset();
             iExpressServerSRID = 0;
             iExpressServerUploadLimit = 0;
-            ReleaseResources();
         }
         [return: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)]
         public bool CopyTo(ref EncodeSettings target)
@@ -683,12 +675,6 @@ namespace Kepler
             target.pExpressServerCredentials.stPassword = pExpressServerCredentials.stPassword;
             target.iExpressServerSRID = iExpressServerSRID;
             target.iExpressServerUploadLimit = iExpressServerUploadLimit;
-            target.ReleaseResources();
-            if (pMetadata != null)
-            {
-                target.pMetadata = new MetadataTemplate();
-                pMetadata.CopyTo(ref target.pMetadata);
-            }
             return true;
         }
         protected virtual void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)

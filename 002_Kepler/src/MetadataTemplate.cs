@@ -436,6 +436,37 @@ namespace Kepler
         }
 
         /// <summary>
+        /// The template as the text of its file, the form in which a job keeps its metadata among
+        /// its encode settings.
+        /// </summary>
+        public string GetMetadataText()
+        {
+            string stError = null;
+            using (StringWriter writer = new StringWriter())
+            {
+                writer.WriteLine("<{0} {1}='{2}'>", XML_ROOT, XML_VERSION, ProjectTags.GetProjectVersionString());
+                WriteMetadataFile(writer, ref stError);
+                writer.WriteLine("</{0}>", XML_ROOT);
+                return writer.ToString();
+            }
+        }
+
+        /// <summary>
+        /// Replaces the template with the one in text that GetMetadataText made.
+        /// </summary>
+        unsafe public StatusENUM SetMetadataText(string stText)
+        {
+            string stError = null;
+            SetMetadataProps(null);
+            using (XmlTextReader reader = new XmlTextReader(new StringReader(stText)))
+            {
+                reader.XmlResolver = null;
+                reader.MoveToContent();
+                return ReadMetadataFile(reader, ref stError);
+            }
+        }
+
+        /// <summary>
         /// Reads the template's elements, from the root element to its end, into new props.
         /// </summary>
         unsafe private StatusENUM ReadMetadataFile(XmlTextReader reader, ref string stError)
@@ -484,7 +515,7 @@ namespace Kepler
         /// Writes the display name, the user tags and the image tags that are set, one element
         /// each, inside the root element.
         /// </summary>
-        unsafe private StatusENUM WriteMetadataFile(StreamWriter writer, ref string stError)
+        unsafe private StatusENUM WriteMetadataFile(TextWriter writer, ref string stError)
         {
             writer.WriteLine("  <{0}>{1}</{0}>", XML_DISPLAY_NAME, System.Security.SecurityElement.Escape(m_stDisplayName));
             if (m_pMetadataProps == null)

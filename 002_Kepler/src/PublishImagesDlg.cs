@@ -823,9 +823,10 @@ namespace Kepler
 		}
 
 		/// <summary>
-		/// An image can be published when it exists and is a MrSID image or point cloud, or a LAS
-		/// or LAZ file. While adding, an image already listed is skipped without a message. A
-		/// rejected image is reported; cancelling that message gives BAIL, which stops the batch.
+		/// An image can be published when it exists and is a MrSID image or point cloud, a JPEG 2000
+		/// image, or a LAS or LAZ file. While adding, an image already listed is skipped without a
+		/// message. A rejected image is reported; cancelling that message gives BAIL, which stops
+		/// the batch.
 		/// </summary>
 		private StatusENUM ValidateImageFile(string stImage, ContextENUM eiContext) {
 			if (eiContext == ContextENUM.None) {
@@ -840,6 +841,7 @@ namespace Kepler
 			if (!File.Exists(stImage)) {
 				stError = Strings.GetString("ERROR_FILE_DOESNT_EXIST");
 			} else if (format != GeoEngineCLR.MDataSource.FileFormat.MRSID && format != GeoEngineCLR.MDataSource.FileFormat.MG4_LIDAR
+				&& format != GeoEngineCLR.MDataSource.FileFormat.JPEG2000
 				&& format != GeoEngineCLR.MDataSource.FileFormat.LAS && format != GeoEngineCLR.MDataSource.FileFormat.LAZ) {
 				stError = Strings.GetString("ERROR_PUBLISH_UNSUPPORTED_FILE");
 			}

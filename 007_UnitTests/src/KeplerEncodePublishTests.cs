@@ -166,8 +166,9 @@ namespace UnitTests
                 EncodeSettings second = NewJob("meta2", OutputFormatENUM.OutputFormat_MG4R);
                 foreach (EncodeSettings job in new[] { first, second })
                 {
-                    MetadataManager2.ApplyMetadata(job, read.GetMetadataProps());
-                    Assert.AreEqual("Owner", job.pMetadata.GetMetadataProps()->getProps().UserTags[0].Key);
+                    MetadataManager2.ApplyMetadata(job.EncodeJob, read.GetMetadataProps());
+                    using (MetadataTemplate applied = MetadataManager2.GetMetadata(job.EncodeJob))
+                        Assert.AreEqual("Owner", applied.GetMetadataProps()->getProps().UserTags[0].Key);
                 }
             }
         }

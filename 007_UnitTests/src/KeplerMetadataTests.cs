@@ -1,0 +1,163 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using System.Xml;
+using GeoEngineCLR;
+using Kepler;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
+using NativeEngine;
+
+namespace UnitTests
+{
+    /// <summary>
+    /// Kepler (002): metadata kept with a job through a saved project, NITF security fields set
+    /// from Tools > Metadata, and the files Tools > Publish accepts.
+    /// </summary>
+    [TestClass]
+    public class KeplerMetadataTests
+    {
+        private static string s_dir;
+        private static string s_image;
+
+        [ClassInitialize]
+        public static void Init(TestContext context)
+        {
+            s_dir = Path.Combine(Path.GetTempPath(), "kepler_metadata_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(s_dir);
+            s_image = Path.Combine(s_dir, "in.png");
+            using (Bitmap bmp = new Bitmap(8, 8))
+                bmp.Save(s_image);
+            Globals.PREFS = new Preferences();
+        }
+
+        private static EncodeSettings NewJob(string name, OutputFormatENUM format)
+        {
+            EncodeSettings settings = new EncodeSettings();
+            settings.EncodeJob.DataSource = MDataSource.create(s_image, MDataSource.FileFormat.Unknown);
+            MEncodeProps props = MEncodeProps.create();
+            props.OutputFormat = format;
+            settings.EncodeJob.DataSink = props;
+            settings.EncodeJob.JobName = name;
+            settings.setOutputFile(Path.Combine(s_dir, name + ".out"));
+            return settings;
+        }
+
+        /// <summary>Hands each modal window to the given action as it opens.</summary>
+        private sealed class OnModal : IDisposable
+        {
+            private readonly Action<Form> m_action;
+
+            public OnModal(Action<Form> action)
+            {
+                m_action = action;
+                Application.Idle += OnIdle;
+            }
+
+            private void OnIdle(object sender, EventArgs e)
+            {
+                foreach (Form form in Application.OpenForms)
+                {
+                    if (form.Modal && form.Visible)
+                    {
+                        m_action(form);
+                        return;
+                    }
+                }
+            }
+
+            public void Dispose() { Application.Idle -= OnIdle; }
+        }
+
+        private static object Field(object target, string name)
+        {
+            return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+        }
+
+        [TestMethod]
+        public unsafe void MetadataAppliedToAJob_IsThereWhenTheProjectIsReopened()
+        {
+            EncodeSettings job = NewJob("tagged", OutputFormatENUM.OutputFormat_MG4R);
+            using (MetadataTemplate template = new MetadataTemplate())
+            {
+                MetadataPropsState props = template.GetOrCreateMetadataProps()->getProps();
+                props.UserTags.Add(new KeyValuePair<string, string>("Owner", "A & B"));
+                props.XRes = 0.25;
+                MetadataManager2.ApplyMetadata(job.EncodeJob, template.GetMetadataProps());
+            }
+
+            string file = Path.Combine(s_dir, "tagged.xml");
+            XmlDocument doc = KeplerProject.CreateProjectDocument();
+            KeplerProject.WriteJob(doc, job);
+            KeplerProject.WriteProjectDocument(doc, file);
+            EncodeSettings opened = KeplerProject.ReadProjectDocument(file)[0];
+
+            using (MetadataTemplate kept = MetadataManager2.GetMetadata(opened.EncodeJob))
+            {
+                MetadataPropsState props = kept.GetMetadataProps()->getProps();
+                Assert.AreEqual(1, props.UserTags.Count);
+                Assert.AreEqual("Owner", props.UserTags[0].Key);
+                Assert.AreEqual("A & B", props.UserTags[0].Value);
+                Assert.AreEqual(0.25, props.XRes);
+                Assert.IsTrue(double.IsNaN(props.YRes) && props.Wkt == null);
+            }
+        }
+
+        [TestMethod]
+        public void NitfSecuritySetForASegmentOfTwoJobs_IsReadBackFromBoth()
+        {
+            List<MEncodeJob> jobs = new List<MEncodeJob> { NewJob("nitf1", OutputFormatENUM.OutputFormat_NITF).EncodeJob, NewJob("nitf2", OutputFormatENUM.OutputFormat_NITFJP2).EncodeJob };
+            using (MetadataManager2 manager = new MetadataManager2(jobs))
+            using (new OnModal(form =>
+                {
+                    ((TextBox)Field(form, "EditSCLAS")).Text = "S";
+                    ((TextBox)Field(form, "EditSCTLN")).Text = "CTL-7";
+                    ((Button)Field(form, "BtnOK")).PerformClick();
+                }))
+            {
+                manager.Show();
+                ComboBox segments = (ComboBox)Field(manager, "ComboImageSegments");
+                ImageSegmentObject segment = (ImageSegmentObject)segments.SelectedItem;
+                Assert.AreEqual("in.png", segment.stName);
+                ((Button)Field(manager, "BtnNITFSecurity")).PerformClick();
+
+                Assert.AreEqual(2, manager.Jobs.Count);
+                foreach (MEncodeJob job in manager.Jobs)
+                {
+                    MultiNITFSecurityMetadataParams security = new MultiNITFSecurityMetadataParams(new[] { job }, segment.iImageIndex, segment.iSegmentIndex);
+                    Assert.AreEqual("S", security.SCLAS);
+                    Assert.AreEqual("CTL-7", security.SCTLN);
+                }
+                Assert.AreEqual(DialogResult.OK, ((Button)Field(manager, "BtnClose")).DialogResult);
+            }
+        }
+
+        [TestMethod]
+        public void PublishTakesJpeg2000AndRefusesPngWithItsMessage()
+        {
+            string jp2 = Path.Combine(s_dir, "image.jp2");
+            File.WriteAllText(jp2, "JPEG 2000");
+            List<string> messages = new List<string>();
+            MethodInfo add = typeof(PublishImagesDlg).GetMethod("AddImageToPublish", BindingFlags.Instance | BindingFlags.NonPublic);
+            using (PublishImagesDlg dlg = new PublishImagesDlg())
+            using (new OnModal(form =>
+                {
+                    // The message box's text, as Mono's message box form holds it.
+                    messages.Add((string)Field(form, "msgbox_text"));
+                    form.Close();
+                }))
+            {
+                Assert.AreEqual(StatusENUM.GX_OK, add.Invoke(dlg, new object[] { jp2 }));
+                Assert.AreNotEqual(StatusENUM.GX_OK, add.Invoke(dlg, new object[] { s_image }));
+
+                ListView images = (ListView)Field(dlg, "ListViewImages");
+                Assert.AreEqual(1, images.Items.Count);
+                Assert.AreEqual(jp2, images.Items[0].Text);
+            }
+            Assert.AreEqual(1, messages.Count);
+            Assert.AreEqual(string.Format("{0}\n\n{1}", Strings.GetString("ERROR_PUBLISH_UNSUPPORTED_FILE"), s_image), messages[0]);
+        }
+    }
+}
