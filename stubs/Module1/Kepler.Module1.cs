@@ -444,7 +444,8 @@ internal partial class Module1
 
     /// <summary>
     /// Width, height, bands and data type of the job's input, read with System.Drawing (kept per file and
-    /// modification time); null when there is no input or the stand-in cannot read its format.
+    /// modification time); null when there is no input or the stand-in cannot read its format. A mosaic
+    /// is as wide and high as the engine makes it from all its tiles, with its first tile's bands.
     /// </summary>
     internal static unsafe ImageDims* GetImageProps(MEncodeJob job)
     {
@@ -453,6 +454,12 @@ internal partial class Module1
         if (string.IsNullOrEmpty(path) || !File.Exists(path))
             return null;
         string key = path + "|" + File.GetLastWriteTimeUtc(path).Ticks;
+        MMosaicRasterSource mosaic = source as MMosaicRasterSource;
+        if (mosaic != null)
+        {
+            foreach (MRasterSource tile in mosaic.Sources)
+                key += "|" + tile.FirstPath + "|" + File.GetLastWriteTimeUtc(tile.FirstPath).Ticks;
+        }
         lock (s_imageDims)
         {
             IntPtr p;
@@ -468,6 +475,14 @@ internal partial class Module1
                     dims.height = image.Height;
                     dims.numBands = image.NumBands;
                     dims.dataType = image.DataType;
+                }
+                if (mosaic != null)
+                {
+                    MImageProps whole = mosaic.InputImageProps;
+                    if (whole == null)
+                        return null;
+                    dims.width = (int)whole.Width;
+                    dims.height = (int)whole.Height;
                 }
             }
             catch (ArgumentException)
