@@ -10,7 +10,8 @@ namespace UnitTests
 {
     /// <summary>
     /// The image tools (area of interest, despeckling, colour balance): each dialog is shown over a
-    /// job made from a small PNG, driven through its controls, and its OK writes into the job.
+    /// job made from a small PNG, driven through its controls, and its OK writes into the job. The
+    /// reprojection and projection choices are driven through their models.
     /// </summary>
     [TestClass]
     public class KeplerToolsTests
@@ -103,6 +104,48 @@ namespace UnitTests
                 Assert.AreEqual(1, cb.NonUniform.Length);
                 Assert.IsTrue(cb.NonUniform[0].TiltCorrection);
             }
+        }
+
+        [TestMethod]
+        public void Reprojection_UtmImageToGeographic_ExtentsAreTransformed()
+        {
+            // 100 x 50 pixels of 30 m in UTM zone 33N, the upper left corner at 500000 E, 5000000 N.
+            string image = Path.Combine(Path.GetTempPath(), "kepler_tools_utm.png");
+            using (Bitmap bmp = new Bitmap(100, 50))
+                bmp.Save(image, System.Drawing.Imaging.ImageFormat.Png);
+            File.WriteAllLines(Path.ChangeExtension(image, ".pgw"), new[] { "30", "0", "0", "-30", "500015", "4999985" });
+            MEncodeJob job = MEncodeJob.create();
+            job.DataSource = MDataSource.create(image, MDataSource.FileFormat.PNG);
+            job.DataSink = MEncodeProps.create();
+            job.DataSource.SourceCRS = new CoordinateReferenceSystem(32633);
+
+            var model = new gxcommon_wpf.ReprojectionDialogViewModel(new gxcommon_wpf.MainViewModel(null, null), new List<MEncodeJob> { job });
+            model.MultiWarpParams.UseResolution = true;
+            model.MultiWarpParams.XResolution = 0.05;
+            model.MultiWarpParams.YResolution = 0.05;
+            model.SelectedTargetProjection = CoordinateReferenceSystem.WGS84;
+            // 3 km by 1.5 km near 45 degrees north is about 0.038 by 0.0135 degrees: less than one
+            // pixel of 0.05 degrees (the untransformed box would be 60000 by 30000 pixels).
+            Assert.IsFalse(model.CanApply);
+            StringAssert.Contains(model.Error, "0 width or height");
+            model.MultiWarpParams.XResolution = 0.001;
+            model.MultiWarpParams.YResolution = 0.001;
+            Assert.IsTrue(model.CanApply, model.Error);
+
+            MRasterSource reprojected = new List<MEncodeJob>(model.Jobs.Keys)[0].RasterSource;
+            double left, top, right, bottom;
+            reprojected.OutputImagePropsWithoutCropping.GetGeoExtent(false, out left, out top, out right, out bottom);
+            Assert.AreEqual(15.0, left, 0.001);
+            Assert.AreEqual(45.1535, top, 0.001);
+            Assert.AreEqual(0.038, right - left, 0.001);
+        }
+
+        [TestMethod]
+        public void Projection_TypedEpsgCode_HasItsDefinition()
+        {
+            var model = new gxcommon_wpf.ProjectionViewModel(new gxcommon_wpf.SavedProjections(), null);
+            model.SelectedProjection = "32633";
+            StringAssert.Contains(model.ValidatedCrs.WKT, "UTM zone 33N");
         }
     }
 }

@@ -1,8 +1,10 @@
 // Stand-in for the native engine behind GeoEngineCLR (001), not the engine itself: the Module1 functions
 // the assembly calls and defines nowhere. A native object is a block holding a handle to a managed state
 // (NativeHeap, NativeState); construct, copy, compare and delete work on those states. Image properties
-// of BMP, PNG, JPEG and TIFF files are read with System.Drawing; other formats are reported as not
-// readable. Encoding writes the job's output file from its input and reports through RunningJobState.
+// are read with System.Drawing, judged by the file's content (BMP, PNG, JPEG, TIFF, also the TIFF the
+// encode writes under other formats' names); other content is reported as not readable. Encoding writes
+// the job's output file from its input and reports through RunningJobState. EPSG definitions and
+// reprojected extents come from the OSR binding over libgdal.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -16,6 +18,7 @@ using System.Threading;
 using GeoEngineCLR;
 using Kepler;
 using NativeEngine;
+using OSGeo.OSR;
 using TelveLix.LidarSDK;
 
 internal partial class Module1
@@ -350,8 +353,9 @@ internal partial class Module1
 
     /// <summary>
     /// Points the source at its file and reads what the stand-in can read of it. False when the
-    /// file is missing or of a kind the stand-in cannot read (MrSID, JPEG 2000, NITF, ECW and the
-    /// other raster formats outside System.Drawing, binary LiDAR files, mosaic files).
+    /// file is missing or its content is not an image System.Drawing reads (true MrSID, JPEG 2000,
+    /// NITF, ECW files and the like, mosaic files), and for binary LiDAR files. Files the stand-in
+    /// encoded under those formats' names hold TIFF content and are read.
     /// </summary>
     internal static unsafe bool OpenDataSource(TelveLix.DataSource* p, string path)
     {
@@ -359,17 +363,10 @@ internal partial class Module1
             return false;
         SetNativeValue(p, "Path", path);
         SetNativeValue(p, "FileSize", new FileInfo(path).Length);
-        switch (GetNativeValue<MDataSource.FileFormat>(p, "Format"))
-        {
-            case MDataSource.FileFormat.BMP:
-            case MDataSource.FileFormat.PNG:
-            case MDataSource.FileFormat.JPEG:
-            case MDataSource.FileFormat.TIFF:
-                return RasterSourceGetInputImageProps((TelveLix.RasterSource*)p) != null;
-            case MDataSource.FileFormat.Text:
-                return true;
-        }
-        return false;
+        MDataSource.FileFormat format = GetNativeValue<MDataSource.FileFormat>(p, "Format");
+        if (IsLidarFormat(format))
+            return format == MDataSource.FileFormat.Text;
+        return RasterSourceGetInputImageProps((TelveLix.RasterSource*)p) != null;
     }
 
     internal static bool IsLidarFormat(MDataSource.FileFormat format)
@@ -687,14 +684,53 @@ internal partial class Module1
         return (TelveLix.LTIImage*)image;
     }
 
+    /// <summary>
+    /// The stand-in crops no images: the output image is the one without cropping.
+    /// </summary>
     internal static unsafe TelveLix.LTIImage* RasterSourceGetOutputImageProps(TelveLix.RasterSource* p)
     {
-        return RasterSourceGetInputImageProps(p);
+        return RasterSourceGetOutputImagePropsWithoutCropping(p);
     }
 
     internal static unsafe TelveLix.LTIImage* RasterSourceGetOutputImage(TelveLix.RasterSource* p)
     {
-        return RasterSourceGetInputImageProps(p);
+        return RasterSourceGetOutputImagePropsWithoutCropping(p);
+    }
+
+    /// <summary>
+    /// The image the source puts out before cropping: its input image, or, when it has a target
+    /// CRS other than its source CRS, that image's box moved into the target CRS, at the warp
+    /// resolution when one is set, else with the input's pixel count. Null when the box cannot be
+    /// moved.
+    /// </summary>
+    internal static unsafe TelveLix.LTIImage* RasterSourceGetOutputImagePropsWithoutCropping(TelveLix.RasterSource* p)
+    {
+        TelveLix.LTIImage* input = RasterSourceGetInputImageProps(p);
+        MRasterSource source = input == null ? null : MRasterSource.wrap(p, false);
+        CoordinateReferenceSystem from = source == null ? null : GetEffectiveSourceCRS(source);
+        CoordinateReferenceSystem to = source == null ? null : source.TargetCRS;
+        if (CoordinateReferenceSystem.IsNullOrEmpty(from) || CoordinateReferenceSystem.IsNullOrEmpty(to) || from.WktEquals(to))
+            return input;
+        MImageProps image = new MImageProps(input);
+        double xMin, yMin, xMax, yMax;
+        image.GetGeoExtent(false, out xMin, out yMax, out xMax, out yMin);
+        if (!source.transformBounds(from, xMin, xMax, yMin, yMax, to, out xMin, out xMax, out yMin, out yMax))
+            return null;
+        void* warp = GetNativeObject(p, "WarpParams");
+        double xRes = GetNativeValue<double>(warp, "XResolution"), yRes = GetNativeValue<double>(warp, "YResolution");
+        if (!GetNativeValue<bool>(warp, "UseResolution") || xRes <= 0 || yRes <= 0)
+        {
+            xRes = (xMax - xMin) / image.Width;
+            yRes = (yMax - yMin) / image.Height;
+        }
+        NativeState props = (NativeState)NativeHeap.Clone(NativeHeap.State(input));
+        props.Set("Width", (uint)Math.Round((xMax - xMin) / xRes));
+        props.Set("Height", (uint)Math.Round((yMax - yMin) / yRes));
+        props.Set("XRes", xRes);
+        props.Set("YRes", -yRes);
+        props.Set("ULX", xMin);
+        props.Set("ULY", yMax);
+        return (TelveLix.LTIImage*)NativeHeap.Attach(GetOwnedNativeObject(p, "OutputImage", "LTIImage"), props);
     }
 
     internal static unsafe int ImageGetDataType(TelveLix.LTIImage* image)
@@ -720,16 +756,8 @@ internal partial class Module1
         string kind = GetNativeKind(p);
         System.Collections.IList tiles = GetNativeValue<System.Collections.IList>(p, "Sources");
         if (tiles != null)
-            return kind == "ColorCompositeRasterSource" ? CompositeImageProps(tiles) : MosaicImageProps(tiles);
-        switch (GetNativeValue<MDataSource.FileFormat>(p, "Format"))
-        {
-            case MDataSource.FileFormat.BMP:
-            case MDataSource.FileFormat.PNG:
-            case MDataSource.FileFormat.JPEG:
-            case MDataSource.FileFormat.TIFF:
-                return ReadImageFile(GetNativeValue<string>(p, "Path"));
-        }
-        return null;
+            return kind == "ColorCompositeRasterSource" ? CompositeImageProps(tiles, (ColorSpaceENUM)GetNativeValue<int>(p, "ColorSpace")) : MosaicImageProps(tiles);
+        return ReadImageFile(GetNativeValue<string>(p, "Path"));
     }
 
     /// <summary>
@@ -847,9 +875,10 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// A colour composite's image: the first band file's size and placement, one band per file.
+    /// A colour composite's image: the first band file's size and placement, one band per file,
+    /// in the composite's colour space.
     /// </summary>
-    private static NativeState CompositeImageProps(System.Collections.IList sources)
+    private static NativeState CompositeImageProps(System.Collections.IList sources, ColorSpaceENUM colorSpace)
     {
         if (sources.Count == 0)
             return null;
@@ -858,7 +887,7 @@ internal partial class Module1
         {
             props.Set("NumBands", (ushort)sources.Count);
             props.Set("HasAlpha", false);
-            props.Set("ColorSpace", (int)(sources.Count == 1 ? ColorSpaceType.COLORSPACE_GRAY : sources.Count == 4 ? ColorSpaceType.COLORSPACE_CMYK : ColorSpaceType.RGB));
+            props.Set("ColorSpace", (int)Enum.GetValues(typeof(ColorSpaceType)).Cast<ColorSpaceType>().FirstOrDefault(t => ToColorSpaceENUM(t) == colorSpace));
         }
         return props;
     }
@@ -994,8 +1023,21 @@ internal partial class Module1
         return (TelveLix.LTIPixel*)NativeHeap.Attach(p, pixel);
     }
 
+    /// <summary>
+    /// A CRS; one given by its EPSG code alone gets the WKT and name the EPSG registry holds for it.
+    /// </summary>
     internal static unsafe TelveLix.CRS* ConstructCrs(string wkt, string name, long epsg)
     {
+        if (string.IsNullOrEmpty(wkt) && epsg > 0)
+        {
+            using (SpatialReference srs = new SpatialReference(""))
+            {
+                if (srs.ImportFromEPSG((int)epsg) != 0 || srs.ExportToWkt(out wkt) != 0)
+                    wkt = null;
+                else
+                    name = name ?? srs.GetName();
+            }
+        }
         NativeState state = new NativeState("CRS");
         state.Set("Wkt", wkt);
         state.Set("Name", name);

@@ -33,8 +33,13 @@ namespace OSGeo
         [DllImport(Lib)] internal static extern int OSRReference(IntPtr srs);
         [DllImport(Lib)] internal static extern void OSRRelease(IntPtr srs);
         [DllImport(Lib)] internal static extern void OSRSetAxisMappingStrategy(IntPtr srs, int strategy);
+        [DllImport(Lib)] internal static extern int OSRImportFromEPSG(IntPtr srs, int code);
+        [DllImport(Lib)] internal static extern int OSRExportToWkt(IntPtr srs, out IntPtr wkt);
+        [DllImport(Lib)] internal static extern IntPtr OSRGetName(IntPtr srs);
         [DllImport(Lib)] internal static extern IntPtr OCTNewCoordinateTransformation(IntPtr source, IntPtr target);
         [DllImport(Lib)] internal static extern void OCTDestroyCoordinateTransformation(IntPtr transformation);
+        [DllImport(Lib)] internal static extern int OCTTransform(IntPtr transformation, int count, double[] x, double[] y, double[] z);
+        [DllImport(Lib)] internal static extern void VSIFree(IntPtr block);
         [DllImport(Lib)] internal static extern IntPtr CPLGetLastErrorMsg();
 
         /// <summary>OAMS_TRADITIONAL_GIS_ORDER: x is easting/longitude, y northing/latitude.</summary>

@@ -1,5 +1,6 @@
-// Stand-in for GDAL's C# binding OSGeo.OSR: a coordinate system read from WKT and a transformation
-// between two of them, bound to Debian's libgdal32 through its C API.
+// Stand-in for GDAL's C# binding OSGeo.OSR: a coordinate system read from WKT or an EPSG code, its
+// name and WKT, and a transformation of points between two of them, bound to Debian's libgdal32
+// through its C API.
 using System;
 
 namespace OSGeo.OSR
@@ -25,6 +26,33 @@ namespace OSGeo.OSR
         internal SpatialReference(IntPtr referencedHandle)
         {
             Handle = referencedHandle;
+        }
+
+        /// <summary>
+        /// Replaces the system by the one the EPSG registry holds under code; 0 on success, else
+        /// GDAL's error code.
+        /// </summary>
+        public int ImportFromEPSG(int code)
+        {
+            return GdalNative.OSRImportFromEPSG(Handle, code);
+        }
+
+        /// <summary>The system's name, or null.</summary>
+        public string GetName()
+        {
+            return GdalNative.FromUtf8(GdalNative.OSRGetName(Handle));
+        }
+
+        /// <summary>
+        /// The system as WKT; 0 on success, else GDAL's error code.
+        /// </summary>
+        public int ExportToWkt(out string argout)
+        {
+            IntPtr wkt;
+            int error = GdalNative.OSRExportToWkt(Handle, out wkt);
+            argout = GdalNative.FromUtf8(wkt);
+            GdalNative.VSIFree(wkt);
+            return error;
         }
 
         ~SpatialReference()
@@ -60,6 +88,21 @@ namespace OSGeo.OSR
             {
                 throw new ApplicationException(GdalNative.LastError());
             }
+        }
+
+        /// <summary>
+        /// Moves one point { x, y, z } into the target system in place.
+        /// </summary>
+        public void TransformPoint(double[] inout)
+        {
+            double[] x = { inout[0] }, y = { inout[1] }, z = { inout[2] };
+            if (GdalNative.OCTTransform(Handle, 1, x, y, z) == 0)
+            {
+                throw new ApplicationException(GdalNative.LastError());
+            }
+            inout[0] = x[0];
+            inout[1] = y[0];
+            inout[2] = z[0];
         }
 
         ~CoordinateTransformation()

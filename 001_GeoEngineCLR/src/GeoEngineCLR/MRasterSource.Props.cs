@@ -1,5 +1,7 @@
+using System;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
+using OSGeo.OSR;
 
 namespace GeoEngineCLR
 {
@@ -32,12 +34,16 @@ namespace GeoEngineCLR
         }
 
         /// <summary>
-        /// The output image without the cropping applied; the stand-in crops no images, so this is
-        /// the input image.
+        /// The output image (reprojected when the source has a target CRS) without the cropping
+        /// applied.
         /// </summary>
-        public MImageProps OutputImagePropsWithoutCropping
+        public unsafe MImageProps OutputImagePropsWithoutCropping
         {
-            get { return InputImageProps; }
+            get
+            {
+                TelveLix.LTIImage* image = Module1.RasterSourceGetOutputImagePropsWithoutCropping(this.getImp());
+                return image == null ? null : new MImageProps(image);
+            }
         }
 
         /// <summary>
@@ -78,9 +84,9 @@ namespace GeoEngineCLR
         }
 
         /// <summary>
-        /// Moves a box from one CRS into another; false when that cannot be done. The engine
-        /// stand-in has no projection code, so only boxes between equal CRSs (or to or from no
-        /// CRS) are moved, unchanged.
+        /// Moves a box from one CRS into another: its four corners are transformed and the box
+        /// around them taken. A box between equal CRSs, or to or from no CRS, stays as it is; false
+        /// when the transformation cannot be made.
         /// </summary>
         [return: MarshalAs(UnmanagedType.U1)]
         public bool transformBounds(CoordinateReferenceSystem fromCrs, double xMin, double xMax, double yMin, double yMax,
@@ -90,8 +96,32 @@ namespace GeoEngineCLR
             outXMax = xMax;
             outYMin = yMin;
             outYMax = yMax;
-            return CoordinateReferenceSystem.IsNullOrEmpty(fromCrs) || CoordinateReferenceSystem.IsNullOrEmpty(toCrs)
-                || fromCrs.WktEquals(toCrs);
+            if (CoordinateReferenceSystem.IsNullOrEmpty(fromCrs) || CoordinateReferenceSystem.IsNullOrEmpty(toCrs)
+                || fromCrs.WktEquals(toCrs))
+                return true;
+            try
+            {
+                using (SpatialReference from = new SpatialReference(fromCrs.WKT))
+                using (SpatialReference to = new SpatialReference(toCrs.WKT))
+                using (CoordinateTransformation transformation = new CoordinateTransformation(from, to))
+                {
+                    outXMin = outYMin = double.MaxValue;
+                    outXMax = outYMax = double.MinValue;
+                    foreach (double[] corner in new[] { new[] { xMin, yMin, 0 }, new[] { xMax, yMin, 0 }, new[] { xMin, yMax, 0 }, new[] { xMax, yMax, 0 } })
+                    {
+                        transformation.TransformPoint(corner);
+                        outXMin = Math.Min(outXMin, corner[0]);
+                        outXMax = Math.Max(outXMax, corner[0]);
+                        outYMin = Math.Min(outYMin, corner[1]);
+                        outYMax = Math.Max(outYMax, corner[1]);
+                    }
+                }
+            }
+            catch (ApplicationException)
+            {
+                return false;
+            }
+            return true;
         }
     }
 }
