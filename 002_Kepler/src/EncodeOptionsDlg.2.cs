@@ -89,7 +89,7 @@ namespace Kepler
 		}
 
 		/// <summary>
-		/// Each tracked setting pairs PART_NEW in its multi-state field with its dirty flag. Both
+		/// Each tracked setting pairs MULTI_VARY in its multi-state field with its dirty flag. Both
 		/// are set only while m_bIgnoreChange is clear, so values loaded in code are not marked as
 		/// edits.
 		/// </summary>

@@ -208,7 +208,7 @@ namespace Kepler
 
         private void RefreshMG2EstimatedMemoryZoom()
         {
-            // Estimated memory is computed only for a single job writing ENC_SID output.
+            // Estimated memory is computed only for a single job writing OutputFormat_MG2 output.
             if (m_selection.iSelectedJobs == 1 &&
                 m_settings.getOutputFormat() == TelveLix.EncodeProps.OutputFormatENUM.OutputFormat_MG2)
             {
@@ -926,7 +926,7 @@ namespace Kepler
 
         private void SetJ2kProfilePurity([MarshalAs(UnmanagedType.U1)] bool bPure)
         {
-            // Any of the three JPEG 2000 formats takes the same branch. ENC_JP2 is passed, so the
+            // Any of the three JPEG 2000 formats takes the same branch. JPEG2000 is passed, so the
             // group refreshes and checks save-profile as for JP2.
             SetJ2kProfilePurity(bPure, OutputFormatENUM.JPEG2000);
         }

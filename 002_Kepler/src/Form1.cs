@@ -2614,7 +2614,7 @@ namespace Kepler
              string stFile)
         {
             // Each member is added as src.copy(), not as the source held by the mosaic, and the
-            // mosaic is cleared afterwards. A non-OK result stops the loop: members already added
+            // mosaic is cleared afterwards. A non-GX_OK result stops the loop: members already added
             // stay, and clear() is skipped.
             StatusENUM result;
 
@@ -3946,7 +3946,7 @@ namespace Kepler
                     return;
 
                 // If a NITF encode job has a single segment only and the segment length >= 1 GB,
-                // automatically encode to NITF_C8 and show a friendly warning.
+                // automatically encode to OutputFormat_NITFJP2 (NITF C8) and show a friendly warning.
                 if (!Globals.CheckNITFSegmentSize(encodeJobs))
                     return;
 

@@ -822,7 +822,7 @@ namespace Kepler
             return UpdateMosaicNodeTiles(JobTree, ref curJob, bIgnoreHandlers);
         }
         /// <summary>
-        /// Once the state is MIXED or FALSE it stays there. Any other state becomes TRUE or FALSE
+        /// Once the state is MULTI_VARY or FALSE it stays there. Any other state becomes TRUE or FALSE
         /// depending on bEquals.
         /// </summary>
         private static void SetMultiStateValue(ref MultiStateENUM eiMultiState, [MarshalAs(UnmanagedType.U1)] bool bEquals)

@@ -79,7 +79,7 @@ namespace Kepler {
             }
 
             ppJobSettings = pJL.GetSelectedJobs();
-            // The clipboard is emptied first, so an empty selection returns FAILURE and disables
+            // The clipboard is emptied first, so an empty selection returns GX_ERROR and disables
             // paste.
             ClipboardItems.Clear();
             ClipboardItems.Capacity = ppJobSettings.Count;
@@ -185,7 +185,7 @@ namespace Kepler {
                 null);
 
             try {
-                // File.Delete does not throw for a missing file, so that case returns SUCCESS.
+                // File.Delete does not throw for a missing file, so that case returns GX_OK.
                 File.Delete(stUndoFile);
             } catch (Exception e) {
                 eReturn = e;

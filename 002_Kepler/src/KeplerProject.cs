@@ -74,7 +74,7 @@ namespace Kepler
                 return StatusENUM.GX_ERROR;
             }
 
-            // Prompt to save any existing project.  May return OK, CUSTOM, or ERROR
+            // Prompt to save any existing project.  May return GX_OK, CUSTOM, or GX_ERROR
             StatusENUM ret = this.SaveDirtyProject();
 
             // SaveDirtyProject may return CUSTOM/cancel
@@ -109,7 +109,7 @@ namespace Kepler
             }
 
             // Prompt to save any existing project
-            // May return OK, Custom or ERROR
+            // May return GX_OK, CUSTOM or GX_ERROR
             StatusENUM ret = this.SaveDirtyProject();
 
             // Only cleanup option keeps you from doing this
@@ -171,7 +171,7 @@ namespace Kepler
             }
 
             // Prompt to save any existing project
-            // May return OK, Custom or ERROR
+            // May return GX_OK, CUSTOM or GX_ERROR
             StatusENUM ret = this.SaveDirtyProject();
 
             // Only cleanup option keeps you from doing this
@@ -333,10 +333,10 @@ namespace Kepler
 
         // Job Serialization
 
-        // This standard returns OK/CUSTOM/FAILED
+        // This standard returns GX_OK/CUSTOM/GX_ERROR
         public StatusENUM SaveDirtyProject()
         {
-            // A clean project returns OK without showing any prompt.
+            // A clean project returns GX_OK without showing any prompt.
             if (this.bIsDirty)
             {
                 // Overwritten by the prompt result below; None is only a starting value.
@@ -344,11 +344,11 @@ namespace Kepler
 
                 // Prompt Yes/No/Cancel
                 ret = this.MainForm.GetMainViewModel().ShowSaveProjectPrompt();
-                // A result other than Cancel, Yes or No falls through and returns OK, the same as
+                // A result other than Cancel, Yes or No falls through and returns GX_OK, the same as
                 // No.
                 switch (ret)
                 {
-                    // If cancel, leave.... with the Custom flag
+                    // If cancel, leave.... with the CUSTOM flag
                     case System.Windows.MessageBoxResult.Cancel:
                         {
                             return StatusENUM.CUSTOM;
@@ -358,7 +358,7 @@ namespace Kepler
                             // If we already have a project file, save it
                             if (this.stCurrentProjectFile.Length > 0)
                             {
-                                // Any save result other than OK becomes FAILED, and the caller
+                                // Any save result other than GX_OK becomes GX_ERROR, and the caller
                                 // does not go on to replace the project.
                                 if (SaveProject() != StatusENUM.GX_OK)
                                 {
@@ -398,7 +398,7 @@ namespace Kepler
             return StatusENUM.GX_OK;
         }
 
-        // This standard returns OK/FAILED; a failure leaves its reason in Globals.ERROR_MESSAGE.
+        // This standard returns GX_OK/GX_ERROR; a failure leaves its reason in Globals.ERROR_MESSAGE.
         // bMakeCurrent makes the file the working project (clean, in the recent projects); the
         // undo copy passes false.
         public StatusENUM SaveProjectFile(string stFile, [MarshalAs(UnmanagedType.U1)] Boolean bMakeCurrent)
@@ -430,7 +430,7 @@ namespace Kepler
         }
 
         // The whole file is read before the current jobs are replaced, so a damaged file, or one
-        // of a newer version, leaves the project as it was and returns FAILED.
+        // of a newer version, leaves the project as it was and returns GX_ERROR.
         public StatusENUM LoadProjectFile(string stFile)
         {
             List<EncodeSettings> loaded;

@@ -205,7 +205,7 @@ namespace Kepler
             catch (Exception err)
             {
                 // Any exception while opening or parsing, including version conversion, becomes
-                // UNSUCCESSFUL, with the exception text as the message.
+                // GX_ERROR, with the exception text as the message.
                 e = err;
                 // Inform user if asked and then return false
                 if (stError != null)

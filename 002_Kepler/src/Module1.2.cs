@@ -755,7 +755,7 @@ internal static TelveLix.EncodeProps.OutputFormatENUM ParseOutputFormat(string s
 	// in upper case to match; null input throws.
 	string temp = stFormat.ToUpper();
 	
-	// Text that matches no name gives NOT_REQ.
+	// Text that matches no name gives OUTPUT_NOTSET.
 	eiRes = EncodeProps.OutputFormatENUM.OUTPUT_NOTSET;
 	if ( string.Compare( temp, Strings.GetString("MG2") ) ==0 )
 		eiRes = EncodeProps.OutputFormatENUM.OutputFormat_MG2 ;
@@ -920,7 +920,8 @@ internal static FileGenerationENUM ParseFileGeneration(string stFileGen)
 	FileGenerationENUM eiRes;
 	string temp = stFileGen.ToLower();
 	
-	// Unmatched text gives ILLEGAL here, unlike the other parsers, which return NOT_REQ.
+	// Unmatched text gives ILLEGAL here, unlike the other parsers, which return OUTPUT_NOTSET,
+	// PF_NOT_REQ or SM_NOT_REQ.
 	eiRes = FileGenerationENUM.SID_FILE_GEN_ILLEGAL;
 	if ( string.Compare( temp, Strings.GetString("FILEGEN_UNIQUE").ToLower() ) ==0 )
 		eiRes =FileGenerationENUM.SID_FILE_GEN_UNIQUE_FILE_NAME ;
@@ -1033,7 +1034,7 @@ internal static string ReadXmlTextValue(ref XmlTextReader reader)
 /// </summary>
 internal static TelveLix.EncodeProps.OutputFormatENUM ParseOutputFormatFromXml(string stValue)
 {
-	// Null and unknown tokens both give NOT_REQ.
+	// Null and unknown tokens both give OUTPUT_NOTSET.
 	if ( stValue == null )
 		return EncodeProps.OutputFormatENUM.OUTPUT_NOTSET;
 	// The compare ignores case; "raw" is the token for plain NITF and "jp2" for NITF with JPEG

@@ -301,7 +301,7 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Entries in this mapping that are not recognised fall back to On, so the checkbox stays
+    /// Entries in this mapping that are not recognised fall back to Identical, so the checkbox stays
     /// enabled and shows bValue.
     /// </summary>
     internal static void ApplyCheckBoxState(CheckBox checkbox, Kepler.MultiStateENUM eiState, [MarshalAs(UnmanagedType.I1)] bool bValue)
@@ -335,7 +335,7 @@ internal partial class Module1
             {
                 case MultiState.Identical:
                     bEnabled = true;
-                    // Only the On state lets bValue decide the check mark. Indeterminate always
+                    // Only the Identical state lets bValue decide the check mark. Mixed always
                     // shows the mixed mark, whatever bValue is.
                     chkState = bValue == true ? CheckState.Checked : CheckState.Unchecked;
                     break;

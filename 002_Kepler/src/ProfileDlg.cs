@@ -35,7 +35,7 @@ namespace Kepler
         private EncodeSettings m_settings;
 
         /// <summary>
-        /// Per-field multi-state flags for the current selection; a value other than MS_SAME means
+        /// Per-field multi-state flags for the current selection; a value other than MST_SAME means
         /// the selected items disagree on that field.
         /// </summary>
         private SelectionProperties m_selection;

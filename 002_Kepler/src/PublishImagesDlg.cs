@@ -855,7 +855,7 @@ namespace Kepler
 
 		private StatusENUM AddImageToPublish(string stImage) {
 			// Null or empty paths return NOMSG and are not added. Other paths are added only when
-			// validation returns NP; any other status goes back to the caller, where BAIL ends the
+			// validation returns GX_OK; any other status goes back to the caller, where BAIL ends the
 			// batch.
 			if (stImage != null && stImage.Length > 0) {
 				StatusENUM statusENUM;

@@ -13,7 +13,7 @@ namespace Kepler
     public class UserMetadataSelectionProps
     {
         /// <summary>
-        /// This function sets all states to Initial and all dirty flags to false
+        /// This function sets all states to MS_DIRTY and all dirty flags to false
         /// </summary>
         public UserMetadataSelectionProps() 
         { 
@@ -21,7 +21,7 @@ namespace Kepler
             ResetDirty(); 
         }
         /// <summary>
-        /// This function calls setMultiState(Multistate.Initial);
+        /// This function calls setMultiState(MultiStateENUM.MS_DIRTY);
         /// calls ReseDirty()
         /// </summary>
         public void Reset() { SetMultiState(MultiStateENUM.MS_DIRTY); ResetDirty(); }
@@ -68,13 +68,13 @@ namespace Kepler
         }
         /// <summary>
         /// This function runs through the variables to see if they all equal the same value,
-        /// then returns that value, or Undefined if they differ
+        /// then returns that value, or MULTI_VARY if they differ
         /// </summary>
         /// <returns>MultiStateENUM</returns>
         public MultiStateENUM GetMultiState()
         {
-            // Example: if all nine states are Initial, the result is Initial. If any one differs,
-            // the result is Undefined.
+            // Example: if all nine states are MS_DIRTY, the result is MS_DIRTY. If any one differs,
+            // the result is MULTI_VARY.
             MultiStateENUM eiTemp = eiMSUserMetadata;
             if (eiTemp == eiMSXYOrigin &&
                 eiTemp == eiMSXRes &&

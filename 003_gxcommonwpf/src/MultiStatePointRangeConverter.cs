@@ -33,7 +33,7 @@ namespace gxcommon_wpf
             if (multiState == MultiState.Mixed)
                 return "Multiple";
 
-            // A missing or non-MultiState third value is treated as ValuesNotSet and shows empty
+            // A missing or non-MultiState third value is treated as Consistent and shows empty
             // text.
             if (multiState.GetValueOrDefault(MultiState.Consistent) == MultiState.Consistent)
                 return "";

@@ -29,7 +29,7 @@ namespace UnitTests
 			sourcePointInfo.getChannel(1).init("Y", DataType.FLOAT64, 32, 0.001);
 			sourcePointInfo.getChannel(2).init("Z", DataType.FLOAT64, 32, 0.001);
 			// One sink object is shared by the first two jobs, so their block size and VLR flag
-			// cannot differ and aggregate to the default state.
+			// cannot differ and aggregate to the Identical state.
 			MMG4LidarSink defaultSink = MMG4LidarSink.create();
 			defaultSink.BlockSize = 4096;
 			defaultSink.RemoveCustomVLRs = true;
@@ -59,7 +59,7 @@ namespace UnitTests
 			// is not seen until a new collection is constructed below.
 			JobCollection entries = new JobCollection(jobs, false, null);
 
-			// All of these should be implicitly set to the default
+			// All of these should be implicitly Identical
 			Assert.IsTrue(((ILidarEncodeMultiState)entries).MultiBlockSize == MultiState.Identical);
 			Assert.IsTrue(((ILidarEncodeMultiState)entries).MultiRemoveCustomVLRs == MultiState.Identical);
 
@@ -72,7 +72,7 @@ namespace UnitTests
 			Assert.IsTrue(((ILidarTextMultiState)entries).MultiNumHeaderLines == MultiState.Identical);
 			Assert.IsTrue(((ILidarTextMultiState)entries).MultiPreviewFile == MultiState.Identical);
 
-			// these are not specified in either job so they are ALL default too
+			// these are not specified in either job so they are ALL Identical too
 			Assert.IsTrue(((ILidarTextMultiState)entries).MultiScaleX == MultiState.Identical);               // Not using the source file after all
 			Assert.IsTrue(((ILidarTextMultiState)entries).MultiScaleY == MultiState.Identical);
 			Assert.IsTrue(((ILidarTextMultiState)entries).MultiScaleZ == MultiState.Identical);

@@ -1235,7 +1235,7 @@ internal partial class Module1
     }
 }
 
-// ---- the first commit's C++ library plumbing (reached only from Module1 bodies nothing calls) ---------
+// ---- C++ library plumbing (compare, copy, fill, destroy), reached only from Module1 bodies nothing calls ----
 internal partial class Module1
 {
     /// <summary>

@@ -1,7 +1,9 @@
-// Stand-in for the native preview viewer of the engine (not a renderer): the viewers and overlays that
-// Kepler's preview panels (002 PreviewPanelBase, MultiImagePreviewPanel, SingleImagePreviewPanel) create and
-// drive through TelveLix.RasterViewer.PInvoke. Each call stores the state it sets (images, crop rectangles,
-// colours, modes, shape files) in the object's state, and the getters return it; nothing is drawn.
+// Stand-in for the native preview viewer of the engine: the viewers and overlays that Kepler's preview
+// panels (002 PreviewPanelBase, MultiImagePreviewPanel, SingleImagePreviewPanel) create and drive through
+// TelveLix.RasterViewer.PInvoke. Each call stores the state it sets (images, crop rectangles, colours,
+// modes, shape files, band maps) in the object's state, and the getters return it. paint draws the viewed
+// image (one image stage, or the tiles of a stage manager) with System.Drawing at the given centre and
+// magnification; overlays and band maps are kept as state and not drawn.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -22,19 +22,19 @@ namespace GeoEngineCLR {
         [DefaultMember("Item")]
         public class MultiStateDictionary<PropType> : Dictionary<PropType, UInt32> {
             /// <summary>
-            /// Indeterminate when nothing is recorded, or when the counts do not add up to the
-            /// number of jobs (some job gave no value); None when every job shares one key;
-            /// Multiple otherwise. With 3 jobs, {A:3} gives None, {A:2, B:1} gives Multiple and
-            /// {A:2} gives Indeterminate.
+            /// Consistent when nothing is recorded, or when the counts do not add up to the
+            /// number of jobs (some job gave no value); Identical when every job shares one key;
+            /// Mixed otherwise. With 3 jobs, {A:3} gives Identical, {A:2, B:1} gives Mixed and
+            /// {A:2} gives Consistent.
             /// </summary>
             public MultiState UniqueCommonValue { get { return Count == 0 || (int)Values.Sum(i => i) != m_parent.Items.Count ? MultiState.Consistent : Count == 1 ? MultiState.Identical : MultiState.Mixed; } }
             /// <summary>
-            /// Same as UniqueCommonValue, except that disagreement is reported as Indeterminate
-            /// rather than Multiple, for settings where the jobs must share one value.
+            /// Same as UniqueCommonValue, except that disagreement is reported as Consistent
+            /// rather than Mixed, for settings where the jobs must share one value.
             /// </summary>
             public MultiState RequiredCommonValue { get { var value = this.UniqueCommonValue; return (value == MultiState.Mixed) ? MultiState.Consistent : value; } }
             /// <summary>
-            /// None only when the collection holds one job and exactly one value was recorded for
+            /// Identical only when the collection holds one job and exactly one value was recorded for
             /// it.
             /// </summary>
             public MultiState UniqueSingleValue { get { return (m_parent.Items.Count == 1 && (int)Values.Sum(i => i) == 1) ? MultiState.Identical : MultiState.Consistent; } }
@@ -53,7 +53,7 @@ namespace GeoEngineCLR {
             /// <summary>
             /// Raises the "Multi" notice only if the set of distinct keys changed since the last
             /// purge. Count changes on an existing key do not set m_dirty, because they cannot
-            /// change Multiple into None or back on their own.
+            /// change Mixed into Identical or back on their own.
             /// </summary>
             protected void OnPurgeDirtyAndNotify() {
                 if (m_dirty) {
@@ -113,7 +113,7 @@ namespace GeoEngineCLR {
             /// Writes value to every job through m_setter and rebuilds the dictionary as a single
             /// key. The stored count is the number of jobs whose setter returned true, so if some
             /// jobs reject the value, the sum no longer matches the job count and the state becomes
-            /// Indeterminate. value becomes a Dictionary key, so a null value throws.
+            /// Consistent. value becomes a Dictionary key, so a null value throws.
             /// </summary>
             public void PropagateToCollection(PropType value) {
                 var previousValue = this.FirstValue;
@@ -273,7 +273,7 @@ namespace GeoEngineCLR {
             ExpressServerParams = null;
 
             // LidarText only ever has true pushed in this file (by AddTxtLidarSource). A mixed
-            // batch therefore shows as Indeterminate, not Multiple, because non-TXT jobs add no
+            // batch therefore shows as Consistent, not Mixed, because non-TXT jobs add no
             // count.
             m_DictMultiLidarText = new MultiStateDictionary<Boolean>(this, "LidarText", 2, null);
 
@@ -418,7 +418,7 @@ namespace GeoEngineCLR {
             m_DictMultiFieldCount.PushValue(info.getNumChannels());
 
             // Scale values are recorded only for layouts with valid X, Y and Z. Jobs without them
-            // add no scale count, which makes ScaleX/Y/Z read Indeterminate in a mixed batch.
+            // add no scale count, which makes ScaleX/Y/Z read Consistent in a mixed batch.
             m_DictMultiHasPointFields.PushValue(info.hasValidXYZ());
             if (info.hasValidXYZ()) {
                 m_DictMultiScaleX.PushValue(info.getChannel("X").getQuantization());
@@ -484,11 +484,11 @@ namespace GeoEngineCLR {
                 if (blChange || prevMultiState != MultiState.Identical) {
                     m_DictMultiOutputFormat.Clear();
                     // Output file names are cleared but not recounted here, so OutputFileName
-                    // reads null and Indeterminate until names are pushed again.
+                    // reads null and Consistent until names are pushed again.
                     m_DictMultiOutputFileName.Clear();
                     UInt32 undefinedCount = 0;
                     // The count is the number of jobs that accepted the format. Jobs that refuse
-                    // it leave the state Indeterminate.
+                    // it leave the state Consistent.
                     foreach (var job in Items) if (Module1.SetOutputFormat(job, value)) ++undefinedCount;
                     m_DictMultiOutputFormat[value] = undefinedCount;
                     // Compression settings are rebuilt only after every job has its new format, so
@@ -697,7 +697,7 @@ namespace GeoEngineCLR {
                 }
                 else {
                     // Also reached when TXT jobs disagree on channel count, because
-                    // MultiFieldCount is then Indeterminate.
+                    // MultiFieldCount is then Consistent.
                     throw new ArgumentException("New FieldMapping and all target jobs must have the same number of channels.");
                 }
 
@@ -710,7 +710,7 @@ namespace GeoEngineCLR {
         }
         /// <summary>
         /// Read from the first recorded layout, so it is only meaningful when MultiHasPointFields
-        /// is None.
+        /// is Identical.
         /// </summary>
         public virtual Boolean HasPointFields {
             [return: MarshalAs(UnmanagedType.U1)]
@@ -828,7 +828,7 @@ namespace GeoEngineCLR {
             }
         }
         /// <summary>
-        /// Uses RequiredCommonValue: differing counts read as Indeterminate, which blocks
+        /// Uses RequiredCommonValue: differing counts read as Consistent, which blocks
         /// FieldMapping edits.
         /// </summary>
         public virtual MultiState MultiFieldCount {
@@ -882,7 +882,7 @@ namespace GeoEngineCLR {
         /// <summary>
         /// The protected setters on source, extent and header values push one value into every job.
         /// Most of these dictionaries have no setter, so such a write leaves a count of 0 and reads
-        /// as Indeterminate afterwards.
+        /// as Consistent afterwards.
         /// </summary>
         public virtual String InputFilePath {
             get {

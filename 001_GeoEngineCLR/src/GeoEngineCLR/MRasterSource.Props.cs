@@ -32,8 +32,7 @@ namespace GeoEngineCLR
         }
 
         /// <summary>
-        /// The output image without the cropping applied; the stand-in crops no images, so this is
-        /// the input image.
+        /// The output image without the cropping applied: the input image.
         /// </summary>
         public MImageProps OutputImagePropsWithoutCropping
         {
@@ -78,9 +77,8 @@ namespace GeoEngineCLR
         }
 
         /// <summary>
-        /// Moves a box from one CRS into another; false when that cannot be done. The engine
-        /// stand-in has no projection code, so only boxes between equal CRSs (or to or from no
-        /// CRS) are moved, unchanged.
+        /// Moves a box from one CRS into another; false when that cannot be done. Only boxes
+        /// between equal CRSs (or to or from no CRS) are moved, unchanged.
         /// </summary>
         [return: MarshalAs(UnmanagedType.U1)]
         public bool transformBounds(CoordinateReferenceSystem fromCrs, double xMin, double xMax, double yMin, double yMax,

@@ -51,8 +51,8 @@ namespace GeoEngineCLR
         }
 
         /// <summary>
-        /// Decodes a licence code into its feature; the licence client does this, and its stand-in
-        /// accepts no code.
+        /// Decodes a licence code into its feature through the licence client; false when the code
+        /// does not decode.
         /// </summary>
         public static bool decodeLicenseString(string licenseCode, out string feature, out string featureString)
         {
@@ -60,8 +60,8 @@ namespace GeoEngineCLR
         }
 
         /// <summary>
-        /// Whether a decoded licence code is a valid local licence for the serial's feature; only a
-        /// decoded code can be, and the licence stand-in decodes none.
+        /// Whether a licence code is a valid local licence for the serial's feature: the code must
+        /// decode to the feature string codeFeatureString and to a feature that ends with serialFeature.
         /// </summary>
         public static bool LocalLicenseCheck(string licenseCode, string serialFeature, string codeFeatureString)
         {

@@ -91,7 +91,7 @@ namespace Kepler
         }
 
         /// <summary>
-        /// Returns the numeric value of OutputFormat_None when the combo is null, and zero when
+        /// Returns the numeric value of OUTPUT_NOTSET when the combo is null, and zero when
         /// nothing is selected.
         /// </summary>
         public static OutputFormatENUM GetOutputFormatSelection(ComboBox combo)
@@ -246,7 +246,7 @@ namespace Kepler
         /// <summary>
         /// The guessed format is always written to format before any handler runs. MOS files count
         /// as known only when bAcceptAuxFiles is true. When the handler is absent, or returns
-        /// anything but Cancel, the result is Success even if the format is still None.
+        /// anything but Cancel, the result is GX_OK even if the format is still Unknown.
         /// </summary>
         public static StatusENUM GetFileTypeFromName(string stFileName, bool bAcceptAuxFiles, bool bMultiple, ref MDataSource.FileFormat format)
         {
