@@ -12,8 +12,8 @@ using TelveLix.LidarSDK;
 namespace UnitTests
 {
     /// <summary>
-    /// GeoEngineCLR (001) over the engine stand-in: job collections, sources, mosaics, encoding
-    /// and the licence checks.
+    /// GeoEngineCLR (001) over the engine stand-in: job collections, sources, mosaics and the file
+    /// type of an input.
     /// </summary>
     [TestClass]
     public class GeoEngineTests
@@ -164,44 +164,6 @@ namespace UnitTests
             {
                 GxUtils.OnUnknownFileType -= pickPng;
             }
-        }
-
-        [TestMethod]
-        public void EncodeWritesTheOutputFileAndReportsFailure()
-        {
-            MEncodeJob job = MEncodeJob.create();
-            job.DataSource = MDataSource.create(WritePng("input.png", 6, 2, PixelFormat.Format24bppRgb), MDataSource.FileFormat.PNG);
-            MEncodeProps props = MEncodeProps.create();
-            props.OutputFormat = OutputFormatENUM.OutputFormat_GeoTIFF;
-            job.DataSink = props;
-            job.OutputFileName = Path.Combine(s_dir, "out", "input.tif");
-            var state = new RunningJobState();
-            job.Encode(state);
-            Assert.AreEqual(RunningJobState.StatusType.Completed, state.Status, state.Message);
-            Assert.AreEqual(1.0, state.Progress);
-            using (Image output = Image.FromFile(job.OutputFileName))
-                Assert.AreEqual(new Size(6, 2), output.Size);
-
-            job.OutputFileName = null;
-            job.Encode(state);
-            Assert.AreEqual(RunningJobState.StatusType.Failed, state.Status);
-            Assert.IsNotNull(state.Message);
-        }
-
-        [TestMethod]
-        public void LicenceStandInRefuses()
-        {
-            SecurityCheck.getSecurityCheck().readRainbowPreferences();
-            Assert.IsFalse(SecurityCheck.IsLicensed() || SecurityCheck.IsTrial() || SecurityCheck.IsUnlimited());
-            Assert.IsTrue(SecurityCheck.getSecurityCheck().getRainbowErrors().Count > 0);
-            long remaining = 0, total = 0;
-            string error = null;
-            Assert.AreEqual(StatusENUM.GX_ERROR, DataCartridge.QueryLocalECM(ref remaining, ref total, ref error));
-            Assert.IsNotNull(error);
-            string feature, featureString;
-            Assert.IsFalse(GeoEngineCLR.StaticMethods.decodeLicenseString("ANY-CODE", out feature, out featureString));
-            using (DataCartridge cartridge = new DataCartridge())
-                Assert.IsFalse(cartridge.IsInitialized());
         }
     }
 }

@@ -83,30 +83,51 @@ namespace UnitTests
             public void Dispose() { Application.Idle -= OnIdle; }
         }
 
+        /// <summary>
+        /// The job's output is written from its input and logged; a job that names no output
+        /// fails, and the log tells why.
+        /// </summary>
         [TestMethod]
         public void EncodeWritesTheOutputAndTheSessionLog()
         {
             EncodeSettings job = NewJob("encoded", OutputFormatENUM.OutputFormat_GeoTIFF);
+            EncodeSettings failing = NewJob("failing", OutputFormatENUM.OutputFormat_GeoTIFF);
+            failing.setOutputFile(null);
+            RunningJobState state = new RunningJobState(), failed = new RunningJobState();
             string session;
             using (LogFileText log = new LogFileText(LogTypeENUM.Encode))
             {
                 Assert.IsTrue(log.Initialize());
-                Assert.AreEqual(RunningJobState.StatusType.Completed, Globals.EncodeJob(job, new RunningJobState(), log));
+                Assert.AreEqual(RunningJobState.StatusType.Completed, Globals.EncodeJob(job, state, log), state.Message);
+                Assert.AreEqual(RunningJobState.StatusType.Failed, Globals.EncodeJob(failing, failed, log));
                 session = log.GetSessionLogFilePath();
             }
-            Assert.IsTrue(File.Exists(job.getOutputFile()));
+            Assert.AreEqual(1.0, state.Progress);
+            using (Image output = Image.FromFile(job.getOutputFile()))
+                Assert.AreEqual(new Size(16, 8), output.Size);
             string text = File.ReadAllText(session);
             StringAssert.Contains(text, "encoded");
             StringAssert.Contains(text, job.getOutputFile());
+            StringAssert.Contains(text, failed.Message);
         }
 
+        /// <summary>
+        /// The user cancels once the encode has begun (at its first progress): the job ends
+        /// cancelled, before its end, with no output file.
+        /// </summary>
         [TestMethod]
         public void CancelledJobLeavesNoOutput()
         {
             EncodeSettings job = NewJob("cancelled", OutputFormatENUM.OutputFormat_GeoTIFF);
-            RunningJobState state = new RunningJobState { Cancel = true };
+            RunningJobState state = new RunningJobState();
+            state.PropertyChanged += (sender, e) =>
+            {
+                if (e.PropertyName == "Progress" && state.Progress > 0)
+                    state.Cancel = true;
+            };
 
             Assert.AreEqual(RunningJobState.StatusType.Canceled, Globals.EncodeJob(job, state, null));
+            Assert.IsTrue(state.Progress > 0 && state.Progress < 1);
             Assert.IsFalse(File.Exists(job.getOutputFile()));
         }
 

@@ -77,13 +77,18 @@ namespace UnitTests
 
         private static MEncodeJob NewJpeg2000Job()
         {
+            return NewJpeg2000Settings().EncodeJob;
+        }
+
+        private static EncodeSettings NewJpeg2000Settings()
+        {
             EncodeSettings settings = new EncodeSettings();
             settings.EncodeJob.DataSource = MDataSource.create(s_image, MDataSource.GuessFormat(s_image));
             MEncodeProps props = MEncodeProps.create();
             props.OutputFormat = OutputFormatENUM.JPEG2000;
             settings.EncodeJob.DataSink = props;
             settings.EncodeJob.JobName = "rgb";
-            return settings.EncodeJob;
+            return settings;
         }
 
         private static string QualityLayersShown(IList<MEncodeJob> jobs)
@@ -108,13 +113,22 @@ namespace UnitTests
         }
 
         /// <summary>
-        /// A profile is saved as a file, loads again, and its values reach the job it is applied
-        /// to (the last part needs WPF, see above).
+        /// A profile saved from the profile dialog, and a job's settings exported as a profile,
+        /// load again with their names and values (applying one to a job needs WPF, see below).
         /// </summary>
         [TestMethod]
         public unsafe void ProfileSavedAndLoaded()
         {
             Assert.AreEqual("19", SaveAndLoadProfile().pProfile->getProfile().Values["J2KQualityLayers"]);
+
+            EncodeSettings job = NewJpeg2000Settings();
+            string stFile = Path.Combine(s_folder, "exported" + Profiles.stPROFILEEXT);
+            Assert.IsTrue(Globals.WriteJobSettings(job, stFile), Globals.ERROR_MESSAGE);
+            using (ProfileObject exported = Globals.PROFILES.LoadProfileFile(stFile))
+            {
+                Assert.AreEqual("rgb", exported.stDisplayName);
+                Assert.AreEqual(job.getOutputFormat(), exported.pProfile->getProfile().OutputFormat);
+            }
         }
 
         [TestMethod]
@@ -161,23 +175,48 @@ namespace UnitTests
             return loaded;
         }
 
+        /// <summary>
+        /// A JPEG 2000 preference edited in its dialog is taken over as the preferences dialog does
+        /// (keeping the program's own LiDAR and user preferences), saved as the main window does,
+        /// and shown again once read back at start.
+        /// </summary>
         [TestMethod]
         public void PreferenceSavedAndReadBack()
         {
-            Preferences prefs = new Preferences();
-            using (PrefsJ2KAdvancedDlg dlg = new PrefsJ2KAdvancedDlg(Globals.PREFS))
+            string stOldConfigHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+            string stConfigHome = Path.Combine(s_folder, "config" + Guid.NewGuid().ToString("N"));
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", stConfigHome);
+            try
             {
-                Show(dlg, () =>
+                Preferences prefs = Globals.PREFS;
+                var lidar = prefs.getlidarPreferences();
+                var user = prefs.UserPreferences;
+                using (PrefsJ2KAdvancedDlg dlg = new PrefsJ2KAdvancedDlg(Globals.PREFS))
                 {
-                    Field<TextBox>(dlg, "EditJ2KQualityLayers").Text = "25";
-                    Click(dlg, "BtnOK_Click");
-                });
-                Assert.IsTrue(dlg.IsDirty());
-                dlg.GetSettings().CopyTo(ref prefs);
+                    Show(dlg, () =>
+                    {
+                        Field<TextBox>(dlg, "EditJ2KQualityLayers").Text = "25";
+                        Click(dlg, "BtnOK_Click");
+                    });
+                    Assert.IsTrue(dlg.IsDirty());
+                    dlg.GetSettings().CopyTo(ref prefs);
+                }
+                Assert.AreSame(lidar, Globals.PREFS.getlidarPreferences());
+                Assert.AreSame(user, Globals.PREFS.UserPreferences);
+                Assert.AreEqual(StatusENUM.GX_OK, Globals.PREFS.SavePrefs(), Globals.ERROR_MESSAGE);
+
+                Preferences started = new Preferences();
+                Assert.AreEqual(StatusENUM.GX_OK, started.LoadPrefs(), Globals.ERROR_MESSAGE);
+                string shown = null;
+                using (PrefsJ2KAdvancedDlg dlg = new PrefsJ2KAdvancedDlg(started))
+                    Show(dlg, () => shown = Field<TextBox>(dlg, "EditJ2KQualityLayers").Text);
+                Assert.AreEqual("25", shown);
             }
-            using (PrefsJ2KAdvancedDlg dlg = new PrefsJ2KAdvancedDlg(prefs))
+            finally
             {
-                Show(dlg, () => Assert.AreEqual("25", Field<TextBox>(dlg, "EditJ2KQualityLayers").Text));
+                Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", stOldConfigHome);
+                if (Directory.Exists(stConfigHome))
+                    Directory.Delete(stConfigHome, true);
             }
         }
 

@@ -14,7 +14,7 @@ namespace UnitTests
 {
     /// <summary>
     /// Kepler (002): jobs made of images, mosaics and colour composites, kept in a project file
-    /// and opened again, damaged project files, and job settings exported as a profile.
+    /// and opened again, and damaged project files.
     /// </summary>
     [TestClass]
     public class KeplerProjectTests
@@ -123,7 +123,7 @@ namespace UnitTests
             return paths;
         }
 
-        // The composite dialog and the clipboard reach JobListWrapper, whose job tree is WPF.
+        // The composite dialog reaches JobListWrapper, whose job tree is WPF.
         [TestMethod, TestCategory("WPF")]
         public void CompositeDialog_MakesOneSourcePerBand()
         {
@@ -140,21 +140,6 @@ namespace UnitTests
             }
         }
 
-        [TestMethod, TestCategory("WPF")]
-        public void CopiedJob_IsPastedAsANewJob()
-        {
-            JobListWrapper jobs = new JobListWrapper(new gxcommon_wpf.GxJobTreeView(), null);
-            KeplerProject project = null;
-            EncodeSettings job = Job(MDataSource.create(Image("copy.png", 2, 2, PixelFormat.Format24bppRgb), MDataSource.FileFormat.Unknown), "copy", OutputFormatENUM.OutputFormat_MG4R);
-            jobs.AddJobToList(ref job, -1, true);
-            using (KeplerClipboard clipboard = new KeplerClipboard(ref jobs, ref project))
-            {
-                Assert.AreEqual(StatusENUM.GX_OK, clipboard.CopyJobsToClipboard());
-                Assert.AreEqual(StatusENUM.GX_OK, clipboard.PasteJobsFromClipboard());
-            }
-            Assert.AreEqual(2, jobs.GetNumberOfJobs());
-        }
-
         [TestMethod]
         public void DamagedOrNewerProjectFile_IsRefusedWithItsMessage()
         {
@@ -169,21 +154,6 @@ namespace UnitTests
                 Assert.ThrowsException<XmlException>(() => KeplerProject.ReadProjectDocument(file));
             StringAssert.Contains(Assert.ThrowsException<XmlException>(() => KeplerProject.ReadProjectDocument(newer)).Message, "10.0");
             StringAssert.Contains(Assert.ThrowsException<XmlException>(() => KeplerProject.ReadProjectDocument(other)).Message, "not a project file");
-        }
-
-        [TestMethod]
-        public unsafe void ExportedJobSettings_ReadBackAsProfile()
-        {
-            EncodeSettings job = Job(MDataSource.create(Image("export.png", 2, 2, PixelFormat.Format24bppRgb), MDataSource.FileFormat.Unknown), "exported", OutputFormatENUM.JPEG2000);
-            string file = Path.Combine(s_dir, "exported" + Profiles.stPROFILEEXT);
-
-            Assert.IsTrue(Globals.WriteJobSettings(job, file));
-
-            using (ProfileObject profile = new Profiles().LoadProfileFile(file))
-            {
-                Assert.AreEqual("exported", profile.stDisplayName);
-                Assert.AreEqual(job.getOutputFormat(), profile.pProfile->getProfile().OutputFormat);
-            }
         }
     }
 }

@@ -6,8 +6,9 @@ using Microsoft.VisualStudio.TestTools.UnitTesting;
 namespace UnitTests
 {
     /// <summary>
-    /// Kepler's start (002): the preferences written as XML in the application-data folder and read
-    /// back when the program starts, in a scratch folder (Mono takes it from XDG_CONFIG_HOME).
+    /// Kepler's start (002): the encoding profiles it loads, and the preferences written as XML in
+    /// the application-data folder and read back when the program starts, in a scratch folder (Mono
+    /// takes it from XDG_CONFIG_HOME).
     /// </summary>
     [TestClass]
     public class KeplerStartTests
@@ -33,19 +34,29 @@ namespace UnitTests
         }
 
         /// <summary>
-        /// The start loads the vendor profiles shipped in etc/profiles beside the program's folder
-        /// (under the test host, the program's folder is not this one, so the folder is named).
+        /// The start's profile loading reads the vendor profiles shipped in etc/profiles beside the
+        /// program's folder. Under the test host the program's folder is the host's, so the shipped
+        /// profile is put in the folder the start reads from there.
         /// </summary>
         [TestMethod]
         public void StartLoadsTheVendorProfiles()
         {
-            var profiles = new Profiles();
-            string folder = Path.Combine(Path.GetDirectoryName(typeof(Profiles).Assembly.Location), "..", "etc", "profiles");
-            Assert.AreEqual(StatusENUM.GX_OK, profiles.LoadProfilesFromFolder(folder));
-            bool found = false;
-            foreach (ProfileObject profile in profiles.arrProfiles)
-                found |= profile.stDisplayName == "NPJE";
-            Assert.IsTrue(found, "lti_npje.xml");
+            string shipped = Path.Combine(Path.GetDirectoryName(typeof(Profiles).Assembly.Location), "..", "etc", "profiles", "lti_npje.xml");
+            string placed = Path.Combine(Profiles.GetLTIProfilesFolder(), "lti_npje.xml");
+            bool copied = !File.Exists(placed);
+            if (copied)
+                File.Copy(shipped, placed);
+            try
+            {
+                Globals.PROFILES = new Profiles();
+                Globals.PROFILES.LoadProfiles();
+                Assert.IsTrue(Globals.PROFILES.IsProfileInList("NPJE"), "lti_npje.xml");
+            }
+            finally
+            {
+                if (copied)
+                    File.Delete(placed);
+            }
         }
 
         [TestMethod]
@@ -89,24 +100,6 @@ namespace UnitTests
             prefs.getlidarPreferences().ViewerBufferSize = 7;
             Assert.AreEqual(5000, prefs.ReadLidarPreferences().ViewerBufferSize);
             Assert.AreEqual(5000, prefs.getlidarPreferences().ViewerBufferSize);
-        }
-
-        [TestMethod]
-        public void CopyToCopiesValuesButKeepsTheTargetsOwnLidarAndUserPreferences()
-        {
-            var edited = new Preferences();
-            edited.iJ2KQualityLayers = 12;
-            edited.AddRecentExpressServer("http://127.0.0.1/a");
-
-            var target = new Preferences();
-            var lidar = target.getlidarPreferences();
-            var user = target.UserPreferences;
-            edited.CopyTo(ref target);
-
-            Assert.AreEqual(12, target.iJ2KQualityLayers);
-            Assert.AreEqual(1, target.GetNumRecentExpressServers());
-            Assert.AreSame(lidar, target.getlidarPreferences());
-            Assert.AreSame(user, target.UserPreferences);
         }
 
         [TestMethod]
