@@ -13,8 +13,8 @@ using NativeEngine;
 namespace UnitTests
 {
     /// <summary>
-    /// Kepler (002): metadata kept with a job through a saved project, NITF security fields set
-    /// from Tools > Metadata, and the files Tools > Publish accepts.
+    /// Kepler (002): metadata kept with a job through a saved project, NITF security fields and
+    /// image comments set from Tools > Metadata, and the files Tools > Publish accepts.
     /// </summary>
     [TestClass]
     public class KeplerMetadataTests
@@ -33,10 +33,10 @@ namespace UnitTests
             Globals.PREFS = new Preferences();
         }
 
-        private static EncodeSettings NewJob(string name, OutputFormatENUM format)
+        private static EncodeSettings NewJob(string name, OutputFormatENUM format, string input = null)
         {
             EncodeSettings settings = new EncodeSettings();
-            settings.EncodeJob.DataSource = MDataSource.create(s_image, MDataSource.FileFormat.Unknown);
+            settings.EncodeJob.DataSource = MDataSource.create(input ?? s_image, MDataSource.FileFormat.Unknown);
             MEncodeProps props = MEncodeProps.create();
             props.OutputFormat = format;
             settings.EncodeJob.DataSink = props;
@@ -76,6 +76,40 @@ namespace UnitTests
             return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
         }
 
+        /// <summary>In Image Comments, chooses one comment and types its text.</summary>
+        private static void SetOneComment(Form form, string text)
+        {
+            ComboBox count = (ComboBox)Field(form, "ComboNumComments");
+            count.SelectedIndex = 1;
+            form.GetType().GetMethod("ComboNumComments_SelectionChangeCommitted", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { count, EventArgs.Empty });
+            ((TextBox)Field(form, "EditComment1")).Text = text;
+        }
+
+        /// <summary>A TIFF of two one-pixel grey pages, written by hand: Mono cannot add pages.</summary>
+        private static void WriteTwoPageTiff(string path)
+        {
+            using (BinaryWriter w = new BinaryWriter(File.Create(path)))
+            {
+                w.Write(new byte[] { 0x49, 0x49, 42, 0 });
+                w.Write(8u);
+                for (uint page = 0, ifd = 8; page < 2; page++, ifd += 116)
+                {
+                    // width, height, bits, no compression, grey, strip offset, samples, rows per strip, strip size
+                    uint[,] entries = { { 256, 1 }, { 257, 1 }, { 258, 8 }, { 259, 1 }, { 262, 1 }, { 273, ifd + 114 }, { 277, 1 }, { 278, 1 }, { 279, 1 } };
+                    w.Write((ushort)9);
+                    for (int i = 0; i < 9; i++)
+                    {
+                        w.Write((ushort)entries[i, 0]);
+                        w.Write((ushort)4);
+                        w.Write(1u);
+                        w.Write(entries[i, 1]);
+                    }
+                    w.Write(page == 0 ? ifd + 116 : 0u);
+                    w.Write((ushort)(page * 255));
+                }
+            }
+        }
+
         [TestMethod]
         public unsafe void MetadataAppliedToAJob_IsThereWhenTheProjectIsReopened()
         {
@@ -106,14 +140,19 @@ namespace UnitTests
         }
 
         [TestMethod]
-        public void NitfSecuritySetForASegmentOfTwoJobs_IsReadBackFromBoth()
+        public void NitfSecurityAndACommentSetForASegmentOfTwoJobs_AreReadBackFromBoth()
         {
             List<MEncodeJob> jobs = new List<MEncodeJob> { NewJob("nitf1", OutputFormatENUM.OutputFormat_NITF).EncodeJob, NewJob("nitf2", OutputFormatENUM.OutputFormat_NITFJP2).EncodeJob };
             using (MetadataManager2 manager = new MetadataManager2(jobs))
             using (new OnModal(form =>
                 {
-                    ((TextBox)Field(form, "EditSCLAS")).Text = "S";
-                    ((TextBox)Field(form, "EditSCTLN")).Text = "CTL-7";
+                    if (form is NITFImageCommentsDlg)
+                        SetOneComment(form, "flown 2026");
+                    else
+                    {
+                        ((TextBox)Field(form, "EditSCLAS")).Text = "S";
+                        ((TextBox)Field(form, "EditSCTLN")).Text = "CTL-7";
+                    }
                     ((Button)Field(form, "BtnOK")).PerformClick();
                 }))
             {
@@ -122,6 +161,7 @@ namespace UnitTests
                 ImageSegmentObject segment = (ImageSegmentObject)segments.SelectedItem;
                 Assert.AreEqual("in.png", segment.stName);
                 ((Button)Field(manager, "BtnNITFSecurity")).PerformClick();
+                ((Button)Field(manager, "BtnNITFComments")).PerformClick();
 
                 Assert.AreEqual(2, manager.Jobs.Count);
                 foreach (MEncodeJob job in manager.Jobs)
@@ -129,8 +169,36 @@ namespace UnitTests
                     MultiNITFSecurityMetadataParams security = new MultiNITFSecurityMetadataParams(new[] { job }, segment.iImageIndex, segment.iSegmentIndex);
                     Assert.AreEqual("S", security.SCLAS);
                     Assert.AreEqual("CTL-7", security.SCTLN);
+                    MNITFImageMetadataParams image = ((MRasterSource)job.DataSource).GetNITFImageMetadata(segment.iImageIndex, segment.iSegmentIndex);
+                    Assert.AreEqual(1, image.GetNumComments());
+                    Assert.AreEqual("flown 2026", image.GetComment(0));
                 }
                 Assert.AreEqual(DialogResult.OK, ((Button)Field(manager, "BtnClose")).DialogResult);
+            }
+        }
+
+        [TestMethod]
+        public void ACommentForTheSecondSegmentOfATwoPageNitf_IsOnThatSegmentOnly()
+        {
+            string ntf = Path.Combine(s_dir, "pages.ntf");
+            WriteTwoPageTiff(ntf);
+            List<MEncodeJob> jobs = new List<MEncodeJob> { NewJob("pages", OutputFormatENUM.OutputFormat_NITF, ntf).EncodeJob };
+            using (MetadataManager2 manager = new MetadataManager2(jobs))
+            using (new OnModal(form =>
+                {
+                    SetOneComment(form, "page 2");
+                    ((Button)Field(form, "BtnOK")).PerformClick();
+                }))
+            {
+                manager.Show();
+                ComboBox segments = (ComboBox)Field(manager, "ComboImageSegments");
+                Assert.AreEqual(2, segments.Items.Count);
+                segments.SelectedIndex = 1;
+                ((Button)Field(manager, "BtnNITFComments")).PerformClick();
+
+                MRasterSource source = (MRasterSource)manager.Jobs[0].DataSource;
+                Assert.AreEqual("page 2", source.GetNITFImageMetadata(0, 1).GetComment(0));
+                Assert.AreEqual(0, source.GetNITFImageMetadata(0, 0).GetNumComments());
             }
         }
 

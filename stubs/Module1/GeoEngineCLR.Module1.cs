@@ -355,7 +355,8 @@ internal partial class Module1
     /// Points the source at its file and reads what the stand-in can read of it. False when the
     /// file is missing or its content is not an image System.Drawing reads (true MrSID, JPEG 2000,
     /// NITF, ECW files and the like, mosaic files), and for binary LiDAR files. Files the stand-in
-    /// encoded under those formats' names hold TIFF content and are read.
+    /// encoded under those formats' names hold TIFF content and are read. A NITF source is given
+    /// one image segment per page.
     /// </summary>
     internal static unsafe bool OpenDataSource(TelveLix.DataSource* p, string path)
     {
@@ -366,7 +367,11 @@ internal partial class Module1
         MDataSource.FileFormat format = GetNativeValue<MDataSource.FileFormat>(p, "Format");
         if (IsLidarFormat(format))
             return format == MDataSource.FileFormat.Text;
-        return RasterSourceGetInputImageProps((TelveLix.RasterSource*)p) != null;
+        if (RasterSourceGetInputImageProps((TelveLix.RasterSource*)p) == null)
+            return false;
+        if (GetNativeKind(p) == "NITFRasterSource")
+            SetNativeValue(p, "Segments", ReadImageSegments(path));
+        return true;
     }
 
     internal static bool IsLidarFormat(MDataSource.FileFormat format)
@@ -593,10 +598,12 @@ internal partial class Module1
         return GetNativeValue<bool>(p, "IsOptimizable");
     }
 
+    /// <summary>
+    /// NITF image metadata, kept for every raster source per image and segment (an input that is
+    /// not NITF has segment -1).
+    /// </summary>
     internal static unsafe TelveLix.NITFImageMetadataParams* GetNitfImageMetadata(TelveLix.RasterSource* p, int imageIndex, int segmentIndex)
     {
-        if (GetNativeKind(p) != "NITFRasterSource")
-            return null;
         return (TelveLix.NITFImageMetadataParams*)GetOwnedNativeObject(p, "NITFImageMetadata_" + imageIndex + "_" + segmentIndex, "NITFImageMetadataParams");
     }
 
@@ -775,23 +782,9 @@ internal partial class Module1
             using (FileStream stream = File.OpenRead(path))
             using (Image image = Image.FromStream(stream, false, false))
             {
-                PixelFormat format = image.PixelFormat;
-                bool alpha = Image.IsAlphaPixelFormat(format);
-                bool gray = format == PixelFormat.Format16bppGrayScale;
-                if ((format & PixelFormat.Indexed) != 0)
-                {
-                    Color[] palette = image.Palette.Entries;
-                    gray = palette.All(c => c.R == c.G && c.G == c.B);
-                    alpha = palette.Any(c => c.A < 255);
-                }
-                bool wide = format == PixelFormat.Format16bppGrayScale || format == PixelFormat.Format48bppRgb
-                    || format == PixelFormat.Format64bppArgb || format == PixelFormat.Format64bppPArgb;
                 props.Set("Width", (uint)image.Width);
                 props.Set("Height", (uint)image.Height);
-                props.Set("NumBands", (ushort)((gray ? 1 : 3) + (alpha ? 1 : 0)));
-                props.Set("HasAlpha", alpha);
-                props.Set("DataType", (int)(wide ? PixelDataTypeENUM.PIXEL_DATA_TYPE_U16 : PixelDataTypeENUM.GE_DT_UINT8));
-                props.Set("ColorSpace", (int)(gray ? ColorSpaceType.COLORSPACE_GRAY : ColorSpaceType.RGB));
+                SetPixelProps(props, image);
             }
         }
         catch (Exception)
@@ -805,6 +798,53 @@ internal partial class Module1
         props.Set("ULX", world == null ? 0.0 : world[4] - world[0] / 2);
         props.Set("ULY", world == null ? (double)height : world[5] - world[3] / 2);
         return props;
+    }
+
+    /// <summary>
+    /// Bands, sample type and colour space of the image's active frame.
+    /// </summary>
+    private static void SetPixelProps(NativeState props, Image image)
+    {
+        PixelFormat format = image.PixelFormat;
+        bool alpha = Image.IsAlphaPixelFormat(format);
+        bool gray = format == PixelFormat.Format16bppGrayScale;
+        if ((format & PixelFormat.Indexed) != 0)
+        {
+            Color[] palette = image.Palette.Entries;
+            gray = palette.All(c => c.R == c.G && c.G == c.B);
+            alpha = palette.Any(c => c.A < 255);
+        }
+        bool wide = format == PixelFormat.Format16bppGrayScale || format == PixelFormat.Format48bppRgb
+            || format == PixelFormat.Format64bppArgb || format == PixelFormat.Format64bppPArgb;
+        props.Set("NumBands", (ushort)((gray ? 1 : 3) + (alpha ? 1 : 0)));
+        props.Set("HasAlpha", alpha);
+        props.Set("DataType", (int)(wide ? PixelDataTypeENUM.PIXEL_DATA_TYPE_U16 : PixelDataTypeENUM.GE_DT_UINT8));
+        props.Set("ColorSpace", (int)(gray ? ColorSpaceType.COLORSPACE_GRAY : ColorSpaceType.RGB));
+    }
+
+    /// <summary>
+    /// One NITF image segment per image (page) of the file, with that page's bands and sample
+    /// type; the first is active.
+    /// </summary>
+    private static unsafe NativeBlock[] ReadImageSegments(string path)
+    {
+        using (FileStream stream = File.OpenRead(path))
+        using (Image image = Image.FromStream(stream, false, false))
+        {
+            bool paged = image.FrameDimensionsList.Contains(FrameDimension.Page.Guid);
+            NativeBlock[] segments = new NativeBlock[paged ? image.GetFrameCount(FrameDimension.Page) : 1];
+            for (int i = 0; i < segments.Length; i++)
+            {
+                if (paged)
+                    image.SelectActiveFrame(FrameDimension.Page, i);
+                NativeState segment = new NativeState("NITFSegment");
+                SetPixelProps(segment, image);
+                segment.Set("NumBands", (int)segment.Get<ushort>("NumBands"));
+                segment.Set("Active", i == 0);
+                segments[i] = new NativeBlock((IntPtr)NativeHeap.Attach(NativeHeap.Allocate((ulong)IntPtr.Size), segment));
+            }
+            return segments;
+        }
     }
 
     /// <summary>

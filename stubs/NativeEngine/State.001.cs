@@ -98,6 +98,8 @@ namespace NativeEngine
         {
             if (value is NativeBlock || value is NativeState)
                 return ((ICloneable)value).Clone();
+            if (value is NativeBlock[])
+                return Array.ConvertAll((NativeBlock[])value, b => (NativeBlock)b.Clone());
             if (value is Array)
                 return ((Array)value).Clone();
             if (value is IList && value.GetType().IsGenericType)
