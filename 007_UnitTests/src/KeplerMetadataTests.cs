@@ -85,7 +85,7 @@ namespace UnitTests
             ((TextBox)Field(form, "EditComment1")).Text = text;
         }
 
-        /// <summary>A TIFF of two one-pixel grey pages, written by hand: Mono cannot add pages.</summary>
+        /// <summary>A TIFF of two grey pages, 1x1 black then 2x1 white, written by hand: Mono cannot add pages.</summary>
         private static void WriteTwoPageTiff(string path)
         {
             using (BinaryWriter w = new BinaryWriter(File.Create(path)))
@@ -95,7 +95,7 @@ namespace UnitTests
                 for (uint page = 0, ifd = 8; page < 2; page++, ifd += 116)
                 {
                     // width, height, bits, no compression, grey, strip offset, samples, rows per strip, strip size
-                    uint[,] entries = { { 256, 1 }, { 257, 1 }, { 258, 8 }, { 259, 1 }, { 262, 1 }, { 273, ifd + 114 }, { 277, 1 }, { 278, 1 }, { 279, 1 } };
+                    uint[,] entries = { { 256, page + 1 }, { 257, 1 }, { 258, 8 }, { 259, 1 }, { 262, 1 }, { 273, ifd + 114 }, { 277, 1 }, { 278, 1 }, { 279, page + 1 } };
                     w.Write((ushort)9);
                     for (int i = 0; i < 9; i++)
                     {
@@ -105,7 +105,7 @@ namespace UnitTests
                         w.Write(entries[i, 1]);
                     }
                     w.Write(page == 0 ? ifd + 116 : 0u);
-                    w.Write((ushort)(page * 255));
+                    w.Write((ushort)(page * 0xFFFF));
                 }
             }
         }
@@ -199,6 +199,38 @@ namespace UnitTests
                 MRasterSource source = (MRasterSource)manager.Jobs[0].DataSource;
                 Assert.AreEqual("page 2", source.GetNITFImageMetadata(0, 1).GetComment(0));
                 Assert.AreEqual(0, source.GetNITFImageMetadata(0, 0).GetNumComments());
+            }
+        }
+
+        /// <summary>
+        /// The second segment made active as Options > NITF Segments does it, and the job left to
+        /// be queried again (JobListWrapper holds WPF types, so the encode log's own query runs
+        /// it): the job's image is the second page, and its encode writes that page.
+        /// </summary>
+        [TestMethod]
+        public void TheChosenSegmentOfATwoPageNitf_IsTheJobsImageAndItsOutput()
+        {
+            string ntf = Path.Combine(s_dir, "chosen.ntf");
+            WriteTwoPageTiff(ntf);
+            EncodeSettings job = NewJob("chosen", OutputFormatENUM.OutputFormat_GeoTIFF, ntf);
+            Assert.AreEqual(1u, job.EncodeJob.RasterSource.InputImageProps.Width);
+
+            MNITFSegment[] segments = job.GetFirstNITFRasterSource().Segments;
+            segments[1].Active = true;
+            segments[0].Active = false;
+            job.bImagePropsInitialized = false;
+            RunningJobState state = new RunningJobState();
+            using (LogFileText log = new LogFileText(LogTypeENUM.Encode))
+            {
+                Assert.IsTrue(log.Initialize());
+                Assert.AreEqual(RunningJobState.StatusType.Completed, Globals.EncodeJob(job, state, log), state.Message);
+            }
+            Assert.IsTrue(job.bImagePropsInitialized);
+            Assert.AreEqual(2u, job.EncodeJob.RasterSource.OutputImageProps.Width);
+            using (Bitmap output = new Bitmap(job.getOutputFile()))
+            {
+                Assert.AreEqual(new Size(2, 1), output.Size);
+                Assert.AreEqual(255, output.GetPixel(1, 0).R);
             }
         }
 

@@ -673,16 +673,20 @@ internal partial class Module1
     // ---- images -----------------------------------------------------------------------------------------
 
     /// <summary>
-    /// The image properties read from the source's input; null when they cannot be read.
+    /// The image properties read from the source's input; null when they cannot be read. They are
+    /// read again when the active segment of a NITF source, or of a tile's, has changed since.
     /// </summary>
     internal static unsafe TelveLix.LTIImage* RasterSourceGetInputImageProps(TelveLix.RasterSource* p)
     {
         if (p == null)
             return null;
+        if (GetNativeValue<bool>(p, "ImageRead") && GetNativeValue<string>(p, "ImagePages") != ActivePages(p))
+            ClearCachedProps((TelveLix.DataSource*)p);
         void* image = GetNativeObject(p, "Image");
         if (image == null && !GetNativeValue<bool>(p, "ImageRead"))
         {
             SetNativeValue(p, "ImageRead", true);
+            SetNativeValue(p, "ImagePages", ActivePages(p));
             NativeState props = ReadImageProps(p);
             if (props != null)
                 SetNativeValue(p, "Image", new NativeBlock((IntPtr)NativeHeap.Attach(NativeHeap.Allocate((ulong)IntPtr.Size), props)));
@@ -764,15 +768,34 @@ internal partial class Module1
         System.Collections.IList tiles = GetNativeValue<System.Collections.IList>(p, "Sources");
         if (tiles != null)
             return kind == "ColorCompositeRasterSource" ? CompositeImageProps(tiles, (ColorSpaceENUM)GetNativeValue<int>(p, "ColorSpace")) : MosaicImageProps(tiles);
-        return ReadImageFile(GetNativeValue<string>(p, "Path"));
+        return ReadImageFile(GetNativeValue<string>(p, "Path"), ActivePage(p));
+    }
+
+    /// <summary>
+    /// The page of a NITF source's first active image segment, which the stand-in takes as its
+    /// image (it joins no segments); 0 for other sources.
+    /// </summary>
+    private static unsafe int ActivePage(void* p)
+    {
+        NativeBlock[] segments = GetNativeValue<NativeBlock[]>(p, "Segments");
+        return segments == null ? 0 : Math.Max(0, Array.FindIndex(segments, s => GetNativeValue<bool>((void*)s.Pointer, "Active")));
+    }
+
+    /// <summary>
+    /// The active page of the source, or of each of its tiles.
+    /// </summary>
+    private static unsafe string ActivePages(void* p)
+    {
+        System.Collections.IList tiles = GetNativeValue<System.Collections.IList>(p, "Sources");
+        return tiles == null ? ActivePage(p).ToString() : string.Join(",", tiles.Cast<MDataSource>().Select(t => ActivePage(t.getImp())));
     }
 
     /// <summary>
     /// Size, bands, sample type and colour space of an image file through System.Drawing, placed
     /// by its world file when it has one (else one ground unit per pixel, north up, at 0,0 lower
-    /// left).
+    /// left). Of a file of several images, the given page.
     /// </summary>
-    private static NativeState ReadImageFile(string path)
+    private static NativeState ReadImageFile(string path, int page = 0)
     {
         if (path == null || !File.Exists(path))
             return null;
@@ -782,6 +805,8 @@ internal partial class Module1
             using (FileStream stream = File.OpenRead(path))
             using (Image image = Image.FromStream(stream, false, false))
             {
+                if (page > 0)
+                    image.SelectActiveFrame(FrameDimension.Page, page);
                 props.Set("Width", (uint)image.Width);
                 props.Set("Height", (uint)image.Height);
                 SetPixelProps(props, image);
@@ -1150,9 +1175,10 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Runs a job's encode for the RunningJobState the handle holds: reads each input image,
-    /// writes the output file the job names (the images side by side, as TIFF; a LiDAR or other
-    /// non-image input is copied as it is), and reports progress, pauses, cancels and the result.
+    /// Runs a job's encode for the RunningJobState the handle holds: reads each input image (of a
+    /// NITF input, the page of its active segment), writes the output file the job names (the
+    /// images side by side, as TIFF; a LiDAR or other non-image input is copied as it is), and
+    /// reports progress, pauses, cancels and the result.
     /// </summary>
     internal static unsafe void RunEncodeJob(MEncodeJob job, RunningJobHandle* handle)
     {
@@ -1169,8 +1195,12 @@ internal partial class Module1
             if (string.IsNullOrEmpty(output))
                 throw new GeoEngineCLR.Error("The job names no output file.", StatusCodes.Failure);
             List<string> inputs = new List<string>();
+            List<int> pages = new List<int>();
             for (int i = 0; i < source.NumSources; i++)
+            {
                 inputs.Add(source.getSource(i).FirstPath);
+                pages.Add(ActivePage(source.getSource(i).getImp()));
+            }
             foreach (string input in inputs)
             {
                 if (input == null || !File.Exists(input))
@@ -1179,7 +1209,7 @@ internal partial class Module1
             string folder = Path.GetDirectoryName(Path.GetFullPath(output));
             Directory.CreateDirectory(folder);
             if (source is MRasterSource)
-                WriteImages(inputs, output, state);
+                WriteImages(inputs, pages, output, state);
             else if (inputs.Count == 1)
                 CopyFile(inputs[0], output, state);
             else
@@ -1216,7 +1246,7 @@ internal partial class Module1
         return !state.Cancel;
     }
 
-    private static void WriteImages(List<string> inputs, string output, GeoEngineCLR.RunningJobState state)
+    private static void WriteImages(List<string> inputs, List<int> pages, string output, GeoEngineCLR.RunningJobState state)
     {
         List<Bitmap> tiles = new List<Bitmap>();
         try
@@ -1225,10 +1255,14 @@ internal partial class Module1
             {
                 if (!KeepGoing(state))
                     return;
-                if (ReadImageFile(inputs[i]) == null)
+                if (ReadImageFile(inputs[i], pages[i]) == null)
                     throw new GeoEngineCLR.Error("The engine stand-in cannot read " + inputs[i] + ".", StatusNotReadable);
                 using (Image image = Image.FromFile(inputs[i]))
+                {
+                    if (pages[i] > 0)
+                        image.SelectActiveFrame(FrameDimension.Page, pages[i]);
                     tiles.Add(new Bitmap(image));
+                }
                 state.Progress = 0.9 * (i + 1) / inputs.Count;
             }
             if (!KeepGoing(state))
