@@ -577,7 +577,8 @@ namespace GeoEngineCLR {
                 // target a max-sized, all-"@Indeterminate" mapping
                 ChannelInfo arbChannel, refChannel;
                 UInt32 channelCount;
-                // Max throws on an empty key set, so this needs at least one recorded TXT layout.
+                // Max throws on an empty key set, so without a recorded TXT layout there is no mapping.
+                if (m_DictMultiFieldCount.Count == 0) return null;
                 UInt32 maxChannels = m_DictMultiFieldCount.Keys.Max();
                 PointInfo MasterPointInfo = new PointInfo();
                 MasterPointInfo.init(maxChannels);
