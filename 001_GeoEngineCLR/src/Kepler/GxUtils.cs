@@ -321,8 +321,8 @@ namespace Kepler
                     case LTIColorSpace.RGB:
                         {
                             *colorsCorrelated = true;
-                            // RGB with three or fewer bands maps to Indexed here, not RGB.
-                            return (int)numBands <= 3 ? ColorSpaceENUM.Indexed : ColorSpaceENUM.Multiband;
+                            // RGB with three or fewer bands maps to RGB here.
+                            return (int)numBands <= 3 ? ColorSpaceENUM.RGB : ColorSpaceENUM.Multiband;
                         }
                     case LTIColorSpace.YIQ:
                         {
