@@ -72,7 +72,7 @@ internal partial class Module1
             isDifferent = _Result;
             return isDifferent != 0;
         }
-        return ((first == null) && ((second == null)));
+        return ((first == null) != ((second == null)));
     }
 
     internal static unsafe PointSource* ReleasePointSourceRef(PointSource* obj)
