@@ -264,9 +264,10 @@ namespace Kepler
 				int iValue = GetSliderValue();
 				if (iValue > m_iMinBound)
 					iValue--;
-				// Keyboard changes redraw the slider but do not call RaiseChangedEvent, so
-				// listeners do not hear about arrow-key moves.
+				// Keyboard changes redraw the slider and call RaiseChangedEvent, so
+				// listeners hear about arrow-key moves.
 				SetSliderValue(iValue, true);
+				RaiseChangedEvent();
 			}
 			else if(e.KeyCode == Keys.Right) 
 			{
@@ -274,6 +275,7 @@ namespace Kepler
 				if (iValue < m_iMaxBound)
 					iValue++;
 				SetSliderValue(iValue, true);
+				RaiseChangedEvent();
 			}
 		}
 		#endregion UserControl Base Implementation
