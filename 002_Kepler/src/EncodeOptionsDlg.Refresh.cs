@@ -773,10 +773,10 @@ namespace Kepler
 
                 for (int i = 1; i < numSelections; ++i)
                 {
-                    if (GetBandString(ref ListViewMG4Quantization, ListViewMG4Quantization.SelectedIndices[i] + 1, 2).CompareTo(stScale) != 0) { bSameScale = false; break; }
-                    else if (GetBandString(ref ListViewMG4Quantization, ListViewMG4Quantization.SelectedIndices[i] + 1, 3).CompareTo(stNoData) != 0) { bSameNoData = false; break; }
-                    else if (GetBandString(ref ListViewMG4Quantization, ListViewMG4Quantization.SelectedIndices[i] + 1, 4).CompareTo(stMin) != 0) { bSameMin = false; break; }
-                    else if (GetBandString(ref ListViewMG4Quantization, ListViewMG4Quantization.SelectedIndices[i] + 1, 5).CompareTo(stMax) != 0) { bSameMax = false; break; }
+                    if (GetBandString(ref ListViewMG4Quantization, ListViewMG4Quantization.SelectedIndices[i] + 1, 2).CompareTo(stScale) != 0) { bSameScale = false; }
+                    if (GetBandString(ref ListViewMG4Quantization, ListViewMG4Quantization.SelectedIndices[i] + 1, 3).CompareTo(stNoData) != 0) { bSameNoData = false; }
+                    if (GetBandString(ref ListViewMG4Quantization, ListViewMG4Quantization.SelectedIndices[i] + 1, 4).CompareTo(stMin) != 0) { bSameMin = false; }
+                    if (GetBandString(ref ListViewMG4Quantization, ListViewMG4Quantization.SelectedIndices[i] + 1, 5).CompareTo(stMax) != 0) { bSameMax = false; }
                 }
 
                 if (bSameScale) textBoxQScale.Text = stScale;
