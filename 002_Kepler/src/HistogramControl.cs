@@ -650,11 +650,11 @@ namespace Kepler
 		// Item 276
 		private void HistogramSlider_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
 		{	
-			// These capture the drag's start point in slider units. OnSliderChanged computes
+			// These capture the drag's start point in edit units. OnSliderChanged computes
 			// offsets for linked panels from these values.
-			m_iSaveMin = m_slider.GetMinSliderValue();
-			m_fSaveMid = m_slider.GetMidSliderValue();
-			m_iSaveMax = m_slider.GetMaxSliderValue();
+			m_iSaveMin = ConvertSliderValueToEditValue(m_slider.GetMinSliderValue());
+			m_fSaveMid = ConvertSliderValueToEditValue(m_slider.GetMidSliderValue());
+			m_iSaveMax = ConvertSliderValueToEditValue(m_slider.GetMaxSliderValue());
 
 			// Linked panels snapshot their own current values too, so each can apply the offset
 			// from its own start.
