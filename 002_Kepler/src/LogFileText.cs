@@ -266,12 +266,11 @@ namespace Kepler
                 {
                 try
                     {
-                    // This truncates the file named by m_stSessionLogFile, which is the path from
-                    // the previous open, not stSessionLog. The new path is only stored once
-                    // OpenSessionLog succeeds. A failure to truncate is ignored and the old
-                    // contents are kept.
+                    // This truncates the file named by stSessionLog, the log about to be opened.
+                    // The new path is only stored once OpenSessionLog succeeds. A failure to
+                    // truncate is ignored and the old contents are kept.
                     FileStream fs = new FileStream(
-                                                  m_stSessionLogFile, FileMode.Create,
+                                                  stSessionLog, FileMode.Create,
                                                   FileAccess.ReadWrite,
                                                   FileShare.ReadWrite );
 
