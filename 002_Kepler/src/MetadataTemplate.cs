@@ -109,9 +109,9 @@ namespace Kepler
             Exception e = null;
             try
             {
-                // Opening with write access means a file the process cannot write fails here, and
-                // the failure is reported through the catch below.
-                FileStream fs = new FileStream(stFile, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite);
+                // The file is opened for reading only, and a failure to open it is reported
+                // through the catch below.
+                FileStream fs = new FileStream(stFile, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
                 reader = new XmlTextReader(fs);
                 // Skipping whitespace nodes keeps Read landing on elements and end tags.
                 reader.WhitespaceHandling = WhitespaceHandling.None;
