@@ -174,7 +174,7 @@ namespace Kepler
 							if ( String.Compare( str1, "L", true ) == 0 )
 								ratio = 0.0f;
 							else
-								ratio = (float)Convert.ToDouble( str1 );
+								ratio = (float)Convert.ToDouble( str1, System.Globalization.CultureInfo.InvariantCulture );
 							// A position outside bandMap throws here; positions never named keep
 							// the initial ratio of -1, which displays as "Lossless".
 							pbo[j].fEncodeRatio = ratio;
@@ -245,7 +245,7 @@ namespace Kepler
 				if ( cr == 0.0 )
 					crStr = "L";
 				else
-					crStr += cr;
+					crStr += cr.ToString( System.Globalization.CultureInfo.InvariantCulture );
 
 				//We can have a few forms here
 				string res;
