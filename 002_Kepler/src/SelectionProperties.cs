@@ -45,6 +45,7 @@ namespace Kepler
             eiMSOutputFormat = MultiStateENUM.MS_DIRTY;
             eiMSFlattenMosaic = MultiStateENUM.MS_DIRTY;
             eiMSDespecklingFormat = MultiStateENUM.MS_DIRTY;
+            eiMSDynamicRange = MultiStateENUM.MS_DIRTY;
 
             eiMSNumLevels = MultiStateENUM.MS_DIRTY;
             eiMSThumbnailSize = MultiStateENUM.MS_DIRTY;
