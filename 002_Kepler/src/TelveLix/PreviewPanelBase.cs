@@ -103,12 +103,13 @@ namespace TelveLix
         }
 
         /// <summary>
-        /// Unlike the other mode handlers this one does not check m_pStatusOverlay for null before
+        /// Like the other mode handlers this one checks m_pStatusOverlay for null before
         /// the native call.
         /// </summary>
         public unsafe void onFeatureSelectMsg()
         {
-            TelveLix.RasterViewer.PInvoke.beo(m_pStatusOverlay, ViewerActionENUM.OVERLAYFEATUREQUERY);
+            if (m_pStatusOverlay != null)
+                TelveLix.RasterViewer.PInvoke.beo(m_pStatusOverlay, ViewerActionENUM.OVERLAYFEATUREQUERY);
         }
 
         /// <summary>
