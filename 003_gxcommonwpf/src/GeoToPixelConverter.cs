@@ -46,7 +46,7 @@ namespace gxcommon_wpf
           number = d;
           break;
         case string s:
-          number = double.Parse(s);
+          number = double.Parse(s, culture);
           break;
         default:
           return Binding.DoNothing;
