@@ -304,7 +304,10 @@ namespace gxcommon_wpf
             lock(_lock)
             {
                 var job = GetEncodeJob(id);
-                PauseJob(job, bPause);
+                if (job != null)
+                {
+                    PauseJob(job, bPause);
+                }
             }
         }
 
