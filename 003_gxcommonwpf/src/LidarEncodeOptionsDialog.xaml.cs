@@ -114,32 +114,43 @@ namespace gxcommon_wpf
           if (jobCollection != null)
           {
             IsInitializingTextFiles = true;
-            await Task.Run(() =>
+            try
             {
-              // Cached properties are dropped only when the mapping differs from the snapshot
-              // taken in Init.
-              if (!originalPointInfo.Equals(TextParsingOptions.FieldMapping))
-                TextParsingOptions.ClearCachedProps();
-              foreach (MEncodeJob encodeJob in jobCollection)
+              await Task.Run(() =>
               {
-                var mosaicSource = encodeJob.DataSource as MMosaicLidarSource;
-                if (mosaicSource != null)
+                // Cached properties are dropped only when the mapping differs from the snapshot
+                // taken in Init.
+                if (!originalPointInfo.Equals(TextParsingOptions.FieldMapping))
+                  TextParsingOptions.ClearCachedProps();
+                foreach (MEncodeJob encodeJob in jobCollection)
                 {
-                  foreach (MLidarSource src in mosaicSource.Sources)
-                    InitPointSource(src);
+                  var mosaicSource = encodeJob.DataSource as MMosaicLidarSource;
+                  if (mosaicSource != null)
+                  {
+                    foreach (MLidarSource src in mosaicSource.Sources)
+                      InitPointSource(src);
+                  }
+                  else
+                    InitPointSource(encodeJob.DataSource);
+                  MLidarSource src1 = encodeJob.DataSource as MLidarSource;
+                  // The gradient range follows the loaded z bounds unless a custom range was chosen.
+                  if (src1.getPointSource() != null && !encodeJob.EncodeSettings.UseCustomGradientRange)
+                  {
+                    encodeJob.EncodeSettings.CustomGradientMin = (float)src1.getPointSource().getBounds().z.min;
+                    encodeJob.EncodeSettings.CustomGradientMax = (float)src1.getPointSource().getBounds().z.max;
+                  }
                 }
-                else
-                  InitPointSource(encodeJob.DataSource);
-                MLidarSource src1 = encodeJob.DataSource as MLidarSource;
-                // The gradient range follows the loaded z bounds unless a custom range was chosen.
-                if (src1.getPointSource() != null && !encodeJob.EncodeSettings.UseCustomGradientRange)
-                {
-                  encodeJob.EncodeSettings.CustomGradientMin = (float)src1.getPointSource().getBounds().z.min;
-                  encodeJob.EncodeSettings.CustomGradientMax = (float)src1.getPointSource().getBounds().z.max;
-                }
-              }
-            });
-            IsInitializingTextFiles = false;
+              });
+            }
+            catch (Exception ex)
+            {
+              advancedTextParsing.ShowMessage(ex.Message, "Unable to initialize text files");
+              return;
+            }
+            finally
+            {
+              IsInitializingTextFiles = false;
+            }
           }
         }
         DialogResult = true;
