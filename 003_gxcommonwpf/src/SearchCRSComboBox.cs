@@ -199,11 +199,11 @@ namespace gxcommon_wpf
             {
                 return;
             }
-            // Only a list default source gets the new entry inserted, once, at index 0. Other
-            // sequences are left untouched.
+            // Only a modifiable list default source gets the new entry inserted, once, at index 0.
+            // Other sequences are left untouched.
             var _defaultProjections = this.GetValue(DefaultProjectionsProperty) as IList<MCRS>;
             IList<MCRS> defaultProjections = _defaultProjections;
-            if (_defaultProjections != null && !defaultProjections.Contains(crs))
+            if (_defaultProjections != null && !defaultProjections.IsReadOnly && !defaultProjections.Contains(crs))
             {
                 defaultProjections.Insert(0, crs);
             }
