@@ -112,10 +112,12 @@ namespace TelveLix.LidarAppSupport
             }
             set
             {
-                ChannelInfo ci = FieldMapping.getChannel("X");
+                PointInfo pi = FieldMapping;
+                ChannelInfo ci = pi.getChannel("X");
                 // Re-initialises the channel with its own name, type and bit width, so only the
                 // quantization changes.
                 ci.init(ci.getName(), ci.getDataType(), (int)ci.getBits(), value);
+                FieldMapping = pi;
                 Notify();
             }
         }
@@ -129,8 +131,10 @@ namespace TelveLix.LidarAppSupport
             }
             set
             {
-                ChannelInfo ci = FieldMapping.getChannel("Y");
+                PointInfo pi = FieldMapping;
+                ChannelInfo ci = pi.getChannel("Y");
                 ci.init(ci.getName(), ci.getDataType(), (int)ci.getBits(), value);
+                FieldMapping = pi;
                 Notify();
             }
         }
@@ -143,8 +147,10 @@ namespace TelveLix.LidarAppSupport
             }
             set
             {
-                ChannelInfo ci = FieldMapping.getChannel("Z");
+                PointInfo pi = FieldMapping;
+                ChannelInfo ci = pi.getChannel("Z");
                 ci.init(ci.getName(), ci.getDataType(), (int)ci.getBits(), value);
+                FieldMapping = pi;
                 Notify();
             }
         }
