@@ -38,12 +38,19 @@ namespace TelveLix.TreeControl
         }
 
         /// <summary>
-        /// The enumerator reads the wrapped collection directly on the calling thread, and no call
-        /// here goes through Run.
+        /// The enumerator walks a copy of the wrapped collection's nodes, which is taken on the UI
+        /// thread through Run.
         /// </summary>
         public IEnumerator GetEnumerator ()
         {
-            return new SafeNodeCollectionEnum (m_unc);
+            List<Node> snapshot = null;
+            Run ((delegate {
+                snapshot = new List<Node> ();
+                for (int i = 0; i < m_unc.Count; i++) {
+                    snapshot.Add (m_unc [i]);
+                }
+            }));
+            return snapshot.GetEnumerator ();
         }
 
         /// <summary>
