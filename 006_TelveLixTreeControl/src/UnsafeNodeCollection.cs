@@ -756,12 +756,12 @@ namespace TelveLix.TreeControl
                 if (!target.IsFolder)
                     return false;
 
-                foreach (Node node in nodesToMove)
+                for (int k = 0; k < nodesToMove.Count; k++)
                 {
                     if (topHalf)
-                        MoveFolderAfterFolder(node, target);
+                        MoveFolderAfterFolder(nodesToMove[k], target);
                     else
-                        MoveFolderBeforeFolder(node, target);
+                        MoveFolderBeforeFolder(nodesToMove[nodesToMove.Count - 1 - k], target);
                 }
 
                 Safe.OnCollectionNodesMoved(new CollectionNodesMovedEventArgs(nodesToMove, target));
