@@ -272,7 +272,7 @@ namespace TelveLix.LidarSDK
 
     /// <summary>
     /// A PointInfo in a form XmlSerializer can store as a property. It keeps its own copy of the
-    /// layout; getPointInfo returns that stored layout.
+    /// layout; getPointInfo builds a new PointInfo from that stored layout on each call.
     /// </summary>
     public class SerializablePointInfo : IXmlSerializable
     {
@@ -289,7 +289,9 @@ namespace TelveLix.LidarSDK
 
         public PointInfo getPointInfo()
         {
-            return m_pointInfo;
+            var pointInfo = new PointInfo();
+            pointInfo.init(m_pointInfo);
+            return pointInfo;
         }
 
         public XmlSchema GetSchema()
