@@ -63,6 +63,7 @@ namespace UnitTests
             Assert.AreEqual(MultiState.Identical, same.MultiBlockSize);
             Assert.AreEqual(MultiState.Identical, same.MultiFieldMapping);
             Assert.AreEqual(4096u, same.BlockSize);
+            Assert.IsNull(new JobCollection(new[] { MEncodeJob.create() }, false, null).FieldMapping, "no TXT job, no mapping");
 
             var jobs = new List<MEncodeJob> { LidarJob(4096), LidarJob(2048), MEncodeJob.create() };
             var mixed = new JobCollection(jobs, false, null);

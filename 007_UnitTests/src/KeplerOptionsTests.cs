@@ -237,5 +237,28 @@ namespace UnitTests
                 Assert.AreEqual(Globals.PREFS.iJ2KCodeblockWidth, dlg.GetSettings().iJ2KCodeblockWidth);
             }
         }
+
+        /// <summary>
+        /// Per-band ratios are written and read with a decimal point whatever the user's culture.
+        /// </summary>
+        [TestMethod]
+        public void PerBandRatiosReadBackUnderACommaCulture()
+        {
+            System.Globalization.CultureInfo saved = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                string pbCR = null;
+                PerBandObject.Serialize(new[] { new PerBandObject(0, 12.5f, false, false), new PerBandObject(1, 12.5f, false, false) }, ref pbCR);
+                Assert.AreEqual("1:2@12.5", pbCR);
+                PerBandObject[] read = null;
+                PerBandObject.Deserialize(new[] { 0, 1 }, pbCR, false, ref read);
+                Assert.AreEqual(12.5f, read[1].fEncodeRatio);
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = saved;
+            }
+        }
     }
 }

@@ -149,6 +149,11 @@ namespace UnitTests
             Assert.AreEqual("b,a", Names(root));
             Assert.AreEqual(3, moves);
 
+            // Folders dropped together on the bottom half of a folder keep their order.
+            var c = Add(true, root, "c");
+            Assert.IsTrue(manager.MoveNodes(new List<Node> { b, a }, c, false));
+            Assert.AreEqual("c,b,a", Names(root));
+
             // Drag and drop is offered only among siblings of the active node.
             manager.ActiveNode = b1;
             manager.SetSelection(b1);
