@@ -11,7 +11,7 @@ using TelveLix.LidarAppSupport;
 namespace UnitTests
 {
     /// <summary>
-    /// Jobs edited in dialogs (issue 17): the copy a dialog edits carries its own settings, which
+    /// Jobs edited in dialogs: the copy a dialog edits carries its own settings, which
     /// the job list then stores; the output formats offered are ones the program writes.
     /// </summary>
     [TestClass]

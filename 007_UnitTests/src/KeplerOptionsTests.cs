@@ -13,7 +13,7 @@ using Microsoft.VisualStudio.TestTools.UnitTesting;
 namespace UnitTests
 {
     /// <summary>
-    /// How jobs encode (issue 12): encode options of several jobs, encoding profiles, JPEG 2000
+    /// How jobs encode: encode options of several jobs, encoding profiles, JPEG 2000
     /// preferences, and the dialogs refusing values. The dialogs are driven through their own
     /// handlers without being shown (run under xvfb-run).
     /// </summary>
