@@ -477,7 +477,7 @@ namespace TelveLix.TreeControl
 
     public class SafeNodeCollectionEnum : IEnumerator
     {
-        public UnsafeNodeCollection _people;
+        public UnsafeNodeCollection _nodes;
         /// <summary>
         /// Starting at -1 means the first MoveNext moves to index 0. Reset returns to this same
         /// state.
@@ -487,7 +487,7 @@ namespace TelveLix.TreeControl
 
         public SafeNodeCollectionEnum (UnsafeNodeCollection list)
         {
-            _people = list;
+            _nodes = list;
         }
 
         /// <summary>
@@ -497,7 +497,7 @@ namespace TelveLix.TreeControl
         public bool MoveNext ()
         {
             position++;
-            return (position < _people.Count);
+            return (position < _nodes.Count);
         }
 
         public void Reset ()
@@ -512,7 +512,7 @@ namespace TelveLix.TreeControl
         /// </summary>
         public object Current {
             get {
-                try { return _people [position]; } catch (IndexOutOfRangeException) { throw new InvalidOperationException (); }
+                try { return _nodes [position]; } catch (IndexOutOfRangeException) { throw new InvalidOperationException (); }
             }
         }
     }

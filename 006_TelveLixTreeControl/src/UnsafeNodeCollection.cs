@@ -661,11 +661,11 @@ namespace TelveLix.TreeControl
         }
 
         /// <summary>
-        /// Despite the name, this inserts at the target's index, which puts the node before the
-        /// target. The Before variant uses i + 1. Removing first is needed so that the target's
-        /// index reflects the list after the node has left it.
+        /// Inserts at the target's index, which puts the node before the target. The After variant
+        /// uses i + 1. Removing first is needed so that the target's index reflects the list after
+        /// the node has left it.
         /// </summary>
-        private void MoveFolderAfterFolder(Node node, Node target)
+        private void MoveFolderBeforeFolder(Node node, Node target)
         {
             node.Parent.Children.Unsafe.Remove(node);
             node.Parent = null;
@@ -675,7 +675,7 @@ namespace TelveLix.TreeControl
             node.Parent = target.Parent;
         }
 
-        private void MoveFolderBeforeFolder(Node node, Node target)
+        private void MoveFolderAfterFolder(Node node, Node target)
         {
             node.Parent.Children.Unsafe.Remove(node);
             node.Parent = null;
@@ -697,7 +697,7 @@ namespace TelveLix.TreeControl
         /// Inserts at the target's index, so the node lands before the target. The image variants
         /// follow the same index rules as the folder ones.
         /// </summary>
-        private void MoveImageAfterImage(Node node, Node target)
+        private void MoveImageBeforeImage(Node node, Node target)
         {
             node.Parent.Children.Unsafe.Remove(node);
             node.Parent = null;
@@ -707,7 +707,7 @@ namespace TelveLix.TreeControl
             node.Parent = target.Parent;
         }
 
-        private void MoveImageBeforeImage(Node node, Node target)
+        private void MoveImageAfterImage(Node node, Node target)
         {
             node.Parent.Children.Unsafe.Remove(node);
             node.Parent = null;
@@ -759,9 +759,9 @@ namespace TelveLix.TreeControl
                 for (int k = 0; k < nodesToMove.Count; k++)
                 {
                     if (topHalf)
-                        MoveFolderAfterFolder(nodesToMove[k], target);
+                        MoveFolderBeforeFolder(nodesToMove[k], target);
                     else
-                        MoveFolderBeforeFolder(nodesToMove[nodesToMove.Count - 1 - k], target);
+                        MoveFolderAfterFolder(nodesToMove[nodesToMove.Count - 1 - k], target);
                 }
 
                 Safe.OnCollectionNodesMoved(new CollectionNodesMovedEventArgs(nodesToMove, target));
@@ -780,7 +780,7 @@ namespace TelveLix.TreeControl
             if (topHalf)
             {
                 foreach (Node node in nodesToMove)
-                    MoveImageAfterImage(node, target);
+                    MoveImageBeforeImage(node, target);
             }
             else
             {
@@ -788,7 +788,7 @@ namespace TelveLix.TreeControl
                 // after the target. Note that this changes the caller's list in place.
                 nodesToMove.Reverse();
                 foreach (Node node in nodesToMove)
-                    MoveImageBeforeImage(node, target);
+                    MoveImageAfterImage(node, target);
             }
 
             Safe.OnCollectionNodesMoved(new CollectionNodesMovedEventArgs(nodesToMove, target));
