@@ -58,19 +58,7 @@ internal partial class Module1
         // the result is the negation of haf.
         if ((first != null) && ((second != null)))
         {
-		    byte isDifferent;
-		    LidarRasterSource* lidarrastersource = second.getImp();
-            byte _Result;
-            if (!haf((RasterSource*) first.getImp(), (RasterSource*) lidarrastersource))
-            {
-                _Result = 1;
-            }
-            else
-            {
-                _Result = 0;
-            }
-            isDifferent = _Result;
-            return isDifferent != 0;
+            return !haf((RasterSource*) first.getImp(), (RasterSource*) second.getImp());
         }
         return ((first == null) != ((second == null)));
     }

@@ -201,9 +201,8 @@ namespace gxcommon_wpf
             }
             // Only a modifiable list default source gets the new entry inserted, once, at index 0.
             // Other sequences are left untouched.
-            var _defaultProjections = this.GetValue(DefaultProjectionsProperty) as IList<MCRS>;
-            IList<MCRS> defaultProjections = _defaultProjections;
-            if (_defaultProjections != null && !defaultProjections.IsReadOnly && !defaultProjections.Contains(crs))
+            var defaultProjections = this.GetValue(DefaultProjectionsProperty) as IList<MCRS>;
+            if (defaultProjections != null && !defaultProjections.IsReadOnly && !defaultProjections.Contains(crs))
             {
                 defaultProjections.Insert(0, crs);
             }
