@@ -1,7 +1,7 @@
 // Stand-in for the native engine (not the engine itself): the native types that TelveLix.dll (005) names.
 // Types only passed around as pointers are empty structs; types the stand-in builds hold one handle to a
-// managed state object (NativeHeap). Image stages, drawing filters and draw specs are in ImageStage.005.cs,
-// the C++/CLI start-up types in CrtStartup.005.cs.
+// managed state object (NativeHeap). Image stages, drawing filters and draw specs are in ImageStage.cs,
+// the C++/CLI start-up types in CrtStartup.cs.
 using System;
 using System.Collections.Generic;
 using System.Threading;
