@@ -1,4 +1,4 @@
-// Stand-in for the native engine behind GeoEngineCLR (001), not the engine itself: the Module1 functions
+// Stand-in for the native engine behind GeoEngineCLR, not the engine itself: the Module1 functions
 // the assembly calls and defines nowhere. A native object is a block holding a handle to a managed state
 // (NativeHeap, NativeState); construct, copy, compare and delete work on those states. Image properties
 // are read with System.Drawing, judged by the file's content (BMP, PNG, JPEG, TIFF, also the TIFF the

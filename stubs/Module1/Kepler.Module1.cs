@@ -1,4 +1,4 @@
-// Stand-in for the native engine behind Kepler.exe (002): the Module1 functions, constants and statics the
+// Stand-in for the native engine behind Kepler.exe: the Module1 functions, constants and statics the
 // program calls and defines nowhere. Native objects are blocks holding a handle to a managed state object
 // (NativeHeap); image properties are read with System.Drawing; status texts come from the string table.
 using System;

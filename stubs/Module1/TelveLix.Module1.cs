@@ -1,5 +1,5 @@
-// Stand-in for the native engine and the C++ runtime behind TelveLix.dll (005): the Module1 functions and statics
-// that 005 calls and that were native code. Engine objects are the NativeEngine stand-in's types.
+// Stand-in for the native engine and the C++ runtime behind TelveLix.dll: the Module1 functions and statics
+// that TelveLix.dll calls and that were native code. Engine objects are the NativeEngine stand-in's types.
 using System;
 using System.Runtime.InteropServices;
 using CrtImplementationDetails;

@@ -1,5 +1,5 @@
 // Stand-in for the C++/CLI runtime support (not the runtime itself): the <CrtImplementationDetails> types that
-// TelveLix.dll's start-up code (005 msclr/marshal_context.cs) names.
+// TelveLix.dll's start-up code (msclr/marshal_context.cs) names.
 using System;
 using System.Collections.Generic;
 

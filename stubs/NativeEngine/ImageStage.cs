@@ -1,4 +1,4 @@
-// Stand-in for the native engine (not the engine itself): image stages as 005's Pipeline uses them. A reader
+// Stand-in for the native engine (not the engine itself): image stages as TelveLix.dll's Pipeline uses them. A reader
 // stage holds a System.Drawing image; a drawing filter sits on another stage and burns its text, line and
 // rectangle specs into what it reads. Properties (bands, data type, colour space, sizes) are computed from
 // the image.

@@ -1,5 +1,5 @@
 // Stand-in for the native image/LiDAR engine (not the engine itself): the native types that
-// GeoEngineCLR (001) reaches through pointers. Types the stand-in constructs hold one handle to a
+// GeoEngineCLR reaches through pointers. Types the stand-in constructs hold one handle to a
 // managed state object (see NativeHeap); the others are only passed around as pointers. Nested
 // enums have the members the code uses, with the values of their managed counterparts.
 namespace TelveLix

@@ -1,4 +1,4 @@
-// Stand-in for the native engine (not the engine itself): the native types that Kepler.exe (002) names.
+// Stand-in for the native engine (not the engine itself): the native types that Kepler.exe names.
 // Types only passed around as pointers are empty structs; types the stand-in builds hold one handle to a
 // managed state object (NativeHeap) and expose that state to the code that fills it. The preview viewer
 // and its overlays are in RasterViewer.cs; the image-server publisher is compiled into Kepler.exe

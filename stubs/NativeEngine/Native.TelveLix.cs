@@ -1,4 +1,4 @@
-// Stand-in for the native engine (not the engine itself): the native types that TelveLix.dll (005) names.
+// Stand-in for the native engine (not the engine itself): the native types that TelveLix.dll names.
 // Types only passed around as pointers are empty structs; types the stand-in builds hold one handle to a
 // managed state object (NativeHeap). Image stages, drawing filters and draw specs are in ImageStage.cs,
 // the C++/CLI start-up types in CrtStartup.cs.
@@ -7,7 +7,7 @@ using System.Collections.Generic;
 using System.Threading;
 using NativeEngine;
 
-// ---- global pointer-only / slot types of 005's Module1 (each slot holds one GCHandle or pointer) ----
+// ---- global pointer-only / slot types of TelveLix.dll's Module1 (each slot holds one GCHandle or pointer) ----
 public struct LanguageSupport { public IntPtr handle; }
 public struct ErrorMessageRoot { public IntPtr handle; }
 public struct StageManagerRoot { public IntPtr handle; }

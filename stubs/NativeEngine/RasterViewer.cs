@@ -1,5 +1,5 @@
 // Stand-in for the native preview viewer of the engine: the viewers and overlays that Kepler's preview
-// panels (002 PreviewPanelBase, MultiImagePreviewPanel, SingleImagePreviewPanel) create and drive through
+// panels (Kepler.exe's PreviewPanelBase, MultiImagePreviewPanel, SingleImagePreviewPanel) create and drive through
 // TelveLix.RasterViewer.PInvoke. Each call stores the state it sets (images, crop rectangles, colours,
 // modes, shape files, band maps) in the object's state, and the getters return it. paint draws the viewed
 // image (one image stage, or the tiles of a stage manager) with System.Drawing at the given centre and

@@ -13,7 +13,7 @@ using NativeEngine;
 namespace UnitTests
 {
     /// <summary>
-    /// Kepler (002): metadata kept with a job through a saved project, NITF security fields and
+    /// Kepler: metadata kept with a job through a saved project, NITF security fields and
     /// image comments set from Tools > Metadata, and the files Tools > Publish accepts.
     /// </summary>
     [TestClass]

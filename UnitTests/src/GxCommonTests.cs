@@ -5,7 +5,7 @@ using gxcommon_wpf;
 namespace UnitTests
 {
     /// <summary>
-    /// The WPF common part (003) where it loads without WPF: the licence dialog's model and the
+    /// The WPF common part (gxcommon_wpf) where it loads without WPF: the licence dialog's model and the
     /// output format matrix.
     /// </summary>
     [TestClass]

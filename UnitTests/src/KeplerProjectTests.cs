@@ -13,7 +13,7 @@ using Microsoft.VisualStudio.TestTools.UnitTesting;
 namespace UnitTests
 {
     /// <summary>
-    /// Kepler (002): jobs made of images, mosaics and colour composites, kept in a project file
+    /// Kepler: jobs made of images, mosaics and colour composites, kept in a project file
     /// and opened again, and damaged project files.
     /// </summary>
     [TestClass]

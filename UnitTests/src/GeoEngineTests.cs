@@ -12,7 +12,7 @@ using TelveLix.LidarSDK;
 namespace UnitTests
 {
     /// <summary>
-    /// GeoEngineCLR (001) over the engine stand-in: job collections, sources, mosaics and the file
+    /// GeoEngineCLR over the engine stand-in: job collections, sources, mosaics and the file
     /// type of an input.
     /// </summary>
     [TestClass]

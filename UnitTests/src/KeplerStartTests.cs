@@ -6,7 +6,7 @@ using Microsoft.VisualStudio.TestTools.UnitTesting;
 namespace UnitTests
 {
     /// <summary>
-    /// Kepler's start (002): the encoding profiles it loads, and the preferences written as XML in
+    /// Kepler's start: the encoding profiles it loads, and the preferences written as XML in
     /// the application-data folder and read back when the program starts, in a scratch folder (Mono
     /// takes it from XDG_CONFIG_HOME).
     /// </summary>

@@ -14,7 +14,7 @@ using TelveLix.LidarSDK;
 namespace UnitTests
 {
     /// <summary>
-    /// Kepler (002) between sessions and around the job list: the recent projects and files kept
+    /// Kepler between sessions and around the job list: the recent projects and files kept
     /// in the preferences, a text LiDAR job kept in a project, preferences set back to their
     /// defaults, files the engine cannot read, and the licence dialog's errors. The preferences
     /// are kept in a scratch folder (Mono takes it from XDG_CONFIG_HOME).

@@ -15,7 +15,7 @@ using NativeEngine;
 namespace UnitTests
 {
     /// <summary>
-    /// Kepler (002): encoding a queued job, the checks before encoding, metadata templates, and
+    /// Kepler: encoding a queued job, the checks before encoding, metadata templates, and
     /// browsing and publishing to the image-server stand-in. Message boxes are closed as they open.
     /// </summary>
     [TestClass]

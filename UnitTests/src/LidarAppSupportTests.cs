@@ -7,7 +7,7 @@ using TelveLix.LidarSDK;
 namespace UnitTests
 {
     /// <summary>
-    /// The LiDAR advanced options model (004): defaults, block size rule, text field settings and
+    /// The LiDAR advanced options model: defaults, block size rule, text field settings and
     /// their persistence.
     /// </summary>
     [TestClass]
