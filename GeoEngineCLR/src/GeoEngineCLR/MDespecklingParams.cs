@@ -27,9 +27,9 @@ namespace GeoEngineCLR
         /// the same way whether Dispose is called or the finalizer runs.
         /// </summary>
         [HandleProcessCorruptedStateExceptions]
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            if (A_0)
+            if (disposing)
             {
                 this.hpe();
             }
