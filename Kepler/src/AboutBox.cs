@@ -23,9 +23,9 @@ namespace Kepler
         public static bool bINTERNALSPLASHENABLED = true;
 
         [HandleProcessCorruptedStateExceptions]
-        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            if (A_0)
+            if (disposing)
             {
                 // The finally makes base.Dispose run even if disposing the components throws.
                 try

@@ -638,11 +638,11 @@ namespace Kepler
         /// <summary>
         /// Cleans up the allocated resources.
         /// </summary>
-        protected override void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool A_0)
+        protected override void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
         {
             // A true argument means an explicit Dispose call, so child controls are released. The
             // finally clause makes sure the base class is disposed even if that release throws.
-            if (A_0)
+            if (disposing)
             {
                 try
                 {

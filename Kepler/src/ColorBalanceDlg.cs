@@ -593,8 +593,8 @@ namespace Kepler {
     /// it still happens if ReleaseResources throws.
     /// </summary>
     [HandleProcessCorruptedStateExceptions]
-    protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0) {
-      if (A_0) {
+    protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing) {
+      if (disposing) {
         try {
           ReleaseResources();
         } finally {

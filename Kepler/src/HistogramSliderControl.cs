@@ -755,11 +755,11 @@ public class HistogramSliderControl : UserControl
     //
     [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
     protected override void Dispose(
-            [MarshalAs(UnmanagedType.U1)] bool A_0)
+            [MarshalAs(UnmanagedType.U1)] bool disposing)
     {
         // Own references are released only on an explicit Dispose. The finally block makes sure
         // the base is disposed even if that step throws.
-        if (true == A_0)
+        if (true == disposing)
         {
             try
             {

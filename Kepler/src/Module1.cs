@@ -102,12 +102,12 @@ internal partial class Module1
         return (short)bkf((TelveLix.LTIPixel *)a);
     }
 
-    internal static unsafe void* DestroySceneBuffer(TelveLix.LTISceneBuffer * a, uint A_0)
+    internal static unsafe void* DestroySceneBuffer(TelveLix.LTISceneBuffer * a, uint flags)
     {
-        // The scene buffer is cleaned up first. Bit 0 of A_0 then decides whether its 64-byte
+        // The scene buffer is cleaned up first. Bit 0 of flags then decides whether its 64-byte
         // storage is also released, which follows the scalar deleting-destructor convention.
         blx(a);
-        if ((A_0 & 1) != 0)
+        if ((flags & 1) != 0)
         {
             delete(a, (ulong)64L);
         }
@@ -683,7 +683,7 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe Kepler.GraphingHistogram* AssignGraphingHistogram(Kepler.GraphingHistogram* a, Kepler.GraphingHistogram* A_0)
+    internal static unsafe Kepler.GraphingHistogram* AssignGraphingHistogram(Kepler.GraphingHistogram* a, Kepler.GraphingHistogram* source)
     {
         ulong num = (ulong) * (long *)a;
         if (num != 0UL)
@@ -691,10 +691,10 @@ internal partial class Module1
             biq(num);
             *(long *)a = 0L;
         }
-        // The target is released and reinitialised before copying from A_0. Assigning a histogram
+        // The target is released and reinitialised before copying from source. Assigning a histogram
         // to itself would therefore clear it before the copy.
         asm(a);
-        asn(a, A_0);
+        asn(a, source);
         return a;
     }
 

@@ -11,10 +11,10 @@ namespace GeoEngineCLR
         private unsafe TelveLix.LTIImage* m_imp;
         unsafe internal TelveLix.LTIImage* getImp() { return m_imp;}
         [HandleProcessCorruptedStateExceptions]
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)]bool A_0)
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)]bool disposing)
         {
 
-            if (A_0)
+            if (disposing)
             {
                 ReleaseResources();
 

@@ -25,9 +25,9 @@ namespace GeoEngineCLR
         /// Separate paths for explicit disposal and finalization of the wrapped native object.
         /// </summary>
         [HandleProcessCorruptedStateExceptions]
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            if (A_0)
+            if (disposing)
             {
                 this.hpg();
             }

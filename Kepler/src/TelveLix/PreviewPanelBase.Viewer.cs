@@ -154,7 +154,7 @@ namespace TelveLix
         /// <summary>
         /// Releases the viewer and its overlays (the blocks CreateViewer made).
         /// </summary>
-        private unsafe void cfl()
+        private unsafe void ReleaseViewer()
         {
             ResetOverlays();
             FreeBlock(m_pCroppingOverlay);

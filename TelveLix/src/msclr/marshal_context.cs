@@ -819,7 +819,7 @@ internal partial class Module1
 	[SecurityCritical]
 	[ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
 	[PrePrepareMethod]
-	internal static void OnUnloadEvent(object A_0, EventArgs A_1)
+	internal static void OnUnloadEvent(object sender, EventArgs e)
 	{
 		if (Module1.InitState != 0 && Interlocked.Exchange(ref Module1.UnloadOnceFlag, 1) == 0)
 		{

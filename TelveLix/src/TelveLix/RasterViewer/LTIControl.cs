@@ -121,9 +121,9 @@ namespace TelveLix.RasterViewer
         }
 
         [HandleProcessCorruptedStateExceptions]
-        protected virtual void Dispose(bool A_0)
+        protected virtual void Dispose(bool disposing)
         {
-            if (A_0)
+            if (disposing)
             {
                 OnDispose();
             }

@@ -41,9 +41,9 @@ namespace TelveLix.RasterViewer
             }
 
             [HandleProcessCorruptedStateExceptions]
-            protected virtual void Dispose(bool A_0)
+            protected virtual void Dispose(bool disposing)
             {
-                if (A_0)
+                if (disposing)
                 {
                     OnDispose();
                 }
@@ -128,9 +128,9 @@ namespace TelveLix.RasterViewer
             }
 
             [HandleProcessCorruptedStateExceptions]
-            protected virtual void Dispose(bool A_0)
+            protected virtual void Dispose(bool disposing)
             {
-                if (A_0)
+                if (disposing)
                 {
                     OnDispose();
                 }
@@ -245,11 +245,11 @@ namespace TelveLix.RasterViewer
         }
 
         /// <summary>
-        /// With A_0 false nothing is released here.
+        /// With disposing false nothing is released here.
         /// </summary>
-        protected virtual void Dispose(bool A_0)
+        protected virtual void Dispose(bool disposing)
         {
-            if (A_0)
+            if (disposing)
             {
                 OnDispose();
             }

@@ -88,12 +88,12 @@ public unsafe abstract partial class LTIViewerImageStageManager : IDisposable
      }
 
      /// <summary>
-     /// A_0 is true when called from Dispose() and false from the finalizer.
+     /// disposing is true when called from Dispose() and false from the finalizer.
      /// </summary>
      [HandleProcessCorruptedStateExceptions]
-     protected virtual void Dispose(bool A_0)
+     protected virtual void Dispose(bool disposing)
      {
-         if (A_0)
+         if (disposing)
          {
              OnDispose();
          }

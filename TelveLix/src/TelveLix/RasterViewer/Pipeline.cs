@@ -107,13 +107,13 @@ namespace TelveLix.RasterViewer
         }
 
         /// <summary>
-        /// A_0 is true when called from Dispose() and false from the finalizer. Both branches end
+        /// disposing is true when called from Dispose() and false from the finalizer. Both branches end
         /// in Clear.
         /// </summary>
         [HandleProcessCorruptedStateExceptions]
-        protected virtual void Dispose(bool A_0)
+        protected virtual void Dispose(bool disposing)
         {
-            if (A_0)
+            if (disposing)
             {
                 OnDispose();
             }
