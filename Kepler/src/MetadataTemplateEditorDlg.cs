@@ -511,17 +511,17 @@ namespace Kepler
             // unchecked, setting it unchecked again raises no CheckStateChanged event, so this
             // call is what sets the edit fields' enabled state.
             this.InitializeControls();
-            this.PopulateControls();
 
-            // Every image tag checkbox starts unchecked whatever PopulateControls filled in.
-            // Changing Checked raises CheckStateChanged, which disables the matching edit field or
-            // group.
+            // Every image tag checkbox starts unchecked, and PopulateControls ticks those the
+            // template sets. Changing Checked raises CheckStateChanged, which enables or disables
+            // the matching edit field or group.
             this.ChkXYOrigin.Checked = false;
             this.ChkXRes.Checked = false;
             this.ChkYRes.Checked = false;
             this.ChkDRMin.Checked = false;
             this.ChkDRMax.Checked = false;
             this.ChkCRS.Checked = false;
+            this.PopulateControls();
 
             this.m_bDirty = false;
             this.m_bIgnoreChange = false;

@@ -43,5 +43,19 @@ namespace UnitTests
 			Assert.AreEqual(@".txt", cvrt.Convert(testPath, typeof(string), null, null) as string);
 
 		}
+
+		/// <summary>
+		/// Text in the ratio field that is not a number leaves the ratio as it was, and unchecking
+		/// the box still restores the last ratio that was typed.
+		/// </summary>
+		[TestMethod]
+		[TestCategory("WPF")]
+		public void CompressionRatioConverterTest()
+		{
+			CRConverter cvrt = new CRConverter();
+			Assert.AreEqual(12.0, cvrt.ConvertBack("12", typeof(double), null, null));
+			Assert.IsNotInstanceOfType(cvrt.ConvertBack("abc", typeof(double), null, null), typeof(double));
+			Assert.AreEqual(12.0, cvrt.ConvertBack(false, typeof(double), null, null));
+		}
 	}
 }

@@ -81,6 +81,13 @@ namespace UnitTests
                 Assert.AreNotEqual("", GxUtils.GetExtensionForOutputFormat(format), format.ToString());
             Assert.AreEqual(OutputFormatENUM.OutputFormat_MG4R, model.SelectedOutputFormat);
             Assert.AreEqual(Path.Combine(s_dir, "Mosaic.sid"), model.OutputFile);
+
+            // 8-bit CMYK tiles, which the engine stand-in cannot read from a file, keep the
+            // formats that take CMYK, 16-bit or not, and lose the others.
+            builder.InputColorSpaceCounts.Clear();
+            builder.InputColorSpaceCounts[ColorSpaceType.COLORSPACE_CMYK] = 2;
+            Assert.IsTrue(model.OutputFormats.ContainsKey(OutputFormatENUM.OutputFormat_GeoTIFF));
+            Assert.IsFalse(model.OutputFormats.ContainsKey(OutputFormatENUM.JPEG2000));
         }
 
         /// <summary>

@@ -137,6 +137,23 @@ namespace UnitTests
                 Assert.AreEqual(0.25, props.XRes);
                 Assert.IsTrue(double.IsNaN(props.YRes) && props.Wkt == null);
             }
+
+            // Edit in Tools > Metadata opens the editor with the job's image tags ticked; applying it
+            // unchanged keeps them.
+            bool ticked = false;
+            using (MetadataManager2 manager = new MetadataManager2(new List<MEncodeJob> { opened.EncodeJob }))
+            using (new OnModal(form =>
+                {
+                    ticked = ((CheckBox)Field(form, "ChkXRes")).Checked;
+                    ((Button)Field(form, "BtnApply")).PerformClick();
+                }))
+            {
+                manager.Show();
+                ((Button)Field(manager, "BtnEdit")).PerformClick();
+            }
+            Assert.IsTrue(ticked);
+            using (MetadataTemplate edited = MetadataManager2.GetMetadata(opened.EncodeJob))
+                Assert.AreEqual(0.25, edited.GetMetadataProps()->getProps().XRes);
         }
 
         [TestMethod]

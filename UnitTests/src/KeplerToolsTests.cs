@@ -138,6 +138,27 @@ namespace UnitTests
             Assert.AreEqual(15.0, left, 0.001);
             Assert.AreEqual(45.1535, top, 0.001);
             Assert.AreEqual(0.038, right - left, 0.001);
+
+            // An error fraction out of range keeps Apply off when another setting is edited after it.
+            model.MultiWarpParams.ErrorFraction = 2.0;
+            model.MultiWarpParams.XResolution = 0.002;
+            Assert.IsFalse(model.CanApply);
+
+            // Jobs in two projections select "Multiple projections" as the source, and the view is told.
+            var jobs = new List<MEncodeJob>();
+            foreach (int epsg in new[] { 32633, 4326 })
+            {
+                MEncodeJob each = MEncodeJob.create();
+                each.DataSource = MDataSource.create(image, MDataSource.FileFormat.PNG);
+                each.DataSink = MEncodeProps.create();
+                each.DataSource.SourceCRS = new CoordinateReferenceSystem(epsg);
+                jobs.Add(each);
+            }
+            var both = new gxcommon_wpf.ReprojectionDialogViewModel(new gxcommon_wpf.MainViewModel(null, null), jobs);
+            var changed = new List<string>();
+            both.PropertyChanged += (sender, e) => changed.Add(e.PropertyName);
+            Assert.AreSame(both.AvailableSourceProjections[0], both.SelectedSourceProjection);
+            CollectionAssert.Contains(changed, "SelectedSourceProjection");
         }
 
         [TestMethod]

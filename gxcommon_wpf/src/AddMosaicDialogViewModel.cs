@@ -411,7 +411,7 @@ namespace gxcommon_wpf
                     }
                     if (colorspaceType == ColorSpaceType.COLORSPACE_CMYK)
                     {
-                        formatsSelection = formatsSelection.Where(p => p.Supports16BitCMYK);
+                        formatsSelection = formatsSelection.Where(p => p.SupportsCMYK);
 
                         switch (dataType)
                         {

@@ -53,8 +53,9 @@ namespace gxcommon_wpf
             double newVal = 1.0;
             //If the target is a string then convert it to a double
             if ( value is string ) {
-                // If parsing fails, TryParse leaves newVal at 0, not at the 1.0 default.
-                Double.TryParse( (string)value, out newVal );
+                // Text that is not a number leaves the source's ratio as it was.
+                if ( !Double.TryParse( (string)value, out newVal ) )
+                    return Binding.DoNothing;
                 // Remembered so that unchecking the box later restores the ratio the user typed.
                 PrevValue = (string)value;
             }

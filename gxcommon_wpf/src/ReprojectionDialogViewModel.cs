@@ -273,14 +273,12 @@ namespace gxcommon_wpf
 
         private void MultiWarpParamsOnValidate(object sender, string name)
         {
+            // Errors are cleared first, so the error fraction is checked whichever setting changed.
             MultiWarpParams.ClearAllErrors();
 
-            if (name == "ErrorFraction")
+            if (MultiWarpParams.ErrorFraction < 0.0 || MultiWarpParams.ErrorFraction > 1.0)
             {
-                if (MultiWarpParams.ErrorFraction < 0.0 || MultiWarpParams.ErrorFraction > 1.0)
-                {
-                    MultiWarpParams.SetError("ErrorFraction", "Error fraction must be a numeric value between 0.0 and 1.0");
-                }
+                MultiWarpParams.SetError("ErrorFraction", "Error fraction must be a numeric value between 0.0 and 1.0");
             }
             ValidateReprojection();
             Notify("CanApply");
@@ -593,6 +591,7 @@ namespace gxcommon_wpf
             set
             {
                 _selectedSourceProjection = value;
+                Notify("SelectedSourceProjection");
                 ValidateReprojection();
             }
         }
