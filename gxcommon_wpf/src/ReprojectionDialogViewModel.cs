@@ -273,7 +273,7 @@ namespace gxcommon_wpf
 
         private void MultiWarpParamsOnValidate(object sender, string name)
         {
-            // Errors are cleared first, so the error fraction is checked whichever setting changed.
+            // All errors are cleared, then the error fraction is checked again whichever setting changed.
             MultiWarpParams.ClearAllErrors();
 
             if (MultiWarpParams.ErrorFraction < 0.0 || MultiWarpParams.ErrorFraction > 1.0)
